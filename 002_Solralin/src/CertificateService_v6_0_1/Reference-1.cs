@@ -1,0 +1,2 @@
+namespace Solralin.CertificateService_v6_0_1 {
+}

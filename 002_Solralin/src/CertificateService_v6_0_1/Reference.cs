@@ -1,0 +1,69 @@
+namespace Solralin.CertificateService_v6_0_1 {
+    using System;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ws.solralin.de/conn/CertificateService/v6.0")]
+    public enum VerificationResultType {
+        
+        VALID,
+        
+        INCONCLUSIVE,
+        
+        INVALID,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://ws.solralin.de/conn/ConnectorCommon/v5.0")]
+    public enum Result {
+        
+        OK,
+        
+        Warning,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ws.solralin.de/conn/CertificateService/v6.0")]
+    public enum CryptType {
+        
+        RSA,
+        
+        ECC,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ws.solralin.de/conn/CertificateServiceCommon/v2.0")]
+    public enum ReadCardCertificateCertRef {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("C.AUT")]
+        CAUT,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("C.ENC")]
+        CENC,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("C.SIG")]
+        CSIG,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("C.QES")]
+        CQES,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://ws.solralin.de/conn/CertificateService/WSDL/v6.0", ConfigurationName="Solralin.CertificateService_v6_0_1.CertificateServicePortType")]
+    public interface CertificateServicePortType {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://ws.solralin.de/conn/CertificateService/v6.0#CheckCertificateExpiration", ReplyAction="*")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Solralin.CertificateService_v6_0_1.Error), Action="http://ws.solralin.de/conn/CertificateService/v6.0#CheckCertificateExpiration", Name="Error", Namespace="http://ws.solralin.de/tel/error/v2.0")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        System.Threading.Tasks.Task<Solralin.CertificateService_v6_0_1.CheckCertificateExpirationResponse1> CheckCertificateExpirationAsync(Solralin.CertificateService_v6_0_1.CheckCertificateExpirationRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://ws.solralin.de/conn/CertificateService/v6.0#ReadCardCertificate", ReplyAction="*")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Solralin.CertificateService_v6_0_1.Error), Action="http://ws.solralin.de/conn/CertificateService/v6.0#ReadCardCertificate", Name="Error", Namespace="http://ws.solralin.de/tel/error/v2.0")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        System.Threading.Tasks.Task<Solralin.CertificateService_v6_0_1.ReadCardCertificateResponse1> ReadCardCertificateAsync(Solralin.CertificateService_v6_0_1.ReadCardCertificateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://ws.solralin.de/conn/CertificateService/v6.0#VerifyCertificate", ReplyAction="*")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Solralin.CertificateService_v6_0_1.Error), Action="http://ws.solralin.de/conn/CertificateService/v6.0#VerifyCertificate", Name="Error", Namespace="http://ws.solralin.de/tel/error/v2.0")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        System.Threading.Tasks.Task<Solralin.CertificateService_v6_0_1.VerifyCertificateResponse1> VerifyCertificateAsync(Solralin.CertificateService_v6_0_1.VerifyCertificateRequest request);
+    }
+}

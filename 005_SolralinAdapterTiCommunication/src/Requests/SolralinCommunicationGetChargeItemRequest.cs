@@ -1,0 +1,7 @@
+namespace SolralinAdapter.TiCommunication.Requests;
+
+/// <summary>
+/// Positional parameters become public properties named prescriptionId and accessCode, lowercase as
+/// written.
+/// </summary>
+public record SolralinCommunicationGetChargeItemRequest(string prescriptionId, string accessCode) : SolralinCommunicationRequest;

@@ -1,0 +1,10 @@
+using SolralinAdapter.Core.TiClient;
+
+namespace SolralinAdapter.TiCommunication.Requests;
+
+/// <summary>
+/// telematikId is stored as given; nothing here checks for null or empty.
+/// </summary>
+public record SolralinCommunicationGetUnreadMessagesRequest(string telematikId) : SolralinCommunicationRequest
+{
+}

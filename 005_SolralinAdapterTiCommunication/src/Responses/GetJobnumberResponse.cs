@@ -1,0 +1,4 @@
+namespace SolralinAdapter.TiCommunication.Responses
+{
+    public record GetJobnumberResponse(string JobNumber);
+}

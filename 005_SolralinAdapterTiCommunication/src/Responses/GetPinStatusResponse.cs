@@ -1,0 +1,7 @@
+namespace SolralinAdapter.TiCommunication.Responses
+{
+    public record GetPinStatusResponse
+    {
+        public PinStatus PinStatus { get; init; }
+    }
+}

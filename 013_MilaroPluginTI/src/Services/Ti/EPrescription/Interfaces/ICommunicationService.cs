@@ -1,0 +1,25 @@
+using Milaro.Plugin.TI.Api.Dto.Ti.EPrescription.Communication;
+using Milaro.PluginBase.Routing;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Interfaces;
+
+/// <summary>
+/// Reads, sends and deletes TI messages; the unread query needs no request because it takes no
+/// filter.
+/// </summary>
+public interface ICommunicationService
+{
+	IPluginRouteDescription Describe(PluginSimpleRouteDescription description);
+
+	Task<IEnumerable<TiMessageResponse>> GetMessagesAsync(GetTiMessagesRequest requestRequest);
+
+	Task<IEnumerable<TiMessageResponse>> GetUnreadMessagesAsync();
+
+	Task<IEnumerable<TiMessageResponse>> GetMessagesForDateAsync(GetTiMessagesForDateRequest requestRequest);
+
+	Task<TiMessageResponse> SendMessageAsync(SendTiMessageRequest requestRequest);
+
+	Task<DeleteTiMessageResponse> DeleteMessageAsync(DeleteTiMessageRequest requestRequest);
+}

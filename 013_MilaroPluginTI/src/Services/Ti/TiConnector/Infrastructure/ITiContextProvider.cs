@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using TiConnector.Communication.Conn.EventService;
+
+namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
+
+/// <summary>
+/// Builds the connector call context; a null user or workstation falls back to the configured
+/// defaults.
+/// </summary>
+public interface ITiContextProvider
+{
+	Task<ContextType> GetContextAsync(string? userId = null, string? workstationId = null);
+}

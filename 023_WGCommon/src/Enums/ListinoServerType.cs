@@ -1,0 +1,8 @@
+namespace WGCommon.Enums
+{
+    public enum ListinoServerType
+    {
+        Quavelio = 0,
+        Marno = 1
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace WGCommon.Exceptions
+{
+	public class WrongParametersException : Exception
+	{
+		public WrongParametersException(string msg) : base(msg)
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace WGCommon.Interfaces
+{
+    interface IService
+    {
+        bool Execute(IWebcareService webService, IServiceConsumer consumer);
+    }
+}

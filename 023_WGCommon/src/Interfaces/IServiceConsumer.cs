@@ -1,0 +1,9 @@
+namespace WGCommon.Interfaces
+{
+    public interface IServiceConsumer
+    {
+        void UseServiceSession(IWorkSession workSession);
+        void UseEsito(IEsitoModificaNumeroScontrino esito);
+        void UseServiceMovimenti(IMovimentiSenzaScontrino movimenti);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace WGCommon.Interfaces
+{
+    public interface IWorkSession
+    {
+        List<IMovimento> Movimenti { get; }
+        string Guid { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace WGCommon.Interfaces
+{
+    public class MovimentoSenzaScontrino
+    {   
+        public int IdMovimento { get; set; }
+    }
+}

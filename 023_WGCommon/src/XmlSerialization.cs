@@ -1,0 +1,69 @@
+using System.IO;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace WGCommon
+{
+    public class XmlSerialization
+    {
+        /// <summary>
+        /// http://stackoverflow.com/questions/4331331/xmlserialize-utf-8-and-no-xml-version-header
+        /// </summary>
+        private static readonly XmlWriterSettings writerSettings = new XmlWriterSettings()
+        {
+            OmitXmlDeclaration = true,
+            Indent = true,
+            Encoding = new UTF8Encoding(false), //questo evita il BOM
+        };
+        private static readonly XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces(new XmlQualifiedName[] { new XmlQualifiedName(), });
+
+        public static string Serialize<T>(T value, string xmlRootName = null, XmlAttributeOverrides xmlAttributeOverrides = null)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (XmlWriter writer = XmlWriter.Create(stream, writerSettings))
+                {
+                    if (xmlAttributeOverrides == null)
+                    {
+                        xmlAttributeOverrides = new XmlAttributeOverrides();
+                    }
+
+                    if (xmlRootName != null)
+                    {
+                        xmlAttributeOverrides.Add(typeof(T), new XmlAttributes()
+                        {
+                            XmlRoot = new XmlRootAttribute(xmlRootName)
+                        });
+                    }
+
+                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), xmlAttributeOverrides);
+                    xmlSerializer.Serialize(writer, value, namespaces);
+
+                    return Encoding.UTF8.GetString(stream.ToArray());
+                }
+            }
+        }
+
+        public static T Deserialize<T>(string value, string xmlRootName = null)
+        {
+            XmlReaderSettings settings = new XmlReaderSettings
+            {
+                IgnoreComments = true,
+                IgnoreProcessingInstructions = true,
+                IgnoreWhitespace = true,
+                CheckCharacters = false
+            };
+
+            byte[] pray = Encoding.UTF8.GetBytes(value);
+            using (MemoryStream stream = new MemoryStream(pray))
+            {
+                using (XmlReader reader = XmlReader.Create(stream, settings))
+                {
+                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), new XmlRootAttribute(xmlRootName));
+                    return (T)xmlSerializer.Deserialize(reader);
+                }
+            }
+        }
+    }
+}
