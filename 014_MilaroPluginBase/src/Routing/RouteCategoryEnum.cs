@@ -1,0 +1,9 @@
+namespace Milaro.PluginBase.Routing;
+
+public enum RouteCategoryEnum
+{
+    Action,
+    Subscribe,
+    EPOSPrinter,
+    Crt
+}
