@@ -1,9 +1,12 @@
 // The Milaro host's part, and no more: loads a plug-in, initializes it, lists its routes or
-// dispatches one route key with a JSON request and prints the JSON result.
+// dispatches one route key with a JSON request and prints the JSON result; `update` runs an update
+// through the update agent.
 using System.Reflection;
 using System.Runtime.Loader;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
+using Milaro.Core.Update;
+using Milaro.Functionalities.Models;
 using Milaro.PluginBase;
 using Milaro.PluginBase.Configuration;
 using Newtonsoft.Json;
@@ -17,15 +20,34 @@ for (var i = 0; i < args.Length; i++)
     else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
     else positional.Add(args[i]);
 }
-if (positional.Count == 0)
+if (positional.Count == 0 || positional[0] == "update" && positional.Count != 4)
 {
     Console.Error.WriteLine("usage: MilaroHost <plugin.dll> [<route key> [<request.json> | '<json>']] [--config <config.json>] [--device <id>]");
+    Console.Error.WriteLine("       MilaroHost update <StellaBasePath> <version> <package>");
     return 1;
 }
 
 using var loggerFactory = LoggerFactory.Create(b => b.SetMinimumLevel(LogLevel.Information)
     .AddSimpleConsole(o => o.SingleLine = true)
     .AddConsole(o => o.LogToStandardErrorThreshold = LogLevel.Trace));
+
+if (positional[0] == "update")
+{
+    var updateClient = new Milaro.Updater.Infrastructure.TcpUpdateAgentClient(
+        loggerFactory.CreateLogger<Milaro.Updater.Infrastructure.TcpUpdateAgentClient>(),
+        new MilaRoClientConfig { UpdateConfiguration = new UpdateConfiguration { StellaBasePath = positional[1] } },
+        () => Console.WriteLine("ready for shutdown: the host stops for the update"));
+    try
+    {
+        updateClient.ExecuteUpdate(new AgentUpdateCommand { Version = positional[2], PackagePath = Path.GetFullPath(positional[3]) });
+        return 0;
+    }
+    catch (Exception e) when (e is UpdateAgentException or System.Net.Sockets.SocketException)
+    {
+        Console.Error.WriteLine($"error: {e.GetType().Name}: {e.Message}");
+        return 1;
+    }
+}
 
 // The plug-in's own dependencies are found beside it; what the host has (the contract) is shared.
 var pluginPath = Path.GetFullPath(positional[0]);
