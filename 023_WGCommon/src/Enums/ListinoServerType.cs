@@ -2,7 +2,7 @@ namespace WGCommon.Enums
 {
     public enum ListinoServerType
     {
-        Quavelio = 0,
+        Goodmen = 0,
         Marno = 1
     }
 }

@@ -1,0 +1,73 @@
+// Shared by the stand-ins stubs/Webcare, stubs/GOpenCare and stubs/Listino (linked into each): a SOAP
+// 1.1 endpoint on 127.0.0.1 (HttpListener) that hands each call, one at a time, to the server's handler
+// and wraps what it returns in "{method}Response/{method}Result"; an exception becomes a soap:Fault.
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Xml.Linq;
+
+namespace Stubs;
+
+public sealed class SoapHost : IDisposable
+{
+    private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+    private readonly HttpListener _listener = new();
+    private readonly XNamespace _ns;
+    private readonly Func<string, XElement, object> _handle;
+
+    /// <summary>Port 0 takes a free port.</summary>
+    public SoapHost(int port, XNamespace ns, Func<string, XElement, object> handle)
+    {
+        if (port == 0)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        Port = port;
+        _ns = ns;
+        _handle = handle;
+        _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        _listener.Start();
+        Task.Run(Serve);
+    }
+
+    public int Port { get; }
+    public string Url => $"http://127.0.0.1:{Port}/";
+
+    /// <summary>Text of the argument element named so, null when absent.</summary>
+    public static string Arg(XElement call, string name) =>
+        call.Elements().FirstOrDefault(e => e.Name.LocalName == name)?.Value;
+
+    private async Task Serve()
+    {
+        while (true)
+        {
+            HttpListenerContext context;
+            try { context = await _listener.GetContextAsync(); }
+            catch (Exception) { return; }
+            XElement body;
+            try
+            {
+                XElement call = XDocument.Load(context.Request.InputStream).Descendants(Soap + "Body").Single().Elements().First();
+                string method = call.Name.LocalName;
+                var result = new XElement(method + "Result", _handle(method, call));
+                foreach (XElement e in result.DescendantsAndSelf()) e.Name = _ns + e.Name.LocalName;
+                body = new XElement(_ns + (method + "Response"), result);
+            }
+            catch (Exception e)
+            {
+                context.Response.StatusCode = 500;
+                body = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", e.Message));
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap),
+                new XElement(Soap + "Body", body)).ToString(SaveOptions.DisableFormatting));
+            context.Response.ContentType = "text/xml; charset=utf-8";
+            context.Response.OutputStream.Write(bytes);
+            context.Response.Close();
+        }
+    }
+
+    public void Dispose() => _listener.Close();
+}

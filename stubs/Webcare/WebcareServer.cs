@@ -1,0 +1,76 @@
+// Stand-in for the webcare web service (JalriNo.it.webcare.Service). Pharmacies, their work
+// sessions and movements come from an XML data file (see README, "Webcare data file"); receipt numbers
+// sent by InvioScontrino are written back into that file.
+using System.Xml.Linq;
+
+namespace Stubs;
+
+public sealed class WebcareServer : IDisposable
+{
+    public const int MaxNumeroScontrino = 20;
+    private readonly string _dataFile;
+    private readonly XDocument _data;
+    private readonly SoapHost _host;
+
+    public WebcareServer(string dataFile, int port)
+    {
+        _dataFile = dataFile;
+        _data = XDocument.Load(dataFile);
+        _host = new SoapHost(port, "urn:webcare", Handle);
+    }
+
+    public string Url => _host.Url;
+
+    private object Handle(string method, XElement call)
+    {
+        string user = SoapHost.Arg(call, "username"), password = SoapHost.Arg(call, "password");
+        XElement farmacia = _data.Root.Elements("Farmacia")
+            .FirstOrDefault(f => (string)f.Attribute("username") == user && (string)f.Attribute("password") == password);
+        switch (method)
+        {
+            case "GetWorkSession":
+                string guid = SoapHost.Arg(call, "guid");
+                return Authenticated(farmacia).Elements("WorkSession").FirstOrDefault(w => (string)w.Element("GUID") == guid)?.Elements()
+                       ?? throw new Exception($"Sessione di lavoro {guid} non trovata");
+            case "InvioScontrino":
+                return InvioScontrino(farmacia, int.Parse(SoapHost.Arg(call, "idMovimento")), SoapHost.Arg(call, "scontrino"));
+            case "GetMovimentiSenzaScontrino":
+                DateTime from = DateTime.Parse(SoapHost.Arg(call, "dataDa")).Date, to = DateTime.Parse(SoapHost.Arg(call, "dataA")).Date;
+                return Authenticated(farmacia).Descendants("Movimento")
+                    .Where(m => string.IsNullOrEmpty((string)m.Element("numeroScontrino")) && ((DateTime)m.Element("dataOra")).Date >= from && ((DateTime)m.Element("dataOra")).Date <= to)
+                    .Select(m => new XElement("int", (int)m.Element("idMovimento")));
+            default:
+                throw new Exception($"Metodo {method} sconosciuto");
+        }
+    }
+
+    private static XElement Authenticated(XElement farmacia) => farmacia ?? throw new Exception("Autenticazione errata");
+
+    private object[] InvioScontrino(XElement farmacia, int idMovimento, string scontrino)
+    {
+        XElement movimento = farmacia?.Descendants("Movimento").FirstOrDefault(m => (int)m.Element("idMovimento") == idMovimento);
+        string esito;
+        if (farmacia == null) esito = "AutenticazioneErrata";
+        else if ((string)farmacia.Attribute("usoScontrino") == "false") esito = "UsoScontrinoNonAttivato";
+        else if (string.IsNullOrWhiteSpace(scontrino) || scontrino.Length > MaxNumeroScontrino) esito = "NumeroScontrinoVuotoOTroppoLungo";
+        else if (movimento == null) esito = "SconosciutoOAltraFarmacia";
+        else if ((string)movimento.Element("celiachiaLombardia") == "false") esito = "MovimentoNonDiCeliachiaLombardia";
+        else if ((string)movimento.Element("contabilizzato") == "true") esito = "GiaContabilizzato";
+        else
+        {
+            try
+            {
+                movimento.SetElementValue("numeroScontrino", scontrino);
+                _data.Save(_dataFile);
+                esito = "Ok";
+            }
+            catch (Exception)
+            {
+                esito = "ErroreSconosciuto";
+            }
+        }
+        return new object[] { new XElement("Esito", esito), new XElement("IdMovimento", idMovimento) };
+    }
+
+    public void Dispose() => _host.Dispose();
+}
