@@ -2,6 +2,6 @@ using SolralinAdapter.Core.TiClient;
 
 namespace SolralinAdapter.TiCommunication.Requests;
 
-public record SolralinCommunicationAbortRequest(string taskId, string secret) : SolralinCommunicationRequest
+public record SolralinCommunicationAbortRequest(string taskId, string secret) : SolralinCommunicationRequest($"{SolralinPaths.Task}/{taskId}/$abort?secret={secret}")
 {
 }

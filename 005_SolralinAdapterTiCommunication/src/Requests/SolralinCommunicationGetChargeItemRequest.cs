@@ -4,4 +4,4 @@ namespace SolralinAdapter.TiCommunication.Requests;
 /// Positional parameters become public properties named prescriptionId and accessCode, lowercase as
 /// written.
 /// </summary>
-public record SolralinCommunicationGetChargeItemRequest(string prescriptionId, string accessCode) : SolralinCommunicationRequest;
+public record SolralinCommunicationGetChargeItemRequest(string prescriptionId, string accessCode) : SolralinCommunicationRequest($"{SolralinAdapter.Core.TiClient.SolralinPaths.ChargeItem}/{prescriptionId}?ac={accessCode}");

@@ -5,6 +5,6 @@ namespace SolralinAdapter.TiCommunication.Requests;
 /// <summary>
 /// telematikId is stored as given; nothing here checks for null or empty.
 /// </summary>
-public record SolralinCommunicationGetUnreadMessagesRequest(string telematikId) : SolralinCommunicationRequest
+public record SolralinCommunicationGetUnreadMessagesRequest(string telematikId) : SolralinCommunicationRequest($"{SolralinPaths.Communication}?recipient={telematikId}&received=NULL")
 {
 }

@@ -6,6 +6,6 @@ namespace SolralinAdapter.TiCommunication.Requests;
 /// Positional parameters become public init properties named exactly taskId and accessCode,
 /// lowercase included.
 /// </summary>
-public record SolralinCommunicationRecoverRequest(string taskId, string accessCode) : SolralinCommunicationRequest
+public record SolralinCommunicationRecoverRequest(string taskId, string accessCode) : SolralinCommunicationRequest($"{SolralinPaths.Task}/{taskId}?ac={accessCode}")
 {
 }

@@ -28,7 +28,7 @@ public abstract class X509CertificateValidatorBase : IValidator<X509Certificate2
         // Uses the current UTC time, so the outcome depends on when validation runs.
         var verifyCertificateResponse = await _certificateService.VerifyCertificate(request);
 
-        if (verifyCertificateResponse.VerifyCertificateStatus != VerifyCertificateStatus.Ok)
+        if (verifyCertificateResponse.VerifyCertificateStatus != VerifyCertificateStatus.VALID)
         {
             throw new ValidationException($"Certificate is not valid. Status: {verifyCertificateResponse.VerifyCertificateStatus}, Connector ErrorCode(s): {string.Join(',', verifyCertificateResponse.ErrorCodes)}.");
         }

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using TiConnector.Communication.Conn.EventService;
+using Solralin.EventService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
 

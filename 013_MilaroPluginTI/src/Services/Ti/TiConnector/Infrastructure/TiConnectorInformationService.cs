@@ -31,7 +31,7 @@ internal class TiConnectorInformationService : ITiConnectorInformationService
         var connectorServices = await _serviceDirectoryHttpClient.GetConnectorServices();
         var vendorName = connectorServices.ProductInformation.ProductMiscellaneous.ProductVendorName;
         var version = connectorServices.ProductInformation.ProductIdentification.ProductVersion.Item as
-            global::TiConnector.Communication.Conn.EventService.ProductVersionLocal;
+            global::Solralin.EventService.ProductVersionLocal;
 
         return new ProductInformationResponse(vendorName, version?.FWVersion ?? "no version provided");
     }

@@ -1,5 +1,5 @@
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
-using TiConnector.Communication;
+using Solralin;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
 

@@ -1,4 +1,4 @@
-using TiConnector.Communication.Conn.EventService;
+using Solralin.EventService;
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;

@@ -1,4 +1,4 @@
-using TiConnector.Communication.EventService;
+using Solralin.EventService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 

@@ -16,7 +16,7 @@ public static class CardMapper
     /// PinStatus is not set here, so it stays at its default until a separate status lookup fills
     /// it in.
     /// </summary>
-    public static CardInformation ToCardInformation(this global::TiConnector.Communication.Conn.EventService.CardInfoType cardInfo)
+    public static CardInformation ToCardInformation(this global::Solralin.EventService.CardInfoType cardInfo)
         => new()
         {
             CardHandle = cardInfo.CardHandle,
@@ -35,14 +35,14 @@ public static class CardMapper
     /// Every connector PIN status must have a domain counterpart; a new or unknown value throws
     /// instead of being guessed.
     /// </summary>
-    public static PinStatusEnum ToPinStatus(this global::TiConnector.Communication.CardService.PinStatusEnum pinStatus)
+    public static PinStatusEnum ToPinStatus(this global::Solralin.CardService.PinStatusEnum pinStatus)
         => pinStatus switch
         {
-            global::TiConnector.Communication.CardService.PinStatusEnum.VERIFIED => PinStatusEnum.Verified,
-            global::TiConnector.Communication.CardService.PinStatusEnum.TRANSPORT_PIN => PinStatusEnum.TransportPin,
-            global::TiConnector.Communication.CardService.PinStatusEnum.EMPTY_PIN => PinStatusEnum.EmptyPin,
-            global::TiConnector.Communication.CardService.PinStatusEnum.BLOCKED => PinStatusEnum.Blocked,
-            global::TiConnector.Communication.CardService.PinStatusEnum.VERIFIABLE => PinStatusEnum.Verifiable,
+            global::Solralin.CardService.PinStatusEnum.VERIFIED => PinStatusEnum.Verified,
+            global::Solralin.CardService.PinStatusEnum.TRANSPORT_PIN => PinStatusEnum.TransportPin,
+            global::Solralin.CardService.PinStatusEnum.EMPTY_PIN => PinStatusEnum.EmptyPin,
+            global::Solralin.CardService.PinStatusEnum.BLOCKED => PinStatusEnum.Blocked,
+            global::Solralin.CardService.PinStatusEnum.VERIFIABLE => PinStatusEnum.Verifiable,
             _ => throw new ArgumentOutOfRangeException(nameof(pinStatus), pinStatus, null)
         };
 
@@ -50,17 +50,17 @@ public static class CardMapper
     /// Connector card types with no domain counterpart map to OTHER rather than failing, so an
     /// unfamiliar card still shows up in listings.
     /// </summary>
-    private static CardTypeEnum ToCardType(this global::TiConnector.Communication.Conn.EventService.CardTypeType cardType)
+    private static CardTypeEnum ToCardType(this global::Solralin.EventService.CardTypeType cardType)
         => cardType switch
         {
-            global::TiConnector.Communication.Conn.EventService.CardTypeType.EGK => CardTypeEnum.EGK,
-            global::TiConnector.Communication.Conn.EventService.CardTypeType.HBA => CardTypeEnum.HBA,
-            global::TiConnector.Communication.Conn.EventService.CardTypeType.SMCB => CardTypeEnum.SMCB,
-            global::TiConnector.Communication.Conn.EventService.CardTypeType.SMCKT => CardTypeEnum.SMCKT,
+            global::Solralin.EventService.CardTypeType.EGK => CardTypeEnum.EGK,
+            global::Solralin.EventService.CardTypeType.HBA => CardTypeEnum.HBA,
+            global::Solralin.EventService.CardTypeType.SMCB => CardTypeEnum.SMCB,
+            global::Solralin.EventService.CardTypeType.SMCKT => CardTypeEnum.SMCKT,
             _ => CardTypeEnum.OTHER
         };
     
-        public static TiCardPinUnBlockResponse ToDomainResponse(this global::TiConnector.Communication.CardService.PinResponseType? response)
+        public static TiCardPinUnBlockResponse ToDomainResponse(this global::Solralin.CardService.PinResponseType? response)
     {
         if (response == null)
         {
@@ -86,15 +86,15 @@ public static class CardMapper
     /// The domain enum also has IsNotBlocked, which no connector value maps to here; any connector
     /// value outside the six listed throws.
     /// </summary>
-    private static TiCardPinUnBlockResultEnum ToDomainPinResultEnum(this global::TiConnector.Communication.CardService.PinResultEnum pinResult)
+    private static TiCardPinUnBlockResultEnum ToDomainPinResultEnum(this global::Solralin.CardService.PinResultEnum pinResult)
         => pinResult switch
         {
-            global::TiConnector.Communication.CardService.PinResultEnum.ERROR => TiCardPinUnBlockResultEnum.Error,
-            global::TiConnector.Communication.CardService.PinResultEnum.OK => TiCardPinUnBlockResultEnum.Ok,
-            global::TiConnector.Communication.CardService.PinResultEnum.REJECTED => TiCardPinUnBlockResultEnum.Rejected,
-            global::TiConnector.Communication.CardService.PinResultEnum.WASBLOCKED => TiCardPinUnBlockResultEnum.WasBlocked,
-            global::TiConnector.Communication.CardService.PinResultEnum.NOWBLOCKED => TiCardPinUnBlockResultEnum.NowBlocked,
-            global::TiConnector.Communication.CardService.PinResultEnum.TRANSPORT_PIN => TiCardPinUnBlockResultEnum.TransportPin,
+            global::Solralin.CardService.PinResultEnum.ERROR => TiCardPinUnBlockResultEnum.Error,
+            global::Solralin.CardService.PinResultEnum.OK => TiCardPinUnBlockResultEnum.Ok,
+            global::Solralin.CardService.PinResultEnum.REJECTED => TiCardPinUnBlockResultEnum.Rejected,
+            global::Solralin.CardService.PinResultEnum.WASBLOCKED => TiCardPinUnBlockResultEnum.WasBlocked,
+            global::Solralin.CardService.PinResultEnum.NOWBLOCKED => TiCardPinUnBlockResultEnum.NowBlocked,
+            global::Solralin.CardService.PinResultEnum.TRANSPORT_PIN => TiCardPinUnBlockResultEnum.TransportPin,
             _ => throw new ArgumentOutOfRangeException(nameof(pinResult), pinResult, null)
         };
     
@@ -132,7 +132,7 @@ public static class CardMapper
     /// Same parsing rules as the unblock mapping: null reply throws and unparsable LeftTries
     /// becomes null.
     /// </summary>
-    public static TiChangeCardPinResponse ToDomain(this global::TiConnector.Communication.CardService.PinResponseType? response)
+    public static TiChangeCardPinResponse ToDomain(this global::Solralin.CardService.PinResponseType? response)
     {
         if (response == null)
         {
@@ -156,15 +156,15 @@ public static class CardMapper
     /// Maps the same connector result enum as the unblock path but into the change-PIN domain enum;
     /// unknown values throw.
     /// </summary>
-    private static TiChangeCardPinResultEnum ToDomain(this global::TiConnector.Communication.CardService.PinResultEnum pinResult)
+    private static TiChangeCardPinResultEnum ToDomain(this global::Solralin.CardService.PinResultEnum pinResult)
         => pinResult switch
         {
-            global::TiConnector.Communication.CardService.PinResultEnum.ERROR => TiChangeCardPinResultEnum.Error,
-            global::TiConnector.Communication.CardService.PinResultEnum.OK => TiChangeCardPinResultEnum.Ok,
-            global::TiConnector.Communication.CardService.PinResultEnum.REJECTED => TiChangeCardPinResultEnum.Rejected,
-            global::TiConnector.Communication.CardService.PinResultEnum.WASBLOCKED => TiChangeCardPinResultEnum.WasBlocked,
-            global::TiConnector.Communication.CardService.PinResultEnum.NOWBLOCKED => TiChangeCardPinResultEnum.NowBlocked,
-            global::TiConnector.Communication.CardService.PinResultEnum.TRANSPORT_PIN => TiChangeCardPinResultEnum.TransportPin,
+            global::Solralin.CardService.PinResultEnum.ERROR => TiChangeCardPinResultEnum.Error,
+            global::Solralin.CardService.PinResultEnum.OK => TiChangeCardPinResultEnum.Ok,
+            global::Solralin.CardService.PinResultEnum.REJECTED => TiChangeCardPinResultEnum.Rejected,
+            global::Solralin.CardService.PinResultEnum.WASBLOCKED => TiChangeCardPinResultEnum.WasBlocked,
+            global::Solralin.CardService.PinResultEnum.NOWBLOCKED => TiChangeCardPinResultEnum.NowBlocked,
+            global::Solralin.CardService.PinResultEnum.TRANSPORT_PIN => TiChangeCardPinResultEnum.TransportPin,
             _ => throw new ArgumentOutOfRangeException(nameof(pinResult), pinResult, null)
         };
     

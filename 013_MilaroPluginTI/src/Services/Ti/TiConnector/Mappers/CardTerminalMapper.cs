@@ -9,7 +9,7 @@ public static class CardTerminalMapper
     /// device type is always CardTerminal, and no cards are attached here.
     /// </summary>
     public static TiDeviceInformation ToCardTerminalInformation(this
-        global::TiConnector.Communication.Conn.EventService.CardTerminalInfoType cardTerminalInfo)
+        global::Solralin.EventService.CardTerminalInfoType cardTerminalInfo)
         => new CardTerminalInformation
         {
             Id = cardTerminalInfo.CtId,

@@ -1,6 +1,6 @@
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Domain;
 using Milaro.Plugin.TI.Services.TiConnector.Domain;
-using TiConnector.Communication.Conn.CertificateService;
+using Solralin.CertificateService;
 using CertificateExpiration = Milaro.Plugin.TI.Services.TiConnector.Domain.CertificateExpiration;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
@@ -11,7 +11,7 @@ public static class CertificateExpirationMapper
     /// One domain entry per connector entry, in the same order; the connector's certificate list is
     /// not checked for null here.
     /// </summary>
-    public static CertificateExpirationResponse ToDomain(this global::TiConnector.Communication.Conn.CertificateService.CheckCertificateExpirationResponse response)
+    public static CertificateExpirationResponse ToDomain(this global::Solralin.CertificateService.CheckCertificateExpirationResponse response)
     {
         return new()
         {

@@ -1,5 +1,5 @@
 using TiCert = Milaro.Plugin.TI.Services.Ti.TiConnector.Domain.CertificateReference;
-using TiApi = TiConnector.Communication.Conn.CertificateService.ReadCardCertificateCertRef;
+using TiApi = Solralin.CertificateService.ReadCardCertificateCertRef;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 

@@ -1,4 +1,4 @@
-using TiConnector.Communication.Conn.EventService;
+using Solralin.EventService;
 using TiDomain = Milaro.Plugin.TI.Services.Ti.TiConnector.Domain.ConnectionStatus;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;

@@ -1,5 +1,5 @@
 using TiDomain = Milaro.Plugin.TI.Services.Ti.TiConnector.Domain.CardTypeEnum;
-using TiApi = TiConnector.Communication.Conn.EventService.CardTypeType;
+using TiApi = Solralin.EventService.CardTypeType;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 

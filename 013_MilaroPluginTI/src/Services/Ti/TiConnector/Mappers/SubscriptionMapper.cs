@@ -1,5 +1,5 @@
 using TiDomain = Milaro.Plugin.TI.Services.Ti.TiConnector.Domain.Subscription;
-using TiApi = TiConnector.Communication.Conn.EventService.SubscriptionType;
+using TiApi = Solralin.EventService.SubscriptionType;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 

@@ -3,8 +3,8 @@ using Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 using Microsoft.Extensions.Logging;
-using TiConnector.Communication.Conn.CertificateService;
-using ContextType = TiConnector.Communication.Conn.EventService.ContextType;
+using Solralin.CertificateService;
+using ContextType = Solralin.EventService.ContextType;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services;
 

@@ -60,9 +60,9 @@ public class EventHandlerService : IEventHandlerService
         if (String.IsNullOrEmpty(eventData)) return;
         try
         {
-            var serializer = new XmlSerializer(typeof(global::TiConnector.Communication.EventService.Event));
+            var serializer = new XmlSerializer(typeof(global::Solralin.EventService.Event));
             using var      reader     = new StringReader(eventData);
-            var            evtData    = (global::TiConnector.Communication.EventService.Event)serializer.Deserialize(reader);
+            var            evtData    = (global::Solralin.EventService.Event)serializer.Deserialize(reader);
             _logger.LogTrace($"Deserialization successful. EventType: {evtData?.Type}");
             await HandleEventAsync(evtData);
         }
@@ -76,7 +76,7 @@ public class EventHandlerService : IEventHandlerService
     /// Handles the event from the TI connector.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task HandleEventAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task HandleEventAsync(global::Solralin.EventService.Event evtData)
     {
         if (evtData.Topic == "BOOTUP/BOOTUP_COMPLETE")
             await _subscriptionService.CheckAndSubscribeAsync().ConfigureAwait(false);
@@ -94,7 +94,7 @@ public class EventHandlerService : IEventHandlerService
     /// Handles the card inserted event from the TI connector.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task OnCardInsertedAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task OnCardInsertedAsync(global::Solralin.EventService.Event evtData)
     {
         var cardType = GetCardType(evtData);
         if (cardType is CardTypeEnum.EGK)
@@ -114,7 +114,7 @@ public class EventHandlerService : IEventHandlerService
     /// Handles the card removed event from the TI connector.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task OnCardRemovedAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task OnCardRemovedAsync(global::Solralin.EventService.Event evtData)
     {
         if (GetCardType(evtData) is CardTypeEnum.SMCB) 
             _ = Task.Run(async () => await _connectorService.GetAndSendTiStatusAsync().ConfigureAwait(false));
@@ -125,7 +125,7 @@ public class EventHandlerService : IEventHandlerService
     /// Handles the pin verified event from the TI connector.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task OnPinVerifiedAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task OnPinVerifiedAsync(global::Solralin.EventService.Event evtData)
     {
         if (GetCardType(evtData) is CardTypeEnum.SMCB)
             await _connectorService.GetAndSendTiStatusAsync().ConfigureAwait(false);
@@ -147,7 +147,7 @@ public class EventHandlerService : IEventHandlerService
     /// </summary>
     /// <param name="evtData">The TI connector event containing card information.</param>
     /// <returns>A task that represents the asynchronous operation.</returns>
-    private async Task RequestEntitlementAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task RequestEntitlementAsync(global::Solralin.EventService.Event evtData)
     {
         try
         {
@@ -177,7 +177,7 @@ public class EventHandlerService : IEventHandlerService
     /// Notifies on card inserted to subscribers.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task NotifyOnCardInsertedAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task NotifyOnCardInsertedAsync(global::Solralin.EventService.Event evtData)
     {
         var cardEvent = CardEventMapper.ToCardEvent(evtData);
         await NotifyOnCardInsertedAsync(cardEvent.cardTerminalId, cardEvent);
@@ -201,7 +201,7 @@ public class EventHandlerService : IEventHandlerService
     /// Notifies on card removed to subscribers.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private async Task NotifyOnCardRemovedAsync(global::TiConnector.Communication.EventService.Event evtData)
+    private async Task NotifyOnCardRemovedAsync(global::Solralin.EventService.Event evtData)
     {
         var cardEvent = CardEventMapper.ToCardEvent(evtData);
         await NotifyOnCardRemovedAsync(cardEvent.cardTerminalId, cardEvent);
@@ -254,7 +254,7 @@ public class EventHandlerService : IEventHandlerService
     /// Retrieves the card type from the TI connector event.
     /// </summary>
     /// <param name="evtData">The TI connector event.</param>
-    private CardTypeEnum GetCardType(global::TiConnector.Communication.EventService.Event evtData)
+    private CardTypeEnum GetCardType(global::Solralin.EventService.Event evtData)
     {
         var cardType = evtData.Message.FirstOrDefault(m => m.Key is "CardType" or "Type")?.Value;
         return cardType switch

@@ -11,7 +11,7 @@ using Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
 using Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 using Microsoft.Extensions.Logging;
-using TiConnector.Communication.Conn.EventService;
+using Solralin.EventService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services;
 

@@ -1,0 +1,9 @@
+namespace SolralinAdapter.TiCommunication.Interfaces;
+
+public interface ITelematikIdService
+{
+    /// <summary>
+    /// The practice's Telematik-ID, from configuration or else from the access token.
+    /// </summary>
+    Task<TelematikId> GetTelematikIdAsync();
+}
