@@ -75,7 +75,7 @@ namespace SimReg
             // depends on whatever the base class holds at that point. A null assembly directory
             // falls back to an empty prefix, which makes the path relative to the process working
             // directory.
-            var path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? string.Empty , $@"Log\{DevicePath}.log");
+            var path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? string.Empty , $"Log/{DevicePath}.log");
 
             // Daily archiving with date numbering gives one log file per day, and AutoFlush writes
             // each call to disk as soon as it is logged.
