@@ -3,6 +3,9 @@
 // closes it again.
 using System.Globalization;
 using Microsoft.PointOfService;
+using PrivaZa.Entities;
+using PrivaZa.Server.CustomerService;
+using PrivaZa.Server.CustomerServiceProvider;
 
 if (args.Length < 2)
     return Usage();
@@ -47,6 +50,17 @@ try
             Console.WriteLine($"Receipts since the last Z report: {Data(FiscalData.FiscalReceipt)}");
             Console.WriteLine($"Z reports: {Data(FiscalData.ZReport)}");
             break;
+        case "check" when args.Length > 2:
+        case "send" when args.Length > 2:
+            // As the PrivaZa server does: the plug-ins for this printer, then the command through them.
+            var provider = new CustomerServiceProvider();
+            provider.LoadCustomServices(device.ServiceObjectName);
+            var credentials = new SsCredentials { CellularNumber = args[2] };
+            provider.Execute(args[1] == "check"
+                ? new CheckSsCredentialsCommand { SsCredentials = credentials, FiscalPrinter = printer }
+                : new ScontrinoSicuroCommand { SsCredentials = credentials, FiscalPrinter = printer });
+            Console.WriteLine(args[1] == "check" ? $"Valid Scontrino Sicuro contract for {args[2]}" : $"ScontrinoSicuroCommand done for {args[2]}");
+            break;
         default:
             return Usage();
     }
@@ -56,6 +70,11 @@ catch (PosControlException e)
 {
     Console.Error.WriteLine($"{e.ErrorCode}: {e.Message}");
     return 3;
+}
+catch (Exception e) when (e.GetType().Namespace == "PrivaZa.ErrorModel")
+{
+    Console.Error.WriteLine($"{e.GetType().Name}: {e.Message}");
+    return 4;
 }
 finally
 {
@@ -72,6 +91,8 @@ static int Usage()
         usage: FiscalPrinter <printer> receipt <description=price>...   a fiscal receipt of these lines
                FiscalPrinter <printer> zreport                          a Z report (daily closing)
                FiscalPrinter <printer> info                             printer id and counters
+               FiscalPrinter <printer> check <mobile>                   Scontrino Sicuro: check the contract
+               FiscalPrinter <printer> send <mobile>                    Scontrino Sicuro: send the receipt
         """);
     return 1;
 }
