@@ -54,6 +54,8 @@ var pluginPath = Path.GetFullPath(positional[0]);
 var resolver = new AssemblyDependencyResolver(pluginPath);
 AssemblyLoadContext.Default.Resolving += (context, name) =>
     resolver.ResolveAssemblyToPath(name) is { } path ? context.LoadFromAssemblyPath(path) : null;
+AssemblyLoadContext.Default.ResolvingUnmanagedDll += (_, name) =>
+    resolver.ResolveUnmanagedDllToPath(name) is { } path ? System.Runtime.InteropServices.NativeLibrary.Load(path) : IntPtr.Zero;
 var pluginType = Assembly.LoadFrom(pluginPath).GetExportedTypes()
     .First(t => typeof(IDhPlugin).IsAssignableFrom(t) && !t.IsAbstract);
 var plugin = (IDhPlugin)Activator.CreateInstance(pluginType);
