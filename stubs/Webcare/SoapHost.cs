@@ -1,6 +1,7 @@
 // Shared by the stand-ins stubs/Webcare, stubs/GOpenCare and stubs/Listino (linked into each): a SOAP
 // 1.1 endpoint on 127.0.0.1 (HttpListener) that hands each call, one at a time, to the server's handler
-// and wraps what it returns in "{method}Response/{method}Result"; an exception becomes a soap:Fault.
+// and wraps what it returns in "{method}Response/{method}Result" in the namespace of the call; an
+// exception becomes a soap:Fault.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -12,11 +13,10 @@ public sealed class SoapHost : IDisposable
 {
     private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
     private readonly HttpListener _listener = new();
-    private readonly XNamespace _ns;
     private readonly Func<string, XElement, object> _handle;
 
     /// <summary>Port 0 takes a free port.</summary>
-    public SoapHost(int port, XNamespace ns, Func<string, XElement, object> handle)
+    public SoapHost(int port, Func<string, XElement, object> handle)
     {
         if (port == 0)
         {
@@ -26,7 +26,6 @@ public sealed class SoapHost : IDisposable
             probe.Stop();
         }
         Port = port;
-        _ns = ns;
         _handle = handle;
         _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         _listener.Start();
@@ -53,8 +52,8 @@ public sealed class SoapHost : IDisposable
                 XElement call = XDocument.Load(context.Request.InputStream).Descendants(Soap + "Body").Single().Elements().First();
                 string method = call.Name.LocalName;
                 var result = new XElement(method + "Result", _handle(method, call));
-                foreach (XElement e in result.DescendantsAndSelf()) e.Name = _ns + e.Name.LocalName;
-                body = new XElement(_ns + (method + "Response"), result);
+                foreach (XElement e in result.DescendantsAndSelf()) e.Name = call.Name.Namespace + e.Name.LocalName;
+                body = new XElement(call.Name.Namespace + (method + "Response"), result);
             }
             catch (Exception e)
             {

@@ -16,7 +16,7 @@ public sealed class WebcareServer : IDisposable
     {
         _dataFile = dataFile;
         _data = XDocument.Load(dataFile);
-        _host = new SoapHost(port, "urn:webcare", Handle);
+        _host = new SoapHost(port, Handle);
     }
 
     public string Url => _host.Url;

@@ -17,7 +17,7 @@ namespace JalriNo.Soap
     {
         private static readonly HttpClient Http = new HttpClient();
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
-        private static readonly ConcurrentDictionary<(Type, string), XmlSerializer> Serializers = new ConcurrentDictionary<(Type, string), XmlSerializer>();
+        private static readonly ConcurrentDictionary<(Type, XName), XmlSerializer> Serializers = new ConcurrentDictionary<(Type, XName), XmlSerializer>();
         private readonly XNamespace _ns;
 
         protected SoapHttpClient(string ns)
@@ -47,7 +47,7 @@ namespace JalriNo.Soap
                     var result = document.Descendants(_ns + (method + "Result")).FirstOrDefault();
                     if (result == null)
                         return default(T);
-                    var serializer = Serializers.GetOrAdd((typeof(T), method), key => new XmlSerializer(typeof(T), null, null,
+                    var serializer = Serializers.GetOrAdd((typeof(T), _ns + method), key => new XmlSerializer(typeof(T), null, null,
                         new XmlRootAttribute(method + "Result") { Namespace = _ns.NamespaceName }, _ns.NamespaceName));
                     return (T)serializer.Deserialize(result.CreateReader());
                 }
