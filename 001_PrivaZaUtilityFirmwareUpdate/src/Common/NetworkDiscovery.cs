@@ -101,14 +101,9 @@ namespace PrivaZa.Utility.FirmwareUpdate.Common
                 // Send uses its own default timeout, so the wait below caps each attempt at
                 // pingTimeout milliseconds.
                 Func<PingReply> pingDelegate = (() => new Ping().Send(ipAddress));
-                IAsyncResult iar = pingDelegate.BeginInvoke(asyncResult =>
-                {
-                    pingDelegate.EndInvoke(asyncResult);
-                }, null);
-                iar.AsyncWaitHandle.WaitOne(pingTimeout);
                 // Counts a host as reachable when the ping finished in time, whatever the reply
                 // status; any exception gives false.
-                return iar.IsCompleted;
+                return Task.Run(pingDelegate).Wait(pingTimeout);
             }
             catch { }
             return false;
