@@ -10,9 +10,9 @@ public class WaitStatus
     public bool IsUp { get; }
     public bool IsReady { get; }
     /// <summary>
-    /// Depends only on IsUp. A server that answers but is not yet ready does not count as waiting.
+    /// True until the server is ready: one that answers but is not yet ready still counts as waiting.
     /// </summary>
-    public bool Wait => !IsUp;
+    public bool Wait => !IsReady;
 
     public WaitStatus(string description, bool isUp, bool isReady)
     {
