@@ -17,7 +17,7 @@ namespace SolralinAdapter.Authentication;
 /// </summary>
 public static class AuthenticationServicesExtensions
 {
-    public static IServiceCollection AddAuthenticationServices(this IServiceCollection services, IConfiguration configuration, IHostEnvironment environment)
+    public static IServiceCollection AddAuthenticationServices(this IServiceCollection services, IConfiguration configuration, IHostEnvironment? environment = null)
     {
         // Options are bound before the development branch so the mock and the real pipeline read
         // the same section.
@@ -25,7 +25,7 @@ public static class AuthenticationServicesExtensions
 
         // In development only the mock is registered; none of the internal services, validators or
         // the cache scheduler exist there.
-        if (environment.IsDevelopment())
+        if (environment?.IsDevelopment() == true)
         {
             services.AddScoped<IAuthenticationService, AuthenticationServiceMock>();
             return services;

@@ -1,5 +1,4 @@
 using SolralinAdapter.TiCommunication.Requests;
-using SolralinAdapter.TiCommunication.Responses;
 
 namespace SolralinAdapter.TiCommunication.Interfaces;
 

@@ -1,4 +1,4 @@
-namespace SolralinAdapter.TiCommunication.Responses;
+namespace SolralinAdapter.TiCommunication.Requests;
 
 public record SolralinCommunicationCloseResponse(string RequestId, string Content);
 

@@ -136,6 +136,14 @@ public record TiConnectorConfiguration
     
     
     
+    /// <summary>
+    /// The connector's address and the context ids the calls are made with.
+    /// </summary>
+    public void Deconstruct(out string serviceUri, out string mandantId, out string clientSystemId, out string workplaceId)
+    {
+        (serviceUri, mandantId, clientSystemId, workplaceId) = (ServiceUri, MandantId, ClientSystemId, WorkplaceId);
+    }
+
     private static X509Certificate2Collection CertificateCollectionFromBytes(byte[] data)
     {
         var collection = new X509Certificate2Collection();

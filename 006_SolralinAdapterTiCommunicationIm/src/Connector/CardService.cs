@@ -62,7 +62,7 @@ namespace SolralinAdapter.TiCommunication.Implementation.Connector
 			{
 				return new GetPinStatusResponse
 				{
-					PinStatus = response.PinStatus
+					PinStatus = (PinStatus)response.PinStatus
 				};
 			}
 			else

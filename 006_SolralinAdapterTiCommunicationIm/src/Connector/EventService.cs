@@ -61,7 +61,7 @@ internal class EventService : IEventService
     public async Task<CardInfo[]> GetSmcBCardInfos()
     {
         var configuration = await _configurationProvider.GetConfiguration();
-        var cards = await GetCardInfosAsync(Solralin.EventService.CardTypeType.SMC_B, configuration); 
+        var cards = await GetCardInfosAsync(Solralin.EventService.CardTypeType.SMCB, configuration); 
         return cards;
     }
 

@@ -144,7 +144,7 @@ internal class TiConnectorCommunicationService : ITiConnectorCommunicationServic
     private async Task<TResponse> ExecuteAsync<TChannel, TResponse>(Func<TChannel, Task<TResponse>> func)
         where TChannel : IClientChannel
     {
-        var channel = await _channelFactory.Create<TChannel>();
+        var channel = await _channelFactory.CreateCommunication<TChannel>();
         return await func(channel).EnsureSoapResponse();
     }
 }

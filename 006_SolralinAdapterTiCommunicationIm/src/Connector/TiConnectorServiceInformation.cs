@@ -6,7 +6,7 @@ using SolralinAdapter.Cache;
 using SolralinAdapter.Core.Extensions;
 using SolralinAdapter.TiCommunication.Implementation.Configuration;
 using SolralinAdapter.TiCommunication.Implementation.Connector.Interfaces;
-using SolralinAdapter.TiCommunication.Implementation.Solralin;
+using SolralinAdapter.TiCommunication.Implementation.SolralinService;
 using SolralinAdapter.TiCommunication.Implementation.Internal;
 using SolralinAdapter.TiCommunication.Responses;
 using Microsoft.Extensions.Logging;

@@ -1,8 +1,9 @@
 using SolralinAdapter.Authentication.Configuration;
 using SolralinAdapter.Core.Exceptions;
 using SolralinAdapter.Core.Requests;
-using SolralinAdapter.TiCommunication.Implementation.Solralin;
+using SolralinAdapter.TiCommunication.Implementation.SolralinService;
 using SolralinAdapter.TiCommunication.Implementation.Internal;
+using SolralinAdapter.TiCommunication.Implementation.Messages.Rest;
 using SolralinAdapter.TiCommunication.Interfaces;
 using Microsoft.Extensions.Options;
 using System.Net;

@@ -5,7 +5,7 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using SolralinAdapter.Authentication.Configuration;
 using SolralinAdapter.Core.Exceptions;
-using SolralinAdapter.TiCommunication.Implementation.Solralin;
+using SolralinAdapter.TiCommunication.Implementation.SolralinService;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Options;
 

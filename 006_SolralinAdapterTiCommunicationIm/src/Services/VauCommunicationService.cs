@@ -1,6 +1,6 @@
 using System.Net.Http.Headers;
 using SolralinAdapter.Authentication.Configuration;
-using SolralinAdapter.TiCommunication.Implementation.Solralin;
+using SolralinAdapter.TiCommunication.Implementation.SolralinService;
 using SolralinAdapter.TiCommunication.Implementation.Internal;
 using SolralinAdapter.TiCommunication.Interfaces;
 using Microsoft.Extensions.Configuration;

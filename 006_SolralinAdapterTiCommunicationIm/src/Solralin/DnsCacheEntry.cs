@@ -1,6 +1,6 @@
 using System.Net;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin;
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService;
 
 /// <summary>
 /// Pairs the resolved addresses with the moment they stop being reusable.

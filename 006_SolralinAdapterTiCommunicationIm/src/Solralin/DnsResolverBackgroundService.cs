@@ -7,7 +7,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin;
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService;
 
 /// <summary>
 /// Background service to run every 50 minutes the Solralin specific DNS resolving method for solralin URLs. 

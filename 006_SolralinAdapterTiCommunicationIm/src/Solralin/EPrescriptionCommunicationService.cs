@@ -1,10 +1,10 @@
 using SolralinAdapter.Authentication.Services.Interfaces;
-using SolralinAdapter.TiCommunication.Implementation.Solralin.Factories;
+using SolralinAdapter.TiCommunication.Implementation.SolralinService.Factories;
 using SolralinAdapter.TiCommunication.Interfaces;
 using SolralinAdapter.TiCommunication.Requests;
 using System.Net.Http;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin;
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService;
 
 /// <summary>
 /// Each operation only picks the HTTP verb and the result type. Building, authenticating and

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using SolralinAdapter.Core.Exceptions;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService
 {
 	/// <summary>
 	/// Sends a request to each resolved address of the target host in turn until one succeeds or a

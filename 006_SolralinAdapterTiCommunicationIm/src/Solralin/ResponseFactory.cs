@@ -1,7 +1,7 @@
 using System;
 using SolralinAdapter.TiCommunication.Requests;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService
 {
 	/// <summary>
 	/// Maps a decrypted reply to the output type the caller asked for.

@@ -7,7 +7,7 @@ using Hl7.Fhir.Model;
 using Microsoft.Extensions.Configuration;
 using Hl7.Fhir.Serialization;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService
 {
     internal class ResponseValidation : IResponseValidation
     {

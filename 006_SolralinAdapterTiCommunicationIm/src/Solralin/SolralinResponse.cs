@@ -1,4 +1,4 @@
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin;
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService;
 
 public record SolralinResponse
 {

@@ -10,8 +10,8 @@ namespace SolralinAdapter.TiCommunication.Implementation.Connector.Mapping;
 internal class ReadCardCertificateMapper : IMapper<global::SolralinAdapter.TiCommunication.Requests.ReadCardCertificateRequest, global::Solralin.CertificateService.ReadCardCertificateRequest>, IMapper<global::Solralin.CertificateService.ReadCardCertificateResponse, global::SolralinAdapter.TiCommunication.Responses.ReadCardCertificateResponse>
 {
 	/// <summary>
-	/// Builds a connector request for exactly one certificate reference; a reference outside the
-	/// four CH_AUT/CH_ENC variants throws NotImplementedException instead of sending a request.
+	/// Builds a connector request for exactly one certificate reference; the card's
+	/// authentication (AUT, CH_AUT*) or encryption (CH_ENC*) certificate; an undefined reference throws NotImplementedException.
 	/// </summary>
 	public global::Solralin.CertificateService.ReadCardCertificateRequest Map(global::SolralinAdapter.TiCommunication.Requests.ReadCardCertificateRequest source, Context context)
 	{
@@ -23,10 +23,8 @@ internal class ReadCardCertificateMapper : IMapper<global::SolralinAdapter.TiCom
 				CertRefList = [
 				source.Reference switch
 				{
-					CertificateReference.CH_AUT => ReadCardCertificateCertRef.C_CH_AUT,
-					CertificateReference.CH_AUT_ALT => ReadCardCertificateCertRef.C_CH_AUT_ALT,
-					CertificateReference.CH_ENC => ReadCardCertificateCertRef.C_CH_ENC,
-					CertificateReference.CH_ENC_ALT => ReadCardCertificateCertRef.C_CH_ENC_ALT,
+					CertificateReference.AUT or CertificateReference.C_AUT_CMS_2048 or CertificateReference.CH_AUT or CertificateReference.CH_AUT_ALT => ReadCardCertificateCertRef.CAUT,
+					CertificateReference.CH_ENC or CertificateReference.CH_ENC_ALT => ReadCardCertificateCertRef.CENC,
 					_ => throw new NotImplementedException()
 				}
 				],

@@ -23,10 +23,8 @@ namespace SolralinAdapter.TiCommunication.Implementation.Connector.Mapping
 					CertRefList = [
 					source.Reference switch
 					{
-						CertificateReference.CH_AUT => ReadCardCertificateCertRef.C_CH_AUT,
-						CertificateReference.CH_AUT_ALT => ReadCardCertificateCertRef.C_CH_AUT_ALT,
-						CertificateReference.CH_ENC => ReadCardCertificateCertRef.C_CH_ENC,
-						CertificateReference.CH_ENC_ALT => ReadCardCertificateCertRef.C_CH_ENC_ALT,
+						CertificateReference.AUT or CertificateReference.C_AUT_CMS_2048 or CertificateReference.CH_AUT or CertificateReference.CH_AUT_ALT => ReadCardCertificateCertRef.CAUT,
+						CertificateReference.CH_ENC or CertificateReference.CH_ENC_ALT => ReadCardCertificateCertRef.CENC,
 						_ => throw new NotImplementedException()
 					}
 				],

@@ -7,7 +7,7 @@ using SolralinAdapter.TiCommunication.Implementation.TrustedExecutionEnvironment
 using SolralinAdapter.TiCommunication.Requests;
 using Microsoft.Extensions.Configuration;
 
-namespace SolralinAdapter.TiCommunication.Implementation.Solralin.Factories
+namespace SolralinAdapter.TiCommunication.Implementation.SolralinService.Factories
 {
 	/// <summary>
 	/// Builds the plain HTTP request text that is sent to the e-prescription service inside the

@@ -1,0 +1,64 @@
+using System.Net;
+using System.Net.Sockets;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using SolralinAdapter.Authentication;
+using SolralinAdapter.TiCommunication.Implementation;
+
+/// <summary>
+/// The TI services stand-in on a free port with fresh cards, and the adapter pointed at it.
+/// </summary>
+public sealed class StandIn : IDisposable
+{
+    public readonly string DataDir = Directory.CreateTempSubdirectory("tiservices").FullName;
+    private readonly WebApplication _app;
+    private readonly int _port;
+
+    public StandIn() : this([]) { }
+
+    public static StandIn With(params string[] settings) => new(settings);
+
+    private StandIn(string[] settings)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        _port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        _app = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={_port}", .. settings]);
+        _app.StartAsync().GetAwaiter().GetResult();
+    }
+
+    public T Get<T>(params (string Key, string Value)[] settings) where T : notnull
+    {
+        var values = new Dictionary<string, string?>
+        {
+            ["Application:TiConnector:ServiceUri"] = $"http://127.0.0.1:{_port}/connector/connector.sds",
+            ["Application:TiConnector:MandantId"] = "m1", ["Application:TiConnector:ClientSystemId"] = "cs1", ["Application:TiConnector:WorkplaceId"] = "ws1",
+            ["Application:TiConnector:SendTimeoutSeconds"] = "60", ["Application:TiConnector:MaxReceivedMessageSize"] = "10485760",
+            ["Application:IdentityProvider:Authority"] = $"http://127.0.0.1:{_port}/idp", ["Application:IdentityProvider:ClientId"] = "client1",
+            ["Application:IdentityProvider:RedirectUri"] = "http://127.0.0.1/redirect", ["Application:IdentityProvider:Scope"] = "openid e-rezept"
+        };
+        foreach (var (service, version) in new[] { ("EventService", "7.2"), ("CardService", "8.1"), ("CertificateService", "6.0"), ("SignatureService", "7.5"), ("AuthSignatureService", "7.4"), ("EncryptionService", "6.1") })
+        {
+            values[$"Application:TiConnector:SoapServices:{service}:Version"] = version;
+        }
+
+        foreach (var (key, value) in settings)
+        {
+            values[key] = value;
+        }
+
+        var configuration = new ConfigurationBuilder().AddInMemoryCollection(values).Build();
+        var services = new ServiceCollection().AddLogging().AddSingleton<IConfiguration>(configuration);
+        services.AddTiCommunicationServices(configuration);
+        services.AddAuthenticationServices(configuration);
+        return services.BuildServiceProvider().CreateScope().ServiceProvider.GetRequiredService<T>();
+    }
+
+    public void Dispose()
+    {
+        _app.StopAsync().GetAwaiter().GetResult();
+        Directory.Delete(DataDir, true);
+    }
+}
