@@ -29,7 +29,9 @@ public sealed class StandIn : IDisposable
         _app.StartAsync().GetAwaiter().GetResult();
     }
 
-    public T Get<T>(params (string Key, string Value)[] settings) where T : notnull
+    public T Get<T>(params (string Key, string Value)[] settings) where T : notnull => Get<T>(null, settings);
+
+    public T Get<T>(Action<IServiceCollection>? configure, params (string Key, string Value)[] settings) where T : notnull
     {
         var values = new Dictionary<string, string?>
         {
@@ -37,7 +39,8 @@ public sealed class StandIn : IDisposable
             ["Application:TiConnector:MandantId"] = "m1", ["Application:TiConnector:ClientSystemId"] = "cs1", ["Application:TiConnector:WorkplaceId"] = "ws1",
             ["Application:TiConnector:SendTimeoutSeconds"] = "60", ["Application:TiConnector:MaxReceivedMessageSize"] = "10485760",
             ["Application:IdentityProvider:Authority"] = $"http://127.0.0.1:{_port}/idp", ["Application:IdentityProvider:ClientId"] = "client1",
-            ["Application:IdentityProvider:RedirectUri"] = "http://127.0.0.1/redirect", ["Application:IdentityProvider:Scope"] = "openid e-rezept"
+            ["Application:IdentityProvider:RedirectUri"] = "http://127.0.0.1/redirect", ["Application:IdentityProvider:Scope"] = "openid e-rezept",
+            ["Application:IdentityProvider:Agent:Program"] = "Milaro", ["Application:IdentityProvider:Agent:Version"] = "1.0"
         };
         foreach (var (service, version) in new[] { ("EventService", "7.2"), ("CardService", "8.1"), ("CertificateService", "6.0"), ("SignatureService", "7.5"), ("AuthSignatureService", "7.4"), ("EncryptionService", "6.1") })
         {
@@ -53,6 +56,7 @@ public sealed class StandIn : IDisposable
         var services = new ServiceCollection().AddLogging().AddSingleton<IConfiguration>(configuration);
         services.AddTiCommunicationServices(configuration);
         services.AddAuthenticationServices(configuration);
+        configure?.Invoke(services);
         return services.BuildServiceProvider().CreateScope().ServiceProvider.GetRequiredService<T>();
     }
 
