@@ -1,6 +1,7 @@
-// Stand-in data of the TI services: a CA, the cards in the connector's card terminals and the identity
-// provider's keys, kept in the folder the setting TiServices:DataDir names and generated there when it
-// holds none. A card is a folder cards/<card handle>/ with card.txt ("type=SMC-B" or "type=HBA",
+// Stand-in data of the TI services: a CA, the cards in the connector's card terminals, the identity
+// provider's keys and the e-prescription service's VAU key (vau.pfx), kept in the folder the setting
+// TiServices:DataDir names and generated there when it holds none. A card is a folder
+// cards/<card handle>/ with card.txt ("type=SMC-B" or "type=HBA",
 // "pin=VERIFIED|TRANSPORT_PIN|EMPTY_PIN|BLOCKED|VERIFIABLE") and its keys as <ref>.<RSA|ECC>.pfx
 // (C.AUT, C.ENC, C.SIG, C.QES; no password). Roles and Telematik-ID sit in the certificates'
 // admission extension (1.3.36.8.3.3). Cards are read anew on every request.

@@ -1,8 +1,9 @@
-// Stand-in for the TI services the adapter talks to (see Connector, IdentityProvider), served by one
-// small HTTP server on 127.0.0.1. Settings (command line --TiServices:X=..., or TiServices__X):
-// DataDir (cards and keys, default "tiservices-data"), Port (default 8090), ProductVersion (the
-// connector's firmware version, default 5.1.0), IdpRole (role OID of the identity provider's
-// certificate, default 1.2.276.0.76.4.260), TokenLifetimeSeconds (default 300).
+// Stand-in for the TI services the adapter talks to (see Connector, IdentityProvider,
+// EPrescriptionService), served by one small HTTP server on 127.0.0.1. Settings (command line
+// --TiServices:X=..., or TiServices__X): DataDir (cards and keys, default "tiservices-data"), Port
+// (default 8090), ProductVersion (the connector's firmware version, default 5.1.0), IdpRole (role
+// OID of the identity provider's certificate, default 1.2.276.0.76.4.260), TokenLifetimeSeconds
+// (default 300).
 using System.Xml.Serialization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;

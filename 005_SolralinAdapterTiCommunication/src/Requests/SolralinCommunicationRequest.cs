@@ -128,9 +128,9 @@ namespace SolralinAdapter.TiCommunication.Requests
     public record SolralinCommunicationAcceptRequest : SolralinCommunicationRequest
     {
         /// <summary>
-        /// Query is always null here. The task is named by taskId and accessCode instead.
+        /// The task is named by taskId and accessCode, in the query as in the other task requests.
         /// </summary>
-        public SolralinCommunicationAcceptRequest(string taskId, string accessCode) : base(Query: null)
+        public SolralinCommunicationAcceptRequest(string taskId, string accessCode) : base($"{SolralinAdapter.Core.TiClient.SolralinPaths.Task}/{taskId}/$accept?ac={accessCode}")
         {
             this.taskId = taskId;
             this.accessCode = accessCode;
@@ -163,7 +163,7 @@ namespace SolralinAdapter.TiCommunication.Requests
         }
 
         /// <summary>
-        /// Query is left out because it is always null for this type.
+        /// Query is left out: it follows from taskId and accessCode.
         /// </summary>
         public void Deconstruct(out string taskId, out string accessCode)
         {

@@ -1,0 +1,52 @@
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using SolralinAdapter.Authentication;
+using SolralinAdapter.EPrescription.Services;
+using SolralinAdapter.EPrescription.Workflows;
+using SolralinAdapter.EPrescription.Workflows.Abort;
+using SolralinAdapter.EPrescription.Workflows.Accept;
+using SolralinAdapter.EPrescription.Workflows.ChargeItem.Add;
+using SolralinAdapter.EPrescription.Workflows.ChargeItem.Edit;
+using SolralinAdapter.EPrescription.Workflows.ChargeItem.Get;
+using SolralinAdapter.EPrescription.Workflows.Close;
+using SolralinAdapter.EPrescription.Workflows.Decrypt;
+using SolralinAdapter.EPrescription.Workflows.Dispense;
+using SolralinAdapter.EPrescription.Workflows.FetchTokens;
+using SolralinAdapter.EPrescription.Workflows.GetReceipt;
+using SolralinAdapter.EPrescription.Workflows.Reject;
+using SolralinAdapter.EPrescription.Workflows.SignNonQes;
+using SolralinAdapter.EPrescription.Workflows.SignQes;
+using SolralinAdapter.TiCommunication.Implementation;
+
+namespace SolralinAdapter.EPrescription.Extensions;
+
+public static class EPrescriptionServicesExtensions
+{
+    /// <summary>
+    /// Registers the e-prescription workflows, the workflow factory and the messages service with
+    /// the connector adapter and the identity-provider login they run on (in development the
+    /// login's mock).
+    /// </summary>
+    public static IServiceCollection AddEPrescriptionServices(this IServiceCollection services, IConfiguration configuration, IHostEnvironment environment)
+    {
+        services.AddTiCommunicationServices(configuration);
+        services.AddAuthenticationServices(configuration, environment);
+        services.AddSingleton<IWorkflowFactory, WorkflowFactory>();
+        services.AddTransient<IMessagesService, MessagesService>();
+        return services
+            .AddAbortWorkflow()
+            .AddAcceptWorkflow()
+            .AddChargeItemAddWorkflow()
+            .AddChargeItemEditWorkflow()
+            .AddChargeItemGetWorkflow()
+            .AddCloseWorkflow()
+            .AddDecryptWorkflow()
+            .AddDispenseWorkflow()
+            .AddFetchTokensWorkflow()
+            .AddGetReceiptWorkflow()
+            .AddRejectWorkflow()
+            .AddSignNonQesWorkflow()
+            .AddSignQesWorkflow();
+    }
+}
