@@ -80,7 +80,7 @@ public class TiPlugin : IDhPlugin
     /// </summary>
     private IConfigurationRoot SetupConfiguration(string configuration)
     {
-        var pluginAssemblyPath = AssemblyExtensions.GetAssemblyPath();
+        var pluginAssemblyPath = Common.AssemblyExtensions.GetAssemblyPath();
 
         var configurationBuilder = new ConfigurationBuilder()
             .SetBasePath(Path.Combine(pluginAssemblyPath, "Configuration"))

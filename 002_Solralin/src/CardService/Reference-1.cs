@@ -62,7 +62,8 @@ namespace Solralin.CardService {
         public Solralin.CardService.GetPinStatusResponse GetPinStatusResponse;
     }
 
-    // Operations the adapter does not call: their messages carry no parts here.
+    // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
+    // calls get theirs in Reference-2.cs).
     [MessageContract(IsWrapped=false)] public partial class VerifyPinRequest { }
     [MessageContract(IsWrapped=false)] public partial class VerifyPinResponse { }
     [MessageContract(IsWrapped=false)] public partial class ChangePinRequest { }

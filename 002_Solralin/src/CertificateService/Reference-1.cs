@@ -134,7 +134,8 @@ namespace Solralin.CertificateService {
         public Solralin.CertificateService.ReadCardCertificateResponse ReadCardCertificateResponse;
     }
 
-    // Operations the adapter does not call: their messages carry no parts here.
+    // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
+    // calls get theirs in Reference-2.cs).
     [MessageContract(IsWrapped=false)] public partial class CheckCertificateExpirationRequest { }
     [MessageContract(IsWrapped=false)] public partial class CheckCertificateExpirationResponse1 { }
 

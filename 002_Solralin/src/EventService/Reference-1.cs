@@ -76,7 +76,8 @@ namespace Solralin.EventService {
         public Solralin.EventService.GetCardsResponse GetCardsResponse;
     }
 
-    // Operations the adapter does not call: their messages carry no parts here.
+    // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
+    // calls get theirs in Reference-2.cs).
     [MessageContract(IsWrapped=false)] public partial class SubscribeRequest { }
     [MessageContract(IsWrapped=false)] public partial class SubscribeResponse1 { }
     [MessageContract(IsWrapped=false)] public partial class UnsubscribeRequest { }

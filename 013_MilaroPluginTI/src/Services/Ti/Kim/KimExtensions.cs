@@ -11,6 +11,10 @@ public static class KimExtensions
     public static PluginRoutesListBuilder RegisterKimRoutes(this PluginRoutesListBuilder builder, ITiService tiService)
     {
         IKimService kimService = tiService.KimService;
+        if (kimService is null)
+        {
+            return builder;
+        }
 
         // The async call runs on a thread-pool thread and is blocked on synchronously. Exceptions
         // from SetConfigurationAsync surface to the route caller.

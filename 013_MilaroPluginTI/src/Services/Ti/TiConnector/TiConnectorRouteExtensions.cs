@@ -401,7 +401,7 @@ public static class TiConnectorRouteExtensions
         ISignService signService, IPublishCommandInvoker publishCommandInvoker,
         IRabbitMqBindingProvider rabbitMqBindingProvider)
     {
-        var rabbitMqBinding = rabbitMqBindingProvider.BindingBilling;
+        IRabbitMqBinding rabbitMqBinding = rabbitMqBindingProvider.BindingBilling;
         return builder
             .AddRoute<SignRequest>(Sign,
                 dto =>

@@ -8,27 +8,21 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiConnector
     public enum TiStatusEnumDto
     {
         /// <summary>
-        /// Card connector terminal is available and ready to operate.
+        /// The TI VPN is connected and the SMC-B PIN is verified: ready to operate.
         /// </summary>
-        [EnumMember(Value = "available")]
-        Available,
+        [EnumMember(Value = "healthy")]
+        Healthy,
 
         /// <summary>
-        /// Card connector terminal is not available.
+        /// The TI VPN is connected, but the SMC-B is missing or its PIN is not verified.
         /// </summary>
-        [EnumMember(Value = "notAvailable")]
-        NotAvailable,
+        [EnumMember(Value = "degraded")]
+        Degraded,
 
         /// <summary>
-        /// Card connector terminal is in the diagnostic mode. A technician must turn off the maintenance mode.
+        /// The TI VPN is not connected.
         /// </summary>
-        [EnumMember(Value = "maintenance")]
-        Maintenance,
-
-        /// <summary>
-        /// Error has occurred in communication with card connector terminal.
-        /// </summary>
-        [EnumMember(Value = "error")]
-        Error,
+        [EnumMember(Value = "unhealthy")]
+        Unhealthy,
     }
 }

@@ -7,10 +7,11 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiDevicesInformation;
 public enum PinStatusEnumDto
 {
     /// <summary>
-    /// VerifiableOnly is 0, so a PinStatus that was set but never filled in reads as
-    /// VerifiableOnly.
+    /// Verified is 0, so a PinStatus that was set but never filled in reads as Verified.
     /// </summary>
-    VerifiableOnly = 0,
-    ModifiableAndVerifiable = 1,
-    BlockedOrNotInitialized = 2,
+    Verified = 0,
+    TransportPin = 1,
+    EmptyPin = 2,
+    Blocked = 3,
+    Verifiable = 4,
 }

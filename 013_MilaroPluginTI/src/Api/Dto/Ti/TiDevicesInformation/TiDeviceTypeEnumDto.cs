@@ -10,5 +10,6 @@ public enum TiDeviceTypeEnumDto
     /// Unnumbered members, so reordering them changes their numeric values.
     /// </summary>
     CardTerminal,
-    ConnectorTerminal,
+    Connector,
+    Unknown,
 }

@@ -103,8 +103,8 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.ErxCommunication
 
         private static IServiceCollection AddErxOptions(this IServiceCollection services, IConfiguration configuration)
         {
-            _ = services.AddOptions<OidcClientConfiguration>().Bind(configuration.GetSection("TiConnectorConfiguration:IdentityProvider"));
-            _ = services.AddOptions<TiConnectorOptions>().Bind(configuration.GetSection("TiConnectorConfiguration:TiConnector"));
+            _ = services.AddOptions<OidcClientConfiguration>().Bind(configuration.GetSection("Application:IdentityProvider"));
+            _ = services.AddOptions<TiConnectorOptions>().Bind(configuration.GetSection("Application:TiConnector"));
 
             return services;
         }

@@ -90,7 +90,7 @@ public class KimConfigurationBackgroundService : BackgroundService
     {
         _logger.LogTrace("Retrieving KIM configuration");
 
-        var url = $"{_dhcConfig.G3BackendLogConfig.G3BackendLogApiUrl.GetBaseUri()}/api/ti/kim-config";
+        var url = $"{TiHelper.GetBaseUri(_dhcConfig.G3BackendLogConfig.G3BackendLogApiUrl)}/api/ti/kim-config";
 
         // The token is read on every attempt so that a token refreshed between retries is used.
         // This changes the shared HttpClient's default headers.

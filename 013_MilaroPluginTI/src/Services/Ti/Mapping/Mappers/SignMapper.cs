@@ -26,7 +26,7 @@ namespace Milaro.Plugin.TI.Services.Ti.Mapping.Mappers
         public SignResponse ToSignResponse(IEnumerable<SignQesResponseDto> signQesResponses)
         {
             var responsePayloads = signQesResponses
-                .SelectMany(qesResponse => qesResponse.Payloads.Select(payload => payload switch
+                .SelectMany(qesResponse => qesResponse.Payloads.Select<SignDocumentResponsePayloadDto, SignResponsePayload>(payload => payload switch
                 {
                     SignDocumentSuccessPayloadDto p => new SignResponseSuccessPayload
                     {                        
@@ -67,7 +67,7 @@ namespace Milaro.Plugin.TI.Services.Ti.Mapping.Mappers
         public SignResponse ToSignResponse(IEnumerable<SignNonQesResponseDto> signNonQesResponses)
         {
             var responsePayloads = signNonQesResponses
-                .SelectMany(nonQesResponse => nonQesResponse.Payloads.Select(payload => payload switch
+                .SelectMany(nonQesResponse => nonQesResponse.Payloads.Select<SignNonQesDocumentResponsePayloadDto, SignResponsePayload>(payload => payload switch
                 {
                     SignNonQesDocumentSuccessPayloadDto p => new SignResponseSuccessPayload
                     {

@@ -10,7 +10,7 @@ public class TelematikMapper : ITelematikMapper
     public TelematikConfigurationRequest ToTelematikConfigurationRequest(TelematikConfigurationDto input, string fileName)
     {        
         // Falls back to "Konnektor" when no workplace id is given. The workstation dictionary
-        // throws if two entries share the same WorkstationNameTelrovan.
+        // throws if two entries share the same WorkstationNameStella.
         return new TelematikConfigurationRequest(
             input.Url,
             true,
@@ -19,7 +19,7 @@ public class TelematikMapper : ITelematikMapper
             input.ClientSystemId,
             fileName,
             input.Password,
-            input.TiWorkstations.ToDictionary(ws => ws.WorkstationNameTelrovan, ws => ws.WorkstationNameConnector)
+            input.TiWorkstations.ToDictionary(ws => ws.WorkstationNameStella, ws => ws.WorkstationNameConnector)
         );
     }
 

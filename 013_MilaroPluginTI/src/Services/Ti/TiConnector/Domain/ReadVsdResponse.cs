@@ -1,4 +1,4 @@
-using TiConnector.Communication.Vsds.VSDService;
+using Solralin.VSDService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Domain;
 

@@ -1,3 +1,4 @@
+using Milaro.Plugin.TI.Services.Ti.TiConnector.WSConnector.Model;
 using System.Threading.Tasks;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;

@@ -47,7 +47,7 @@ public static class TiCommunicationExtensions
             .AddTransient<ITiConnectorChannelFactory<global::Solralin.EventService.EventServicePortTypeChannel>, TiConnectorChannelFactory<global::Solralin.EventService.EventServicePortTypeChannel>>()
             .AddTransient<ITiConnectorChannelFactory<global::Solralin.CardService.CardServicePortTypeChannel>, TiConnectorChannelFactory<global::Solralin.CardService.CardServicePortTypeChannel>>()
             .AddTransient<ITiConnectorChannelFactory<global::Solralin.CertificateService.CertificateServicePortTypeChannel>, TiConnectorChannelFactory<global::Solralin.CertificateService.CertificateServicePortTypeChannel>>()
-            .AddTransient<ITiConnectorChannelFactory<global::TiConnector.Communication.Vsds.VSDService.VSDServicePortTypeChannel>, TiConnectorChannelFactory<global::TiConnector.Communication.Vsds.VSDService.VSDServicePortTypeChannel>>()
+            .AddTransient<ITiConnectorChannelFactory<global::Solralin.VSDService.VSDServicePortTypeChannel>, TiConnectorChannelFactory<global::Solralin.VSDService.VSDServicePortTypeChannel>>()
             .AddTransient<ITiConnectorInformationService, TiConnectorInformationService>()
             .AddTransient<ITiContextProvider, TiContextProvider>()
             .AddTransient<IEventService, EventService>()

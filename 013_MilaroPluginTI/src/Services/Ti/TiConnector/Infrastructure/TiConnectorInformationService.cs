@@ -1,3 +1,4 @@
+using Milaro.Plugin.TI.Services.Ti.TiConnector.WSConnector.Model;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -31,7 +32,7 @@ internal class TiConnectorInformationService : ITiConnectorInformationService
         var connectorServices = await _serviceDirectoryHttpClient.GetConnectorServices();
         var vendorName = connectorServices.ProductInformation.ProductMiscellaneous.ProductVendorName;
         var version = connectorServices.ProductInformation.ProductIdentification.ProductVersion.Item as
-            global::Solralin.EventService.ProductVersionLocal;
+            global::Solralin.ProductVersionLocal;
 
         return new ProductInformationResponse(vendorName, version?.FWVersion ?? "no version provided");
     }

@@ -1,4 +1,4 @@
-using TiConnector.Communication.Vsds.VSDService;
+using Solralin.VSDService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
 
@@ -10,10 +10,10 @@ public interface IVsdService
     Task<ReadVSDResponse> ReadVsdAsync(string workstationIdConnector);
 
     /// <summary>
-    /// Returns the verification-proof fields as a tuple in fixed order: insurance group, Pn,
-    /// timestamp.
+    /// Returns the verification-proof fields as a tuple in fixed order: proof, insurance number,
+    /// hash check value.
     /// </summary>
-    Task<(string InsuranceGroup, string Pn, string Timestamp)> GetVerificationProofDataForEpaAsync(string workstationIdConnector);
+    Task<(string VerificationProof, string InsuranceNumber, string HashCheckValue)> GetVerificationProofDataForEpaAsync(string workstationIdConnector);
 
-    Task<(string InsuranceGroup, string Pn, string Timestamp)> GetVerificationProofDataForErxAsync(string workstationIdConnector);
+    Task<(string VerificationProof, string InsuranceNumber, string HashCheckValue)> GetVerificationProofDataForErxAsync(string workstationIdConnector);
 }

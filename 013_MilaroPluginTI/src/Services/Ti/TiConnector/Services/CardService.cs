@@ -5,6 +5,7 @@ using Milaro.Plugin.TI.Services.Ti.TiConnector.Mappers;
 using Microsoft.Extensions.Logging;
 using Solralin.CardService;
 using ContextType = Solralin.EventService.ContextType;
+using PinStatusEnum = Milaro.Plugin.TI.Services.Ti.TiConnector.Domain.PinStatusEnum;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services;
 
@@ -108,7 +109,7 @@ public class CardService : ICardService
 
         // Success needs both the call status and the PIN result to be OK; a rejected or cancelled
         // entry returns false instead of throwing.
-        return result.VerifyPinResponse1.Status.Result == ResultEnum.OK
+        return result.VerifyPinResponse1.Status.Result == Result.OK
                && result.VerifyPinResponse1.PinResult == PinResultEnum.OK;
     }
 

@@ -161,7 +161,7 @@ public class EventHandlerService : IEventHandlerService
 
             var (vsd, kvk, pz)       = await _vsdService.GetVerificationProofDataForEpaAsync(wsIdConnector);
 
-            var entitlementResult    = await _epaService.SetEntitlementAsync(new SetEntitlementRequest(WorkstationId: Guid.Parse(wsIdStella), InsuranceId: kvk, Vsd: vsd, Pz: pz));
+            var entitlementResult    = await _epaService.SetEntitlementAsync(new SetEntitlementRequest(WorkstationId: Guid.Parse(wsIdStella), InsuranceId: kvk, Evidence: vsd, Hcv: pz));
             
             _logger.LogDebug($"Got entitlement: {entitlementResult.InsuranceId} {entitlementResult.ValidTo} {entitlementResult.WorkstationId}");
             var rabbitMqBindings     = _rabbitMqBindingProvider.BindingEpa;

@@ -76,12 +76,12 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             return;
         }
 
-        public Task<string> GetWorkstationIdConnectorAsync(string workstationIdTelrovan)
+        public Task<string> GetWorkstationIdConnectorAsync(string workstationIdStella)
         {
             throw new NotSupportedException();
         }
 
-        public Task<string> GetWorkstationIdTelrovanAsync(string workstationNameConnector)
+        public Task<string> GetWorkstationIdStellaAsync(string workstationNameConnector)
         {
             throw new NotSupportedException();
         }

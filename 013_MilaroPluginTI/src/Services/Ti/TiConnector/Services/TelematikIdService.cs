@@ -99,8 +99,8 @@ public class TelematikIdService(
     {
         try
         {
-			var certificates = await _certificateService.GetCertificatesAsync(smcbCardHandle, CertificateReference.AutAllgemein);
-			var cautCertificateData = certificates.FirstOrDefault(c => c.CertRef == CertificateReference.AutAllgemein && c.Certificate != null);
+			var certificates = await _certificateService.GetCertificatesAsync(smcbCardHandle, [CertificateReference.CAut]);
+			var cautCertificateData = certificates.FirstOrDefault(c => c.CertRef == CertificateReference.CAut && c.Certificate != null);
 			if (cautCertificateData == null)
 			{
 				string reason = "Did not find CAUT certificate on SMC-B card.";

@@ -8,7 +8,7 @@ using Milaro.Plugin.TI.Services.Ti.TiConnector.RabbitMq;
 using Milaro.PluginBase;
 using Milaro.PluginBase.Routing;
 using Microsoft.Extensions.Logging;
-using TiConnector.Communication.Vsds;
+using Solralin.VSDService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services;
 
@@ -306,7 +306,7 @@ public class TiConnectorService : ITiConnectorService
                 bindingTi = readVsdDto.RabbitMqBinding;
             }
 
-            await _publishCommandInvoker.InvokeAsync<ReadVsdResponse>(bindingTi, readVsdResponse, "ReadVsdResponse");
+            await _publishCommandInvoker.InvokeAsync(bindingTi, readVsdResponse, "ReadVsdResponse");
         }
 
         catch (Exception e)

@@ -61,7 +61,7 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             {
                 try
                 {
-                    await _connectorService.GetAndSendTiStatusInternalAsync(workstation.WorkstationNameConnector, workstation.WorkstationIdTelrovan);
+                    await _connectorService.GetAndSendTiStatusInternalAsync(workstation.WorkstationNameConnector, workstation.WorkstationIdStella);
                 }
                 catch (Exception ex)
                 {

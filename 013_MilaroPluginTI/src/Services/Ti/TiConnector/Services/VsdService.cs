@@ -12,7 +12,7 @@ using Milaro.Plugin.TI.Services.Ti.TiConnector.Interfaces;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Logging;
-using TiConnector.Communication.Vsds.VSDService;
+using Solralin.VSDService;
 
 namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
 {

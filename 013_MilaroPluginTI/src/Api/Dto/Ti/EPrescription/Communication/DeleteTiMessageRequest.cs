@@ -22,4 +22,4 @@ public record DeleteTiMessageResponse(
     Guid WorkstationId,
     string RequestId,
     bool Result,
-    Common.ErrorData? Error);
+    Common.ErrorData? Error = null);

@@ -24,4 +24,4 @@ public record TiMessageResponse(
     string RequestId,
     string? DeviceId,
     string? FhirXml,
-    Common.ErrorData? Error);
+    Common.ErrorData? Error = null);

@@ -10,5 +10,5 @@ public record AcceptErxOrderResponse
         string DeviceId,
         string PrescriptionId,
         string PrescriptionData,
-        ErrorData? Error
+        ErrorData? Error = null
     );

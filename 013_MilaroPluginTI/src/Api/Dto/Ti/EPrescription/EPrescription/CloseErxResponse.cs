@@ -5,4 +5,4 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.EPrescription.EPrescription;
 /// <summary>
 /// Result fields and Error share one record; this type does not make them exclusive.
 /// </summary>
-public record CloseErxResponse(Guid WorkstationId, string PrescriptionId, string ReceiptData, ErrorData Error);
+public record CloseErxResponse(Guid WorkstationId, string PrescriptionId, string ReceiptData, ErrorData Error = null);

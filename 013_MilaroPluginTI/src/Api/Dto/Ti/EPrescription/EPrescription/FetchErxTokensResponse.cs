@@ -5,4 +5,4 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.EPrescription.EPrescription;
 /// <summary>
 /// Tokens come back as a single string, not a collection.
 /// </summary>
-public record FetchErxTokensResponse(Guid WorkstationId, string TokensData, ErrorData Error);
+public record FetchErxTokensResponse(Guid WorkstationId, string TokensData, ErrorData Error = null);
