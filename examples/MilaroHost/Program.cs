@@ -14,15 +14,17 @@ using Newtonsoft.Json.Converters;
 
 var positional = new List<string>();
 string configFile = null, device = Environment.MachineName;
+var wait = 0;
 for (var i = 0; i < args.Length; i++)
 {
     if (args[i] == "--config" && i + 1 < args.Length) configFile = args[++i];
     else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
+    else if (args[i] == "--wait" && i + 1 < args.Length) wait = int.Parse(args[++i]);
     else positional.Add(args[i]);
 }
 if (positional.Count == 0 || positional[0] == "update" && positional.Count != 4)
 {
-    Console.Error.WriteLine("usage: MilaroHost <plugin.dll> [<route key> [<request.json> | '<json>']] [--config <config.json>] [--device <id>]");
+    Console.Error.WriteLine("usage: MilaroHost <plugin.dll> [<route key> [<request.json> | '<json>']] [--config <config.json>] [--device <id>] [--wait <seconds>]");
     Console.Error.WriteLine("       MilaroHost update <StellaBasePath> <version> <package>");
     return 1;
 }
@@ -104,6 +106,8 @@ catch (Exception e)
 }
 finally
 {
+    // --wait keeps the plug-in's background services running (events, publishing) before the host stops.
+    await Task.Delay(TimeSpan.FromSeconds(wait));
     await hostedServices.StopAsync();
 }
 

@@ -69,7 +69,7 @@ public class CardStore(string dir)
         File.WriteAllBytes(Path.Combine(dir, "ca.pfx"), ca.Export(X509ContentType.Pfx));
 
         const string pharmacy = "1.2.276.0.76.4.54", pharmacist = "1.2.276.0.76.4.32";
-        WriteCard("SMC-B-1", "SMC-B", "VERIFIED", "CN=Apotheke am Markt", pharmacy, "3-SMC-B-Testkarte-883110000116873", ["C.AUT.ECC", "C.AUT.RSA", "C.ENC.RSA", "C.SIG.ECC"]);
+        WriteCard("SMC-B-1", "SMC-B", "VERIFIED", "CN=Apotheke am Markt, O=3-SMC-B-Testkarte-883110000116873", pharmacy, "3-SMC-B-Testkarte-883110000116873", ["C.AUT.ECC", "C.AUT.RSA", "C.ENC.RSA", "C.SIG.ECC"]);
         WriteCard("HBA-1", "HBA", "VERIFIED", "CN=Erika Mustermann", pharmacist, "3-HBA-Testkarte-883110000116874", ["C.AUT.RSA", "C.ENC.RSA", "C.QES.RSA"]);
         Issue(ca, "idp/sig.pfx", "CN=IDP Sig 1", ECDsa.Create(ECCurve.NamedCurves.nistP256), idpRole, null);
         Issue(ca, "idp/enc.pfx", "CN=IDP Enc 1", ECDsa.Create(ECCurve.NamedCurves.brainpoolP256r1), idpRole, null);

@@ -29,7 +29,7 @@ public class ConnectorFault(string code, string text) : Exception(text)
     public string Code { get; } = code;
 }
 
-public class Connector(CardStore store, string baseUrl, string productVersion)
+public partial class Connector(CardStore store, string baseUrl, string productVersion)
 {
     private const string Soap = "http://schemas.xmlsoap.org/soap/envelope/";
     private static readonly ConcurrentDictionary<(Type, string, string), XmlSerializer> Serializers = new();
@@ -46,10 +46,10 @@ public class Connector(CardStore store, string baseUrl, string productVersion)
             ProductIdentification = new ProductIdentification { ProductVersion = new ProductVersion { Item = new ProductVersionLocal { HWVersion = "1.0.0", FWVersion = productVersion } } },
             ProductMiscellaneous = new ProductMiscellaneous { ProductVendorName = "TiServices", ProductName = "Connector stand-in" }
         },
-        ServiceInformation = Services.Select(s => new ServiceType
+        ServiceInformation = Services.Concat(PluginServiceVersions).Select(s => new ServiceType
         {
             Name = s.Name,
-            Versions = [new VersionType { Version = s.Version, Endpoint = new EndpointType { Location = $"{baseUrl}/connector/{s.Name}" } }]
+            Versions = [new VersionType { Version = s.Version, Endpoint = new EndpointType { Location = $"{baseUrl}/connector/{s.Name}" }, EndpointTLS = TlsEndpoint(s.Name) }]
         }).ToArray()
     };
 
@@ -136,6 +136,7 @@ public class Connector(CardStore store, string baseUrl, string productVersion)
             [typeof(Enc.EncryptDocument)] = r => EncryptDocument((Enc.EncryptDocument)r),
             [typeof(Enc.DecryptDocument)] = r => DecryptDocument((Enc.DecryptDocument)r)
         };
+        AddHandlers(handlers);
         var operations = new Dictionary<string, Operation>();
         foreach (var method in typeof(ConnectorServices).Assembly.GetTypes()
                      .Where(t => t.IsInterface && t.GetCustomAttribute<ServiceContractAttribute>() != null).SelectMany(t => t.GetMethods()))
@@ -146,7 +147,7 @@ public class Connector(CardStore store, string baseUrl, string productVersion)
             if (requestMember != null && handlers.TryGetValue(requestMember.FieldType, out var handler))
             {
                 operations[method.GetCustomAttribute<OperationContractAttribute>()!.Action!] = new Operation(requestMember.FieldType, handler,
-                    responseMember!.GetCustomAttribute<XmlElementAttribute>()?.ElementName ?? responseMember.Name, responseAttribute!.Namespace!,
+                    responseMember!.GetCustomAttribute<XmlElementAttribute>()?.ElementName ?? responseAttribute!.Name ?? responseMember.Name, responseAttribute!.Namespace!,
                     responseType.GetCustomAttribute<MessageContractAttribute>() is { IsWrapped: true } wrapper ? wrapper : null);
             }
         }

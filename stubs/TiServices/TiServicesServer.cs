@@ -28,6 +28,7 @@ public static class TiServicesServer
         store.EnsureCreated(settings["IdpRole"] ?? "1.2.276.0.76.4.260");
         var connector = new Connector(store, baseUrl, settings["ProductVersion"] ?? "5.1.0");
         var idp = new IdentityProvider(store, baseUrl, settings.GetValue("TokenLifetimeSeconds", 300));
+        PluginServices.Configure(builder, settings, store, connector, baseUrl);
 
         var app = builder.Build();
         app.MapGet("/connector/connector.sds", () =>
@@ -44,6 +45,7 @@ public static class TiServicesServer
         app.MapPost("/idp/auth", idp.Authorize);
         app.MapPost("/idp/token", idp.Token);
         EPrescriptionService.Map(app, store);
+        PluginServices.Map(app, store, connector, baseUrl);
         return app;
     }
 }

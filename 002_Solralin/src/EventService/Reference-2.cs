@@ -133,6 +133,7 @@ namespace Solralin.EventService {
     [XmlType(Namespace="http://ws.solralin.de/conn/ConnectorCommon/v5.0")]
     public partial class ErrorStateType {
         [XmlElement(Order=0)] public string ErrorCondition { get; set; }
+        [XmlElement(Order=1)] public bool Value { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.2")]
