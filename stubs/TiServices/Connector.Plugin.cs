@@ -32,6 +32,8 @@ public partial class Connector
 
     public string DataDir { get; set; } = "";
 
+    public ICollection<Events.SubscriptionType> Subscriptions => _subscriptions.Values;
+
     public Dictionary<string, string[]> Workplaces { get; set; } = new() { ["ws1"] = ["CT-1"] };
 
     /// <summary>

@@ -14,6 +14,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace TiServices;
 
@@ -24,6 +25,7 @@ public static class PluginServices
         connector.DataDir = Path.GetFullPath(settings["DataDir"] ?? "tiservices-data");
         connector.Workplaces = (settings["Workplaces"] ?? "ws1=CT-1").Split(';').Select(w => w.Split('=', 2))
             .ToDictionary(w => w[0].Trim(), w => w[1].Split(',').Select(t => t.Trim()).ToArray());
+        builder.Services.AddSingleton(connector);
         if (settings["TlsPort"] is not { } tlsPort)
         {
             return;
