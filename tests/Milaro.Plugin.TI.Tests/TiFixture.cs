@@ -132,7 +132,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
         Directory.Delete(DataDir, true);
     }
 
-    private static int FreePort()
+    public static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

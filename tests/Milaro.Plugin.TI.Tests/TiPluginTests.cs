@@ -124,7 +124,7 @@ public class TiPluginTests(TiFixture ti) : IClassFixture<TiFixture>
             Url = url, Certificate = configuration.Certificate, Password = configuration.Password, TiTenantId = "m1", ClientSystemId = "cs1"
         })).Success;
         Assert.True(Test($"https://127.0.0.1:{ti.TlsPort}/connector/connector.sds"));
-        Assert.False(Test($"https://127.0.0.1:{ti.Port + 1}/connector/connector.sds"));
+        Assert.False(Test($"https://127.0.0.1:{TiFixture.FreePort()}/connector/connector.sds"));
     }
 
     [Fact]
