@@ -1,6 +1,6 @@
 // Stand-in for the TI services the adapter talks to (see Connector, IdentityProvider,
-// EPrescriptionService), served by one small HTTP server on 127.0.0.1. Settings (command line
-// --TiServices:X=..., or TiServices__X): DataDir (cards and keys, default "tiservices-data"), Port
+// EPrescriptionService, PatientRecord, KimMail), served by one small HTTP server on 127.0.0.1.
+// Settings (command line --TiServices:X=..., or TiServices__X): DataDir (cards and keys, default "tiservices-data"), Port
 // (default 8090), ProductVersion (the connector's firmware version, default 5.1.0), IdpRole (role
 // OID of the identity provider's certificate, default 1.2.276.0.76.4.260), TokenLifetimeSeconds
 // (default 300).
@@ -29,6 +29,7 @@ public static class TiServicesServer
         var connector = new Connector(store, baseUrl, settings["ProductVersion"] ?? "5.1.0");
         var idp = new IdentityProvider(store, baseUrl, settings.GetValue("TokenLifetimeSeconds", 300));
         PluginServices.Configure(builder, settings, store, connector, baseUrl);
+        KimMail.Configure(builder, settings, connector.DataDir);
 
         var app = builder.Build();
         app.MapGet("/connector/connector.sds", () =>
@@ -46,6 +47,7 @@ public static class TiServicesServer
         app.MapPost("/idp/token", idp.Token);
         EPrescriptionService.Map(app, store);
         PluginServices.Map(app, store, connector, baseUrl);
+        PatientRecord.Map(app, store, settings, connector.DataDir);
         return app;
     }
 }

@@ -25,7 +25,8 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
 
     public TiFixture()
     {
-        _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}"]);
+        _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}",
+            $"--TiServices:KimPop3Port={FreePort()}", $"--TiServices:KimSmtpPort={FreePort()}"]);
         _standIn.StartAsync().GetAwaiter().GetResult();
         if (File.Exists(AdapterConfiguration))
         {
@@ -43,7 +44,8 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
             LoggerFactory = NullLoggerFactory.Instance, CoreServiceInvoker = this, TokenContainer = new TokenContainer(), HostedServiceManager = this,
             Configuration = $$$"""
                 {"Application": {"EventPort": {{{FreePort()}}}, "SolralinBasePath": "{{{url}}}/erp/", "IdentityProvider": {"Authority": "{{{url}}}/idp"},
-                 "TiConnector": {"ServiceUri": "https://127.0.0.1:{{{TlsPort}}}/connector/connector.sds"}},
+                 "TiConnector": {"ServiceUri": "https://127.0.0.1:{{{TlsPort}}}/connector/connector.sds"},
+                 "CBox": {"ServiceUrl": "{{{url}}}/cbox/", "IdpServiceUrl": "{{{url}}}/idp"}},
                  "WebSocketPath": "ws://127.0.0.1:{{{Port}}}/erp/ws", "G3BackendLogConfig": {"G3BackendLogApiUrl": "{{{url}}}/log"}}
                 """
         });
@@ -59,6 +61,8 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     public static DhDispatchContext Context => new(Workstation);
 
     public TiServices.Connector StandIn => _standIn.Services.GetRequiredService<TiServices.Connector>();
+
+    public TiServices.KimMail Kim => _standIn.Services.GetRequiredService<TiServices.KimMail>();
 
     public object Dispatch(string route, object request) => _routes["tiConnector.onSuccess." + route].Invoke(request);
 

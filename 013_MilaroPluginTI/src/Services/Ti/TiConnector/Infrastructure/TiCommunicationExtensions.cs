@@ -41,6 +41,7 @@ public static class TiCommunicationExtensions
             services.AddTransient<ITiConnectorConfigurationProvider, StaticTiConnectorConfigurationProvider>();
         }
 
+        services.AddOptions<Models.CBox>().Bind(configuration.GetSection("Application:CBox"));
         services.AddSingleton<ITiService, TiService>()
             .AddSingleton<ITiConnectorService, TiConnectorService>()
             .AddTransient<ITiConnectorChannelFactory, TiConnectorChannelFactory>()

@@ -1,13 +1,22 @@
+using Newtonsoft.Json;
+
 namespace Milaro.Plugin.TI.Services.Ti.CBox.Client.EpaV3;
 
-// The patient-record service's models that the clients and their other models name. Their members
-// come with the clients that exchange them.
+// The patient-record service's models that the clients and their other models name; the members
+// are those something reads or sends.
 
 /// <summary>
-/// A file the service answers, such as the rendered medication list.
+/// A file the service answers, such as the rendered medication list; disposing it ends the answer.
 /// </summary>
-public class FileResponse
+public class FileResponse(Stream stream, IDisposable response) : IDisposable
 {
+    public Stream Stream { get; } = stream;
+
+    public void Dispose()
+    {
+        Stream.Dispose();
+        response.Dispose();
+    }
 }
 
 /// <summary>
@@ -15,6 +24,8 @@ public class FileResponse
 /// </summary>
 public enum EmlMediaType
 {
+    [System.Runtime.Serialization.EnumMember(Value = @"pdf")]
+    Pdf = 0,
 }
 
 /// <summary>
@@ -25,10 +36,12 @@ public class Insurant
 }
 
 /// <summary>
-/// The answer to setting an entitlement.
+/// The answer to setting an entitlement: until when it holds.
 /// </summary>
 public class SetEntitlementResult
 {
+    [JsonProperty("validTo", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+    public string ValidTo { get; set; }
 }
 
 /// <summary>
@@ -36,6 +49,11 @@ public class SetEntitlementResult
 /// </summary>
 public enum Decision
 {
+    [System.Runtime.Serialization.EnumMember(Value = @"permit")]
+    Permit = 0,
+
+    [System.Runtime.Serialization.EnumMember(Value = @"deny")]
+    Deny = 1,
 }
 
 /// <summary>
