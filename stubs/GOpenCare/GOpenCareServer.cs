@@ -39,7 +39,7 @@ public sealed class GOpenCareServer : IDisposable
             case "GetContabilizzazioniV2":
                 string item = method == "GetContabilizzazioni" ? "Contabilizzazione" : "ContabilizzazioneV2";
                 return new XElement("Contabilizzazioni", farmacia.Descendants("Movimento")
-                    .Where(m => InRange((string)m.Element("dataContabilizzazione"), Arg("dataDa"), Arg("dataA")))
+                    .Where(m => SoapHost.InRange((string)m.Element("dataContabilizzazione"), Arg("dataDa"), Arg("dataA")))
                     .Select(m => new XElement(item,
                         new XElement("IdMovimento", (int)m.Element("idMovimento")),
                         new XElement("DataContabilizzazione", DateTime.Parse((string)m.Element("dataContabilizzazione"))),
@@ -48,15 +48,11 @@ public sealed class GOpenCareServer : IDisposable
                         new XElement("Importo", m.Descendants("RigaMovimento").Sum(r => (decimal)r.Element("importo"))),
                         item == "ContabilizzazioneV2" ? new XElement("Guid", (string)m.Parent.Parent.Element("GUID")) : null)));
             case "GetErogazioni":
-                return farmacia.Descendants("Erogazione").Where(e => InRange((string)e.Element("TimeStamp"), Arg("dataDa"), Arg("dataA")));
+                return farmacia.Descendants("Erogazione").Where(e => SoapHost.InRange((string)e.Element("TimeStamp"), Arg("dataDa"), Arg("dataA")));
             default:
                 throw new Exception($"Metodo {method} sconosciuto");
         }
     }
-
-    /// <summary>Whether the day of a date (null: none) lies between two days.</summary>
-    private static bool InRange(string date, string from, string to) =>
-        date != null && DateTime.Parse(date).Date >= DateTime.Parse(from).Date && DateTime.Parse(date).Date <= DateTime.Parse(to).Date;
 
     public void Dispose() => _host.Dispose();
 }

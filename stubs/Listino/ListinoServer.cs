@@ -48,10 +48,10 @@ public sealed class ListinoServer : IDisposable
             case "ListaErogazioni":
                 string reso = Arg("mode") switch { "0" => null, "1" => "0", "2" => "1", _ => throw new Exception("Bad Request") };
                 return farmacia.Elements("Erogazioni").Elements("Erogazione")
-                    .Where(e => (reso == null || (string)e.Element("FlagReso") == reso) && InRange((string)e.Element("TimeStamp"), Arg("dataInizio"), Arg("dataFine")));
+                    .Where(e => (reso == null || (string)e.Element("FlagReso") == reso) && SoapHost.InRange((string)e.Element("TimeStamp"), Arg("dataInizio"), Arg("dataFine")));
             case "ListaEventiErogazione":
                 return farmacia.Elements("EventiErogazione").Elements("EventoErogazione")
-                    .Where(e => InRange((string)e.Element("timestampErogazione"), Arg("dataInizio"), Arg("dataFine")));
+                    .Where(e => SoapHost.InRange((string)e.Element("timestampErogazione"), Arg("dataInizio"), Arg("dataFine")));
             case "LoginTicket":
                 return new[] { new XElement("Id", Guid.NewGuid().ToString("N")),
                     new XElement("TokenIdFarmaciaEncoded", Convert.ToBase64String(Encoding.UTF8.GetBytes((string)farmacia.Attribute("tokenIdFarmacia") ?? ""))) };
@@ -59,11 +59,6 @@ public sealed class ListinoServer : IDisposable
                 throw new Exception($"Metodo {method} sconosciuto");
         }
     }
-
-    /// <summary>Whether the day of a date lies between two days; an empty bound does not limit.</summary>
-    private static bool InRange(string date, string from, string to) =>
-        date != null && (string.IsNullOrEmpty(from) || DateTime.Parse(date).Date >= DateTime.Parse(from).Date)
-                     && (string.IsNullOrEmpty(to) || DateTime.Parse(date).Date <= DateTime.Parse(to).Date);
 
     public void Dispose() => _host.Dispose();
 }

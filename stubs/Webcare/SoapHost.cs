@@ -39,6 +39,11 @@ public sealed class SoapHost : IDisposable
     public static string Arg(XElement call, string name) =>
         call.Elements().FirstOrDefault(e => e.Name.LocalName == name)?.Value;
 
+    /// <summary>Whether the day of a date (null: none) lies between two days; an empty bound does not limit.</summary>
+    public static bool InRange(string date, string from, string to) =>
+        date != null && (string.IsNullOrEmpty(from) || DateTime.Parse(date).Date >= DateTime.Parse(from).Date)
+                     && (string.IsNullOrEmpty(to) || DateTime.Parse(date).Date <= DateTime.Parse(to).Date);
+
     private async Task Serve()
     {
         while (true)

@@ -35,9 +35,9 @@ public sealed class WebcareServer : IDisposable
             case "InvioScontrino":
                 return InvioScontrino(farmacia, int.Parse(SoapHost.Arg(call, "idMovimento")), SoapHost.Arg(call, "scontrino"));
             case "GetMovimentiSenzaScontrino":
-                DateTime from = DateTime.Parse(SoapHost.Arg(call, "dataDa")).Date, to = DateTime.Parse(SoapHost.Arg(call, "dataA")).Date;
                 return Authenticated(farmacia).Descendants("Movimento")
-                    .Where(m => string.IsNullOrEmpty((string)m.Element("numeroScontrino")) && ((DateTime)m.Element("dataOra")).Date >= from && ((DateTime)m.Element("dataOra")).Date <= to)
+                    .Where(m => string.IsNullOrEmpty((string)m.Element("numeroScontrino"))
+                                && SoapHost.InRange((string)m.Element("dataOra"), SoapHost.Arg(call, "dataDa"), SoapHost.Arg(call, "dataA")))
                     .Select(m => new XElement("int", (int)m.Element("idMovimento")));
             default:
                 throw new Exception($"Metodo {method} sconosciuto");

@@ -16,12 +16,13 @@ namespace JalriNo.PrisaVia.Listino.Service
     /// </summary>
     public abstract class ListinoSoapService : SoapHttpClient, IListinoService
     {
-        protected ListinoSoapService(string ns, string endpoint) : base(ns)
+        private readonly (string Name, object Value)[] _credentials;
+
+        protected ListinoSoapService(string ns, string endpoint, params (string Name, object Value)[] credentials) : base(ns)
         {
             Url = endpoint;
+            _credentials = credentials;
         }
-
-        protected abstract (string Name, object Value)[] Credentials { get; }
 
         public string CaricaListino(IEnumerable<ProdottoListino> prodotti)
         {
@@ -55,7 +56,7 @@ namespace JalriNo.PrisaVia.Listino.Service
 
         private (string Name, object Value)[] Args(params (string Name, object Value)[] args)
         {
-            return Credentials.Concat(args).ToArray();
+            return _credentials.Concat(args).ToArray();
         }
 
         public class Ticket
@@ -73,16 +74,10 @@ namespace JalriNo.PrisaVia.Listino.Service.Marno
     /// </summary>
     public class MarnoListinoService : ListinoSoapService
     {
-        private readonly string _tokenIdFarmacia;
-        private readonly string _clientId;
-
-        public MarnoListinoService(string tokenIdFarmacia, string clientId, string endpoint) : base("urn:listino:marno", endpoint)
+        public MarnoListinoService(string tokenIdFarmacia, string clientId, string endpoint)
+            : base("urn:listino:marno", endpoint, ("tokenIdFarmacia", tokenIdFarmacia), ("clientId", clientId))
         {
-            _tokenIdFarmacia = tokenIdFarmacia;
-            _clientId = clientId;
         }
-
-        protected override (string Name, object Value)[] Credentials => new (string, object)[] { ("tokenIdFarmacia", _tokenIdFarmacia), ("clientId", _clientId) };
     }
 }
 
@@ -93,15 +88,9 @@ namespace JalriNo.PrisaVia.Listino.Service.Goodmen
     /// </summary>
     public class GoodmenListinoService : ListinoSoapService
     {
-        private readonly string _username;
-        private readonly string _password;
-
-        public GoodmenListinoService(string username, string password, string endpoint) : base("urn:listino:goodmen", endpoint)
+        public GoodmenListinoService(string username, string password, string endpoint)
+            : base("urn:listino:goodmen", endpoint, ("username", username), ("password", password))
         {
-            _username = username;
-            _password = password;
         }
-
-        protected override (string Name, object Value)[] Credentials => new (string, object)[] { ("username", _username), ("password", _password) };
     }
 }
