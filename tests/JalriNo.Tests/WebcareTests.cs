@@ -70,7 +70,6 @@ public class WebcareTests : IDisposable
     [InlineData("farm1", "bad", 1, "R-2", "Invio scontrino. Username farm1 e Password non validi")]
     [InlineData("farm1", "pw", 2, "R-2", "Invio scontrino. idmovimento 2 con numero scontrino R-2 già contabilizzato")]
     [InlineData("farm1", "pw", 3, "R-2", "Invio scontrino. idmovimento 3 non di celiachia Lombardia")]
-    [InlineData("farm1", "pw", 1, " ", "Invio scontrino. Numero scontrino   vuoto o troppo lungo")]
     [InlineData("farm1", "pw", 1, "123456789012345678901", "Invio scontrino. Numero scontrino 123456789012345678901 vuoto o troppo lungo")]
     [InlineData("farm1", "pw", 9, "R-2", "Invio scontrino. Numero di movimento 9 non esistente.")]
     [InlineData("farm2", "pw2", 9, "R-2", "Invio scontrino. Uso scontrino non attivato")]

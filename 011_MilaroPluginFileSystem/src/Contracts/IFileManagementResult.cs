@@ -11,6 +11,4 @@ public interface IFileManagementResult
 public class FileManagementError
 {
     public string Message { get; set; }
-
-    public override string ToString() => "Message: " + Message;
 }

@@ -11,7 +11,6 @@ public readonly struct Mm(double value)
 
     public static implicit operator Mm(double value) => new(value);
     public static implicit operator double(Mm mm) => mm.Value;
-    public override string ToString() => $"{Value} mm";
 }
 
 /// <summary>
@@ -25,7 +24,6 @@ public readonly struct Dots(int value)
 
     public static implicit operator Dots(int value) => new(value);
     public static implicit operator int(Dots dots) => dots.Value;
-    public override string ToString() => $"{Value} dots";
 }
 
 public struct SizeDots(int width, int height)
