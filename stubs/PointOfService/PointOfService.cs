@@ -42,11 +42,9 @@ public struct FiscalDataItem
     public FiscalDataItem(string data, int optionalArgument)
     {
         Data = data;
-        OptionalArgument = optionalArgument;
     }
 
     public string Data { get; }
-    public int OptionalArgument { get; }
 }
 
 public struct DirectIOData
@@ -63,16 +61,9 @@ public struct DirectIOData
 
 public class DirectIOEventArgs : EventArgs
 {
-    public DirectIOEventArgs(int eventNumber, int data, object obj)
-    {
-        EventNumber = eventNumber;
-        Data = data;
-        Object = obj;
-    }
+    public DirectIOEventArgs(int eventNumber, int data, object obj) => Object = obj;
 
-    public int EventNumber { get; }
-    public int Data { get; set; }
-    public object Object { get; set; }
+    public object Object { get; }
 }
 
 public delegate void DirectIOEventHandler(object sender, DirectIOEventArgs e);
@@ -96,12 +87,10 @@ public sealed class ServiceObjectAttribute : Attribute
     {
         DeviceType = deviceType;
         Name = name;
-        Description = description;
     }
 
     public string DeviceType { get; }
     public string Name { get; }
-    public string Description { get; }
 }
 
 public abstract class PosDevice

@@ -13,13 +13,11 @@ public class DeviceInfo
         ServiceObjectType = serviceObject;
         Type = attribute.DeviceType;
         ServiceObjectName = attribute.Name;
-        Description = attribute.Description;
     }
 
     internal Type ServiceObjectType { get; }
     public string Type { get; }
     public string ServiceObjectName { get; }
-    public string Description { get; }
 }
 
 public class PosExplorer

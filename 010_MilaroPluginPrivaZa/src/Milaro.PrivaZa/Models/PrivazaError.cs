@@ -14,8 +14,6 @@ public class PrivazaError
 
     public string Message { get; }
     public PrinterError PrinterError { get; }
-
-    public override string ToString() => Message;
 }
 
 /// <summary>The error the fiscal printer gave: its POS error code and extended code.</summary>
