@@ -13,7 +13,7 @@ using Org.BouncyCastle.Asn1.X500;
 
 namespace TiServices;
 
-public record Card(string Handle, string Type, string PinStatus, Dictionary<string, X509Certificate2> Keys);
+public record Card(string Handle, string Type, string PinStatus, Dictionary<string, X509Certificate2> Keys, Dictionary<string, string> Settings);
 
 public class CardStore(string dir)
 {
@@ -23,9 +23,10 @@ public class CardStore(string dir)
 
     public IEnumerable<Card> Cards => Directory.GetDirectories(Path.Combine(dir, "cards")).Order().Select(folder =>
     {
-        var settings = File.ReadAllLines(Path.Combine(folder, "card.txt")).Select(l => l.Split('=', 2)).ToDictionary(p => p[0].Trim(), p => p[1].Trim());
+        var settings = File.ReadAllLines(Path.Combine(folder, "card.txt")).Select(l => l.Split('=', 2)).Where(p => p.Length == 2)
+            .ToDictionary(p => p[0].Trim(), p => p[1].Trim());
         return new Card(Path.GetFileName(folder), settings["type"], settings["pin"],
-            Directory.GetFiles(folder, "*.pfx").ToDictionary(f => Path.GetFileNameWithoutExtension(f), f => Load(f)));
+            Directory.GetFiles(folder, "*.pfx").ToDictionary(f => Path.GetFileNameWithoutExtension(f), f => Load(f)), settings);
     });
 
     public X509Certificate2 Load(string file) =>

@@ -52,11 +52,7 @@ public partial class Connector
     }
 
     public List<CardSlot> CardSlots() => store.Cards.Select((card, i) =>
-    {
-        var settings = File.ReadAllLines(Path.Combine(DataDir, "cards", card.Handle, "card.txt")).Select(l => l.Split('=', 2)).Where(p => p.Length == 2)
-            .ToDictionary(p => p[0].Trim(), p => p[1].Trim());
-        return new CardSlot(card, settings, settings.GetValueOrDefault("ct") ?? "CT-1", settings.GetValueOrDefault("slot") ?? $"{i + 1}");
-    }).ToList();
+        new CardSlot(card, card.Settings, card.Settings.GetValueOrDefault("ct") ?? "CT-1", card.Settings.GetValueOrDefault("slot") ?? $"{i + 1}")).ToList();
 
     private CardSlot Slot(string handle) => CardSlots().FirstOrDefault(c => c.Card.Handle == handle) ?? throw new ConnectorFault("4101", $"Card handle {handle} is not valid");
 
@@ -199,9 +195,9 @@ public partial class Connector
         }
 
         var iso = CodePagesEncodingProvider.Instance.GetEncoding("ISO-8859-15")!;
-        var time = DateTime.UtcNow.ToString("yyyyMMddHHmmss");
-        var proof = $"<PN xmlns=\"http://ws.solralin.de/fa/vsdm/pnw/v1.0\" CDM_VERSION=\"1.0.0\"><TS>{time}</TS><E>1</E><PZ>" +
-                    Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(egk.Get("kvnr") + time))[..24]) + "</PZ></PN>";
+        var now = DateTime.UtcNow;
+        var proof = $"<PN xmlns=\"http://ws.solralin.de/fa/vsdm/pnw/v1.0\" CDM_VERSION=\"1.0.0\"><TS>{now:yyyyMMddHHmmss}</TS><E>1</E><PZ>" +
+                    CheckValue(egk.Get("kvnr"), now) + "</PZ></PN>";
         return new Vsd.ReadVSDResponse
         {
             PersoenlicheVersichertendaten = Gzip(iso.GetBytes(File.ReadAllText(Path.Combine(DataDir, "cards", egk.Card.Handle, "pd.xml"), iso))),
@@ -209,6 +205,13 @@ public partial class Connector
             Pruefungsnachweis = Gzip(Encoding.UTF8.GetBytes(proof))
         };
     }
+
+    /// <summary>
+    /// The check value (PZ) of a read of the eGK with that insurance number at that time (UTC): the
+    /// first 24 bytes of SHA-256 over both (yyyyMMddHHmmss), in Base64.
+    /// </summary>
+    public static string CheckValue(string kvnr, DateTime time) =>
+        Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(kvnr + time.ToString("yyyyMMddHHmmss")))[..24]);
 
     private static byte[] Gzip(byte[] data)
     {

@@ -12,10 +12,8 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using Microsoft.AspNetCore.Http;
 using Solralin;
-using Cards = Solralin.CardService;
 using Certs = Solralin.CertificateService_v6_0_1;
 using Enc = Solralin.EncryptionService;
-using Events = Solralin.EventService;
 using Sig = Solralin.SignatureService;
 using AuthSig = Solralin.AuthSignatureService;
 
@@ -125,8 +123,6 @@ public partial class Connector(CardStore store, string baseUrl, string productVe
     {
         var handlers = new Dictionary<Type, Func<object, object>>
         {
-            [typeof(Events.GetCards)] = r => GetCards((Events.GetCards)r),
-            [typeof(Cards.GetPinStatus)] = r => GetPinStatus((Cards.GetPinStatus)r),
             [typeof(Certs.ReadCardCertificate)] = r => ReadCardCertificate((Certs.ReadCardCertificate)r),
             [typeof(Solralin.CertificateService.VerifyCertificate)] = r => VerifyCertificate((Solralin.CertificateService.VerifyCertificate)r),
             [typeof(AuthSig.ExternalAuthenticate)] = r => ExternalAuthenticate((AuthSig.ExternalAuthenticate)r),
@@ -169,22 +165,8 @@ public partial class Connector(CardStore store, string baseUrl, string productVe
     private static X509Certificate2 Key(Card card, params string[] names) =>
         names.Select(n => card.Keys.GetValueOrDefault(n)).FirstOrDefault(k => k != null) ?? throw new ConnectorFault("4065", $"Card {card.Handle} has no key {names[0]}");
 
-    private Events.GetCardsResponse GetCards(Events.GetCards request) => new()
-    {
-        Status = new Events.Status { Result = Events.Result.OK },
-        Cards = store.Cards.Where(c => !request.CardTypeSpecified || c.Type == XmlName(request.CardType))
-            .Select(c => new Events.CardInfoType { CardHandle = c.Handle, CardType = Enum.GetValues<Events.CardTypeType>().First(t => XmlName(t) == c.Type) }).ToArray()
-    };
-
     private static string XmlName(Enum value) =>
         value.GetType().GetField(value.ToString())!.GetCustomAttribute<XmlEnumAttribute>()?.Name ?? value.ToString();
-
-    private Cards.GetPinStatusResponse GetPinStatus(Cards.GetPinStatus request) => new()
-    {
-        Status = new Cards.Status { Result = Cards.Result.OK },
-        PinStatus = Enum.Parse<Cards.PinStatusEnum>(Card(request.CardHandle).PinStatus),
-        PinStatusSpecified = true
-    };
 
     private Certs.ReadCardCertificateResponse ReadCardCertificate(Certs.ReadCardCertificate request)
     {

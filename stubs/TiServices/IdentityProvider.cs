@@ -174,11 +174,7 @@ public class IdentityProvider(CardStore store, string baseUrl, int tokenLifetime
 
     private static string Base64Url(string text) => Base64Url(Encoding.UTF8.GetBytes(text));
 
-    private static string Base64Url(byte[] data) => Convert.ToBase64String(data).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+    private static string Base64Url(byte[] data) => System.Buffers.Text.Base64Url.EncodeToString(data);
 
-    private static byte[] Decode(string text)
-    {
-        var s = text.Replace('-', '+').Replace('_', '/');
-        return Convert.FromBase64String(s.PadRight(s.Length + (4 - s.Length % 4) % 4, '='));
-    }
+    private static byte[] Decode(string text) => System.Buffers.Text.Base64Url.DecodeFromChars(text);
 }

@@ -158,15 +158,12 @@ public static class PatientRecord
     }
 
     /// <summary>
-    /// The connector stand-in's PZ is the first 24 bytes of SHA-256 over the insurance number and
-    /// the time of the read (yyyyMMddHHmmss, UTC).
+    /// The evidence is the connector stand-in's PZ of a read in the last 30 minutes (a minute of clock skew allowed).
     /// </summary>
     private static bool IsRecentCardRead(string kvnr, string evidence)
     {
-        var pz = new byte[24];
         var now = DateTime.UtcNow;
-        return Convert.TryFromBase64String(evidence ?? "", pz, out var length) && length == 24 && Enumerable.Range(-60, 1860)
-            .Any(s => SHA256.HashData(Encoding.UTF8.GetBytes(kvnr + now.AddSeconds(-s).ToString("yyyyMMddHHmmss")))[..24].SequenceEqual(pz));
+        return Enumerable.Range(-60, 1860).Any(s => Connector.CheckValue(kvnr, now.AddSeconds(-s)) == evidence);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Net.Http;
-using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Milaro.Plugin.TI.Api.Dto.Ti.CBox;
@@ -25,12 +24,6 @@ public class EpaAndKimTests : IClassFixture<TiFixture>
     private GetEmlResponse Eml(string kvnr) => (GetEmlResponse)_ti.Dispatch("eml", new GetEmlRequest(Workstation, kvnr));
 
     private static string Pdf(GetEmlResponse eml) => Encoding.Latin1.GetString(Convert.FromBase64String(((GetEmlSuccessResponse)eml).PdfData));
-
-    /// <summary>
-    /// The check value (PZ) of a card read at that time, as the connector stand-in gives it.
-    /// </summary>
-    private static string CardRead(string kvnr, DateTime time) =>
-        Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(kvnr + time.ToString("yyyyMMddHHmmss")))[..24]);
 
     [Fact]
     public void InsertedEgkGetsAnEntitlementAndThenItsMedicationList()
@@ -59,11 +52,11 @@ public class EpaAndKimTests : IClassFixture<TiFixture>
         const string kvnr = "K220000001";
         Directory.CreateDirectory(Path.Combine(_ti.DataDir, "epa", kvnr));
         File.WriteAllText(Path.Combine(_ti.DataDir, "epa", kvnr, "medications.txt"), "Simvastatin 20 mg, 0-0-1\n");
-        var stale = new SetEntitlementRequest(Workstation, kvnr, CardRead(kvnr, DateTime.UtcNow.AddHours(-1)), "AbCdEf0");
+        var stale = new SetEntitlementRequest(Workstation, kvnr, TiServices.Connector.CheckValue(kvnr, DateTime.UtcNow.AddHours(-1)), "AbCdEf0");
         Assert.Contains("answered 403", Assert.Throws<HttpRequestException>(() => _ti.Dispatch("setEntitlement", stale)).Message);
         Assert.DoesNotContain(_ti.Sent(nameof(SetEntitlementResponse)), r => ((SetEntitlementResponse)r).InsuranceId == kvnr);
 
-        _ti.Dispatch("setEntitlement", stale with { Evidence = CardRead(kvnr, DateTime.UtcNow) });
+        _ti.Dispatch("setEntitlement", stale with { Evidence = TiServices.Connector.CheckValue(kvnr, DateTime.UtcNow) });
         Assert.Single(_ti.Sent(nameof(SetEntitlementResponse)), r => ((SetEntitlementResponse)r).InsuranceId == kvnr);
         Assert.Contains("(Simvastatin 20 mg, 0-0-1)", Pdf(Eml(kvnr)));
     }
