@@ -1,4 +1,3 @@
-using System.Net;
 using SolralinAdapter.TiCommunication.Implementation.TrustedExecutionEnvironment;
 using SolralinAdapter.TiCommunication.Requests;
 
@@ -10,8 +9,6 @@ namespace SolralinAdapter.TiCommunication.Implementation.SolralinService
     public interface IResilientHttpClient
     {
         Task<HttpResponseMessage> SendAsync(HttpClient httpClient, HttpRequestMessage originalRequest);
-
-        Task<T> ExecuteWithFailoverAsync<T>(Uri originalUri, Func<IPAddress, Uri, Task<T>> operation);
     }
 
     /// <summary>

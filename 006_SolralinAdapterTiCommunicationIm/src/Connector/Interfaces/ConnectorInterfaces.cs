@@ -36,7 +36,6 @@ public interface IPemCertificateService
     X509Certificate2? ClientCertificate { get; }
     X509Certificate2Collection? ServerCertificates { get; }
     void SetClientSubject(string clientSubject);
-    void SetFileName(string fileName);
     string WriteCertificateFile(string base64Content);
     void ReadCertificateFile(string certificateFile, string password);
     void ReadBase64PemCertificate(string base64Content, string password);
