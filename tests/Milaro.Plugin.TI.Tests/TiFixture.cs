@@ -30,11 +30,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
         _standIn.StartAsync().GetAwaiter().GetResult();
         if (File.Exists(AdapterConfiguration))
         {
-            if (File.Exists(AdapterConfiguration))
-        {
             File.Delete(AdapterConfiguration);
-        }
-
         }
 
         var plugin = new TiPlugin();

@@ -98,20 +98,13 @@ public class EPrescriptionTests(ErpStandIn erp) : IClassFixture<ErpStandIn>
     }
 
     [Fact]
-    public async Task ChargeItemEditReplacesIt()
+    public async Task ChargeItemGetReadsItAndEditReplacesIt()
     {
         var (id, accessCode) = await ChargeItemAdded();
+        async Task<ChargeItem.ChargeItemStatus?> Status() => Parse<ChargeItem>(await _workflows.ExecuteAsync<string, ChargeItemGetRequest>(new(id, accessCode))).Status;
+        Assert.Equal(ChargeItem.ChargeItemStatus.Billable, await Status());
         await _workflows.ExecuteAsync<string, ChargeItemEditRequest>(new(id, accessCode, ChargeItemXml("aborted")));
-        var item = Parse<ChargeItem>(await _workflows.ExecuteAsync<string, ChargeItemGetRequest>(new(id, accessCode)));
-        Assert.Equal(ChargeItem.ChargeItemStatus.Aborted, item.Status);
-    }
-
-    [Fact]
-    public async Task ChargeItemGetReadsIt()
-    {
-        var (id, accessCode) = await ChargeItemAdded();
-        var item = Parse<ChargeItem>(await _workflows.ExecuteAsync<string, ChargeItemGetRequest>(new(id, accessCode)));
-        Assert.Equal(ChargeItem.ChargeItemStatus.Billable, item.Status);
+        Assert.Equal(ChargeItem.ChargeItemStatus.Aborted, await Status());
     }
 
     [Fact]

@@ -12,8 +12,8 @@ using SolralinAdapter.TiCommunication.Implementation;
 public sealed class StandIn : IDisposable
 {
     public readonly string DataDir = Directory.CreateTempSubdirectory("tiservices").FullName;
+    public readonly string Url;
     private readonly WebApplication _app;
-    private readonly int _port;
 
     public StandIn() : this([]) { }
 
@@ -23,22 +23,34 @@ public sealed class StandIn : IDisposable
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        _port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        _app = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={_port}", .. settings]);
+        Url = $"http://127.0.0.1:{port}";
+        _app = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={port}", .. settings]);
         _app.StartAsync().GetAwaiter().GetResult();
     }
 
     public T Get<T>(params (string Key, string Value)[] settings) where T : notnull => Get<T>(null, settings);
 
-    public T Get<T>(Action<IServiceCollection>? configure, params (string Key, string Value)[] settings) where T : notnull
+    public T Get<T>(Action<IServiceCollection>? configure, params (string Key, string Value)[] settings) where T : notnull =>
+        Provider((services, configuration) =>
+        {
+            services.AddTiCommunicationServices(configuration);
+            services.AddAuthenticationServices(configuration);
+        }, configure, settings).CreateScope().ServiceProvider.GetRequiredService<T>();
+
+    /// <summary>
+    /// What the registration adds, with the settings that point it at the stand-in.
+    /// </summary>
+    public IServiceProvider Provider(Action<IServiceCollection, IConfiguration> register, Action<IServiceCollection>? configure, params (string Key, string Value)[] settings)
     {
         var values = new Dictionary<string, string?>
         {
-            ["Application:TiConnector:ServiceUri"] = $"http://127.0.0.1:{_port}/connector/connector.sds",
+            ["Application:SolralinBasePath"] = $"{Url}/erp/",
+            ["Application:TiConnector:ServiceUri"] = $"{Url}/connector/connector.sds",
             ["Application:TiConnector:MandantId"] = "m1", ["Application:TiConnector:ClientSystemId"] = "cs1", ["Application:TiConnector:WorkplaceId"] = "ws1",
             ["Application:TiConnector:SendTimeoutSeconds"] = "60", ["Application:TiConnector:MaxReceivedMessageSize"] = "10485760",
-            ["Application:IdentityProvider:Authority"] = $"http://127.0.0.1:{_port}/idp", ["Application:IdentityProvider:ClientId"] = "client1",
+            ["Application:IdentityProvider:Authority"] = $"{Url}/idp", ["Application:IdentityProvider:ClientId"] = "client1",
             ["Application:IdentityProvider:RedirectUri"] = "http://127.0.0.1/redirect", ["Application:IdentityProvider:Scope"] = "openid e-rezept",
             ["Application:IdentityProvider:Agent:Program"] = "Milaro", ["Application:IdentityProvider:Agent:Version"] = "1.0"
         };
@@ -54,10 +66,9 @@ public sealed class StandIn : IDisposable
 
         var configuration = new ConfigurationBuilder().AddInMemoryCollection(values).Build();
         var services = new ServiceCollection().AddLogging().AddSingleton<IConfiguration>(configuration);
-        services.AddTiCommunicationServices(configuration);
-        services.AddAuthenticationServices(configuration);
+        register(services, configuration);
         configure?.Invoke(services);
-        return services.BuildServiceProvider().CreateScope().ServiceProvider.GetRequiredService<T>();
+        return services.BuildServiceProvider();
     }
 
     public void Dispose()
