@@ -105,9 +105,9 @@ public class PrivaZaServer : IDisposable
     {
         var simregValue = Path.Combine(PrivaZaResourcesDir(), "Simreg");
 
-        // Writes only when the value reads back empty (null when the key is missing), so an
-        // existing SimReg registration is left as it is.
-        if (string.IsNullOrEmpty((string) Registry.GetValue(SimregRegistryKey, "SimReg", string.Empty)))
+        // Writes only when the value reads back empty, so an existing SimReg registration is left
+        // as it is.
+        if ((string) Registry.GetValue(SimregRegistryKey, "SimReg", string.Empty) == string.Empty)
         {
             // Writing under HKEY_LOCAL_MACHINE needs elevation, so the helper is launched with the
             // runas verb.

@@ -10,9 +10,9 @@ public class WaitStatus
     public bool IsUp { get; }
     public bool IsReady { get; }
     /// <summary>
-    /// True until the server is ready: one that answers but is not yet ready still counts as waiting.
+    /// Depends only on IsUp. A server that answers but is not yet ready does not count as waiting.
     /// </summary>
-    public bool Wait => !IsReady;
+    public bool Wait => !IsUp;
 
     public WaitStatus(string description, bool isUp, bool isReady)
     {

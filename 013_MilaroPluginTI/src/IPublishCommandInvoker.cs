@@ -8,7 +8,7 @@ namespace Milaro.Plugin.TI;
 /// </summary>
 public interface IPublishCommandInvoker
 {
-    Task InvokeAsync(IRabbitMqBinding rabbitMqBinding, object payload, string payloadType);
+    Task InvokeAsync<TPayload>(IRabbitMqBinding rabbitMqBinding, TPayload payload, string payloadType);
 }
 
 /// <summary>

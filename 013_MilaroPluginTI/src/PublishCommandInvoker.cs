@@ -20,9 +20,9 @@ public class PublishCommandInvoker : IPublishCommandInvoker
     /// Publishing goes by name to the host's PublishCommandService.Send; argument order must match
     /// that method's parameters.
     /// </summary>
-    public async Task InvokeAsync(IRabbitMqBinding rabbitMqBinding, object payload, string payloadType)
+    public async Task InvokeAsync<TPayload>(IRabbitMqBinding rabbitMqBinding, TPayload payload, string payloadType)
     {
-        await InvokeCoreServiceAsync("Milaro.Functionalities.Services.PublishCommandService", "Send", rabbitMqBinding, payload, payloadType);
+        await InvokeCoreServiceAsync("Milaro.Functionalities.Services.PublishCommandService", "Send", rabbitMqBinding, payload!, payloadType);
     }
 
     /// <summary>

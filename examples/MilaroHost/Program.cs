@@ -139,9 +139,23 @@ class HostedServiceManager : IHostedServiceManager
         }
     }
 
+    /// <summary>
+    /// Like a host's shutdown: each service is told to stop, and one that has not stopped within the
+    /// shutdown timeout is left behind.
+    /// </summary>
     public async Task StopAsync()
     {
+        using var shutdown = new CancellationTokenSource(TimeSpan.FromSeconds(5));
         foreach (var service in _services)
-            await service.StopAsync(CancellationToken.None);
+        {
+            try
+            {
+                await service.StopAsync(shutdown.Token).WaitAsync(shutdown.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                Console.Error.WriteLine($"{service.GetType().Name} did not stop within the shutdown timeout");
+            }
+        }
     }
 }

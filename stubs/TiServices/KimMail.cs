@@ -1,11 +1,10 @@
-// Stand-in for the KIM mail service as its client module offers it to the practice: POP3 and SMTP on
-// 127.0.0.1 (settings KimPop3Port and KimSmtpPort; no KIM without them), both over TLS from the
-// start with a self-signed certificate for 127.0.0.1 (kim.pfx in the data folder; kim.pem is it to
-// trust). The account is the one the backend configuration names (backend-ti-config.json:
-// KimPop3UserName, KimSmtpUserName, KimPassword), read at each login; its KIM ports are set to these.
-// SMTP takes mail for any address into kim/<address>/ in the data folder (a file a message, its name
-// the UID); POP3 serves the user's folder and deletes the messages marked for deletion when the
-// client quits.
+// Stand-in for the KIM mail service as its client module offers it to the practice: POP3 on
+// 127.0.0.1 (setting KimPop3Port; no KIM without it), over TLS from the start with a self-signed
+// certificate for 127.0.0.1 (kim.pfx in the data folder; kim.pem is it to trust). The account is the
+// one the backend configuration names (backend-ti-config.json: KimPop3UserName, KimPassword), read
+// at each login; its POP3 port is set to this one. Mail is put into kim/<address>/ in the data folder
+// (a file a message, its name the UID); POP3 serves the user's folder and deletes the messages marked
+// for deletion when the client quits. Nothing in the project sends KIM mail, so there is no SMTP side.
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -23,12 +22,12 @@ namespace TiServices;
 
 public class KimMail(IConfigurationSection settings, string dataDir) : BackgroundService
 {
-    private readonly List<TcpListener> _listeners = [];
+    private TcpListener _listener = null!;
     private X509Certificate2 _certificate = null!;
     private int _refusedLogins;
 
     /// <summary>
-    /// Logins refused so far (POP3 and SMTP).
+    /// Logins refused so far.
     /// </summary>
     public int RefusedLogins => _refusedLogins;
 
@@ -45,14 +44,10 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
         var configFile = Path.Combine(dataDir, "backend-ti-config.json");
         var configuration = JsonNode.Parse(File.ReadAllText(configFile))!;
         configuration["KimPop3Port"] = settings.GetValue<int>("KimPop3Port");
-        configuration["KimSmtpPort"] = settings.GetValue<int>("KimSmtpPort");
         File.WriteAllText(configFile, configuration.ToJsonString(new() { WriteIndented = true }));
         _certificate = Certificate();
-        foreach (var port in new[] { settings.GetValue<int>("KimPop3Port"), settings.GetValue<int>("KimSmtpPort") })
-        {
-            _listeners.Add(new TcpListener(IPAddress.Loopback, port));
-            _listeners[^1].Start();
-        }
+        _listener = new TcpListener(IPAddress.Loopback, settings.GetValue<int>("KimPop3Port"));
+        _listener.Start();
 
         return base.StartAsync(cancellationToken);
     }
@@ -61,11 +56,11 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
     {
         try
         {
-            await Task.WhenAll(AcceptAsync(_listeners[0], Pop3Async, stoppingToken), AcceptAsync(_listeners[1], SmtpAsync, stoppingToken));
+            await AcceptAsync(_listener, Pop3Async, stoppingToken);
         }
         finally
         {
-            _listeners.ForEach(l => l.Stop());
+            _listener.Stop();
         }
     }
 
@@ -189,114 +184,10 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
     private static List<string> Content(string file) =>
         File.ReadAllText(file, Encoding.Latin1).Replace("\r\n", "\n").TrimEnd('\n').Split('\n').ToList();
 
-    private async Task SmtpAsync(TextReader reader, TextWriter writer)
-    {
-        await writer.WriteLineAsync("220 127.0.0.1 KIM stand-in ESMTP");
-        var authenticated = false;
-        string? from = null;
-        var to = new List<string>();
-        while (await reader.ReadLineAsync() is { } line)
-        {
-            var args = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch ((args.FirstOrDefault() ?? "").ToUpperInvariant())
-            {
-                case "EHLO":
-                    await writer.WriteLineAsync("250-127.0.0.1");
-                    await writer.WriteLineAsync("250 AUTH PLAIN LOGIN");
-                    break;
-                case "HELO" or "NOOP":
-                    await writer.WriteLineAsync("250 OK");
-                    break;
-                case "AUTH" when args.Length > 1 && args[1].ToUpperInvariant() is "PLAIN" or "LOGIN":
-                    string userName, password;
-                    if (args[1].ToUpperInvariant() == "PLAIN")
-                    {
-                        var fields = Decode(args.Length > 2 ? args[2] : await Ask("334 ")).Split('\0');
-                        (userName, password) = (fields.ElementAtOrDefault(1) ?? "", fields.ElementAtOrDefault(2) ?? "");
-                    }
-                    else
-                    {
-                        userName = Decode(args.Length > 2 ? args[2] : await Ask("334 VXNlcm5hbWU6"));
-                        password = Decode(await Ask("334 UGFzc3dvcmQ6"));
-                    }
-
-                    var account = Account();
-                    authenticated = userName == account.SmtpUser && password == account.Password;
-                    if (!authenticated)
-                    {
-                        Interlocked.Increment(ref _refusedLogins);
-                    }
-
-                    await writer.WriteLineAsync(authenticated ? "235 2.7.0 Authentication successful" : "535 5.7.8 Authentication credentials invalid");
-                    break;
-                case "MAIL" when authenticated:
-                    (from, to) = (Address(line), []);
-                    await writer.WriteLineAsync("250 OK");
-                    break;
-                case "RCPT" when from != null:
-                    to.Add(Address(line));
-                    await writer.WriteLineAsync("250 OK");
-                    break;
-                case "DATA" when to.Count > 0:
-                    await writer.WriteLineAsync("354 End data with <CR><LF>.<CR><LF>");
-                    var message = new StringBuilder();
-                    while (await reader.ReadLineAsync() is { } data && data != ".")
-                    {
-                        message.Append(data.StartsWith('.') ? data[1..] : data).Append("\r\n");
-                    }
-
-                    var uid = $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{RandomNumberGenerator.GetHexString(8, true)}";
-                    foreach (var recipient in to)
-                    {
-                        var box = Directory.CreateDirectory(Path.Combine(dataDir, "kim", Path.GetFileName(recipient))).FullName;
-                        File.WriteAllText(Path.Combine(box, uid + ".tmp"), message.ToString(), Encoding.Latin1);
-                        File.Move(Path.Combine(box, uid + ".tmp"), Path.Combine(box, uid + ".eml"));
-                    }
-
-                    (from, to) = (null, []);
-                    await writer.WriteLineAsync($"250 OK queued as {uid}");
-                    break;
-                case "RSET":
-                    (from, to) = (null, []);
-                    await writer.WriteLineAsync("250 OK");
-                    break;
-                case "QUIT":
-                    await writer.WriteLineAsync("221 bye");
-                    return;
-                case "MAIL" or "RCPT" or "DATA":
-                    await writer.WriteLineAsync(authenticated ? "503 5.5.1 Bad sequence of commands" : "530 5.7.0 Authentication required");
-                    break;
-                default:
-                    await writer.WriteLineAsync("502 5.5.2 Command not recognized");
-                    break;
-            }
-        }
-
-        async Task<string> Ask(string prompt)
-        {
-            await writer.WriteLineAsync(prompt);
-            return await reader.ReadLineAsync() ?? "";
-        }
-    }
-
-    private static string Decode(string base64)
-    {
-        try
-        {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(base64));
-        }
-        catch (FormatException)
-        {
-            return "";
-        }
-    }
-
-    private static string Address(string line) => line.Split('<', '>').ElementAtOrDefault(1) ?? "";
-
-    private (string? Pop3User, string? SmtpUser, string? Password) Account()
+    private (string? Pop3User, string? Password) Account()
     {
         var configuration = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "backend-ti-config.json")))!;
-        return ((string?)configuration["KimPop3UserName"], (string?)configuration["KimSmtpUserName"], (string?)configuration["KimPassword"]);
+        return ((string?)configuration["KimPop3UserName"], (string?)configuration["KimPassword"]);
     }
 
     /// <summary>

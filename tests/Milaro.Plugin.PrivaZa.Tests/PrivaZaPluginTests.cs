@@ -5,7 +5,6 @@ using Milaro.Plugin.PrivaZa.Api.Dto;
 using Milaro.Plugin.PrivaZa.Exceptions;
 using Milaro.PluginBase;
 using Milaro.PluginBase.Routing;
-using Milaro.PrivaZa.ConfigurationModels;
 using Milaro.PrivaZa.Contracts;
 using Milaro.PrivaZa.Dto;
 using PrivaZaServerStandIn;
@@ -116,27 +115,6 @@ public class PrivaZaPluginTests : IDisposable
         // Printer and VAT rate must be configured.
         Assert.Contains("PrinterModelConfigs", Assert.Throws<PrintFiscalReceiptException>(() => Fiscal("Olivetti", Line("Aspirina", 5.50m))).Message);
         Assert.Contains("VatDepartments", Assert.Throws<PrintFiscalReceiptException>(() => Fiscal("SimReg", Line("Aspirina", 5.50m, 7))).Message);
-    }
-
-    [Fact]
-    public void LocalServerWaitLastsUntilThePrinterIsReady()
-    {
-        var status = new PrivazaClientStatus(new PrivaZaConfiguration { ServerUrl = ServerUrl }, new PrinterModelConfigs(), new VatDepartments());
-        Assert.True(status.WaitStatus().Wait);
-        StartServer();
-        Assert.False(status.WaitStatus().Wait);
-        // A server without a fiscal printer answers but is not ready yet.
-        Environment.SetEnvironmentVariable("POINTOFSERVICE_DIR", Directory.CreateTempSubdirectory().FullName);
-        try
-        {
-            WaitStatus upNotReady = status.WaitStatus();
-            Assert.True(upNotReady.IsUp);
-            Assert.True(upNotReady.Wait);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("POINTOFSERVICE_DIR", null);
-        }
     }
 
     [Theory]

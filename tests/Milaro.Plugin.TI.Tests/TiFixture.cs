@@ -26,7 +26,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     public TiFixture()
     {
         _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}",
-            $"--TiServices:KimPop3Port={FreePort()}", $"--TiServices:KimSmtpPort={FreePort()}"]);
+            $"--TiServices:KimPop3Port={FreePort()}"]);
         _standIn.StartAsync().GetAwaiter().GetResult();
         if (File.Exists(AdapterConfiguration))
         {

@@ -37,7 +37,7 @@ public class AuthenticationTests(StandIn standIn) : IClassFixture<StandIn>
         var card = Path.Combine(wrongRole.DataDir, "cards", "SMC-B-1", "card.txt");
         File.WriteAllText(card, "type=SMC-B\npin=BLOCKED\n");
         var blocked = await Assert.ThrowsAsync<HttpBaseException>(() => wrongRole.Get<IAuthenticationService>().GetAccessToken());
-        Assert.Equal(HttpStatusCode.NetworkAuthenticationRequired, blocked.StatusCode);
+        Assert.Equal(HttpStatusCode.NetworkAuthenticationRequired, blocked.HttpStatusCode);
 
         File.WriteAllText(card, "type=SMC-B\npin=VERIFIED\n");
         var role = await Assert.ThrowsAsync<ValidationException>(() => wrongRole.Get<IAuthenticationService>().GetAccessToken());

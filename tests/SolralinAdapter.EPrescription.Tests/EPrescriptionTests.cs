@@ -144,7 +144,7 @@ public class EPrescriptionTests(ErpStandIn erp) : IClassFixture<ErpStandIn>
     {
         var (id, accessCode) = await erp.Prescribe(owner: "3-other-pharmacy");
         var error = await Assert.ThrowsAsync<HttpBaseException>(() => _workflows.ExecuteAsync<string, AcceptRequest>(new(id, accessCode)));
-        Assert.Equal(HttpStatusCode.Conflict, error.StatusCode);
+        Assert.Equal(HttpStatusCode.Conflict, error.HttpStatusCode);
         Assert.IsNotType<InProgressByInstitutionException>(error);
     }
 
@@ -153,7 +153,7 @@ public class EPrescriptionTests(ErpStandIn erp) : IClassFixture<ErpStandIn>
     {
         var (id, _) = await erp.Prescribe();
         var error = await Assert.ThrowsAsync<HttpBaseException>(() => _workflows.ExecuteAsync<string, AcceptRequest>(new(id, "0000")));
-        Assert.Equal((HttpStatusCode.Forbidden, "AccessCode mismatch;"), (error.StatusCode, error.Message));
+        Assert.Equal((HttpStatusCode.Forbidden, "AccessCode mismatch;"), (error.HttpStatusCode, error.Message));
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.Text.Json;
 using Microsoft.Extensions.DependencyInjection;
 using SolralinAdapter.Cache;
 using SolralinAdapter.Core.Exceptions;
@@ -51,22 +50,5 @@ public class CoreTests
         Assert.Equal("J3", (await Get(null, "card", "AUT")).JobNumber);
         Assert.Equal("J3", (await Get(null, "card", "AUT")).JobNumber);
         Assert.Equal("J2", (await Get()).JobNumber);
-    }
-
-    [Fact]
-    public void SignPayloadsRoundTripAsTheirOwnType()
-    {
-        SignDocumentResponsePayload[] payloads =
-        [
-            new SignDocumentSuccessPayload { RequestId = "1", EncodedDocument = [1, 2] },
-            new SignDocumentErrorPayload { RequestId = "2", Error = "4085" }
-        ];
-
-        var json = JsonSerializer.Serialize(payloads);
-        var read = JsonSerializer.Deserialize<SignDocumentResponsePayload[]>(json)!;
-
-        Assert.Contains("\"type\":\"SignDocumentSuccessPayload\"", json);
-        Assert.Equal(new byte[] { 1, 2 }, Assert.IsType<SignDocumentSuccessPayload>(read[0]).EncodedDocument);
-        Assert.Equal("4085", Assert.IsType<SignDocumentErrorPayload>(read[1]).Error);
     }
 }

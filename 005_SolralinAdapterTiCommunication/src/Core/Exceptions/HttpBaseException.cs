@@ -10,10 +10,10 @@ public class HttpBaseException : Exception
     public HttpBaseException(HttpStatusCode statusCode, string message, Exception? innerException = null)
         : base(message, innerException)
     {
-        StatusCode = statusCode;
+        HttpStatusCode = statusCode;
     }
 
-    public HttpStatusCode StatusCode { get; }
+    public HttpStatusCode HttpStatusCode { get; }
 }
 
 /// <summary>

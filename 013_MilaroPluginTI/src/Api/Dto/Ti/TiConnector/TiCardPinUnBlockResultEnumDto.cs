@@ -6,8 +6,12 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiConnector;
 public enum TiCardPinUnBlockResultEnumDto
 {
     /// <summary>
-    /// Order sets the numeric values; Error is 0 and is also the default of an unset result.
+    /// Order sets the numeric values; Success is 0 and is also the default of an unset result.
     /// </summary>
+    Success,
+    BadPin,
+    Blocked,
+    ServiceDown,
     Error,
     Ok,
     Rejected,

@@ -6,9 +6,16 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiConnector;
 public enum TiChangeCardPinResultEnumDto
 {
     /// <summary>
-    /// Error is 0, the default value of an unset result; append new members to keep the existing
+    /// Success is 0, the default value of an unset result; append new members to keep the existing
     /// numbers.
     /// </summary>
+    Success,
+    PinsMatchesNist,
+    PinsNotMatching,
+    BadInitialPin,
+    NewPinBadLenght,
+    NewPinHasNoDigits,
+    NewPinSequence,
     Error,
     Ok,
     Rejected,

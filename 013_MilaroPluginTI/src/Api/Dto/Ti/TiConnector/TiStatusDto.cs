@@ -5,7 +5,7 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiConnector
 {
     /// <summary>
     /// Serialized with Newtonsoft.Json; the status goes out as its EnumMember string, such as
-    /// "unhealthy", not as a number.
+    /// "notAvailable", not as a number.
     /// </summary>
     public class TiStatusDto
     {

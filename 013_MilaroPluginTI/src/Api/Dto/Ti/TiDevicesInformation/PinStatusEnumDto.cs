@@ -7,11 +7,15 @@ namespace Milaro.Plugin.TI.Api.Dto.Ti.TiDevicesInformation;
 public enum PinStatusEnumDto
 {
     /// <summary>
-    /// Verified is 0, so a PinStatus that was set but never filled in reads as Verified.
+    /// VerifiableOnly is 0, so a PinStatus that was set but never filled in reads as
+    /// VerifiableOnly.
     /// </summary>
-    Verified = 0,
-    TransportPin = 1,
-    EmptyPin = 2,
-    Blocked = 3,
-    Verifiable = 4,
+    VerifiableOnly = 0,
+    ModifiableAndVerifiable = 1,
+    BlockedOrNotInitialized = 2,
+    Verified = 3,
+    TransportPin = 4,
+    EmptyPin = 5,
+    Blocked = 6,
+    Verifiable = 7,
 }

@@ -10,6 +10,7 @@ public enum TiDeviceTypeEnumDto
     /// Unnumbered members, so reordering them changes their numeric values.
     /// </summary>
     CardTerminal,
+    ConnectorTerminal,
     Connector,
     Unknown,
 }

@@ -91,7 +91,7 @@ public class CommunicationService : ICommunicationService
                     tiRequest.RequestId,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.StatusCode), e.Message))
+                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.HttpStatusCode), e.Message))
             };
         }    
         catch (Exception e)
@@ -134,7 +134,7 @@ public class CommunicationService : ICommunicationService
                     string.Empty,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.StatusCode), e.Message))
+                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.HttpStatusCode), e.Message))
             };
         }
         catch (Exception e)
@@ -173,7 +173,7 @@ public class CommunicationService : ICommunicationService
                     tiRequest.RequestId,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.StatusCode), e.Message))
+                    new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.HttpStatusCode), e.Message))
             };
         }
         catch (Exception e)
@@ -212,7 +212,7 @@ public class CommunicationService : ICommunicationService
                 tiRequest.RequestId,
                 _dhcConfig.AuthenticationConfiguration.DeviceId,
                 string.Empty,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.StatusCode), e.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.HttpStatusCode), e.Message));
         }    
         catch (Exception e)
         {
@@ -262,7 +262,7 @@ public class CommunicationService : ICommunicationService
             // A failed delete reports false together with the error, so false by itself does not
             // say whether the call failed or simply deleted nothing.
             return new DeleteTiMessageResponse(tiRequest.WorkstationId, tiRequest.RequestId, false,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.StatusCode), e.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(e.HttpStatusCode), e.Message));
         }    
         catch (Exception e)
         {

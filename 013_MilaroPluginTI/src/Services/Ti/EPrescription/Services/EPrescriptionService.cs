@@ -96,7 +96,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 ErxTokenHelper.ExtractPrescriptionIdFromToken(requestDto.Token),
                 null,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {
@@ -137,7 +137,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 false,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {
@@ -172,7 +172,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 false,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {
@@ -211,7 +211,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 null,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {
@@ -252,7 +252,7 @@ public class EPrescriptionService : IEPrescriptionService
             return new FetchErxTokensResponse(
                 requestDto.WorkstationId, 
                 null,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {
@@ -300,7 +300,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.DeviceId,
                 ErxTokenHelper.ExtractPrescriptionIdFromToken(requestDto.Token),
                 null,
-                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.StatusCode), ex.Message));
+                new ErrorData(ErxErrorCodes.GetHttpBaseErrorCode(ex.HttpStatusCode), ex.Message));
         }
         catch (Exception ex)
         {

@@ -306,7 +306,7 @@ public class TiConnectorService : ITiConnectorService
                 bindingTi = readVsdDto.RabbitMqBinding;
             }
 
-            await _publishCommandInvoker.InvokeAsync(bindingTi, readVsdResponse, "ReadVsdResponse");
+            await _publishCommandInvoker.InvokeAsync<ReadVsdResponse>(bindingTi, readVsdResponse, "ReadVsdResponse");
         }
 
         catch (Exception e)
