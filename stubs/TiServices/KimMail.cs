@@ -56,7 +56,7 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
     {
         try
         {
-            await AcceptAsync(_listener, Pop3Async, stoppingToken);
+            await AcceptAsync(stoppingToken);
         }
         finally
         {
@@ -64,11 +64,11 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
         }
     }
 
-    private async Task AcceptAsync(TcpListener listener, Func<TextReader, TextWriter, Task> session, CancellationToken stoppingToken)
+    private async Task AcceptAsync(CancellationToken stoppingToken)
     {
         while (!stoppingToken.IsCancellationRequested)
         {
-            var client = await listener.AcceptTcpClientAsync(stoppingToken);
+            var client = await _listener.AcceptTcpClientAsync(stoppingToken);
             _ = Task.Run(async () =>
             {
                 using (client)
@@ -77,7 +77,7 @@ public class KimMail(IConfigurationSection settings, string dataDir) : Backgroun
                     {
                         await using var ssl = new SslStream(client.GetStream());
                         await ssl.AuthenticateAsServerAsync(_certificate);
-                        await session(new StreamReader(ssl, Encoding.Latin1), new StreamWriter(ssl, Encoding.Latin1) { NewLine = "\r\n", AutoFlush = true });
+                        await Pop3Async(new StreamReader(ssl, Encoding.Latin1), new StreamWriter(ssl, Encoding.Latin1) { NewLine = "\r\n", AutoFlush = true });
                     }
                     catch (Exception e) when (e is IOException or AuthenticationException or SocketException)
                     {
