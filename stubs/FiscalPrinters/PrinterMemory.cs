@@ -25,6 +25,8 @@ public class PrinterMemory
     [System.Text.Json.Serialization.JsonIgnore]
     public string Matricola => Serial.Substring(8, 2) + RtType + Serial.Substring(6, 2) + Serial.Substring(0, 6);
 
+    private static readonly JsonSerializerOptions Indented = new() { WriteIndented = true };
+
     private static string FilePath => Environment.GetEnvironmentVariable(FileVariable) is { Length: > 0 } path
         ? path
         : Path.Combine(Path.GetDirectoryName(typeof(PrinterMemory).Assembly.Location)!, "fiscalprinters.json");
@@ -36,7 +38,7 @@ public class PrinterMemory
         {
             var state = JsonSerializer.Deserialize<PrinterMemory>(File.ReadAllText(FilePath));
             T result = change(state);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(state, new JsonSerializerOptions { WriteIndented = true }));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(state, Indented));
             return result;
         }
     }

@@ -24,8 +24,7 @@ public sealed class GOpenCareServer : IDisposable
         string Arg(string name) => SoapHost.Arg(call, name);
         XElement farmacia = Arg("token") is { } token
             ? _tokens.GetValueOrDefault(token) ?? throw new Exception("Token non valido o scaduto")
-            : _data.Root.Elements("Farmacia").FirstOrDefault(f => (string)f.Attribute("username") == Arg("username") && (string)f.Attribute("password") == Arg("password"))
-              ?? throw new Exception("Credenziali non valide");
+            : SoapHost.Farmacia(_data, call) ?? throw new Exception("Credenziali non valide");
         switch (method)
         {
             case "Login":
@@ -33,8 +32,7 @@ public sealed class GOpenCareServer : IDisposable
                 _tokens[newToken] = farmacia;
                 return newToken;
             case "GetWorkSession":
-                return farmacia.Elements("WorkSession").FirstOrDefault(w => (string)w.Element("GUID") == Arg("guid"))?.Elements()
-                       ?? throw new Exception($"Sessione di lavoro {Arg("guid")} non trovata");
+                return SoapHost.WorkSession(farmacia, Arg("guid"));
             case "GetContabilizzazioni":
             case "GetContabilizzazioniV2":
                 string item = method == "GetContabilizzazioni" ? "Contabilizzazione" : "ContabilizzazioneV2";

@@ -9,6 +9,7 @@
 // (PosControlException) gives 422 with its error code. A coupon's barcode is printed as a text line.
 using System.Globalization;
 using System.Net;
+using System.Text;
 using System.Text.Json;
 using Microsoft.PointOfService;
 
@@ -63,10 +64,11 @@ public sealed class PrintServer : IDisposable
         {
             answer = (500, new { e.Message });
         }
-        _log.WriteLine($"{context.Request.HttpMethod} {path} -> {answer.status} {JsonSerializer.Serialize(answer.body, Json)}");
+        string json = JsonSerializer.Serialize(answer.body, Json);
+        _log.WriteLine($"{context.Request.HttpMethod} {path} -> {answer.status} {json}");
         context.Response.StatusCode = answer.status;
         context.Response.ContentType = "application/json";
-        JsonSerializer.Serialize(context.Response.OutputStream, answer.body, Json);
+        context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(json));
         context.Response.Close();
     }
 

@@ -19,6 +19,8 @@ public class CardStore(string dir)
 {
     private const string AdmissionOid = "1.3.36.8.3.3";
 
+    public string Dir => dir;
+
     public X509Certificate2 Ca => Load("ca.pfx");
 
     public IEnumerable<Card> Cards => Directory.GetDirectories(Path.Combine(dir, "cards")).Order().Select(folder =>

@@ -30,11 +30,11 @@ public partial class Connector
     /// </summary>
     public string? TlsBaseUrl { get; set; }
 
-    public string DataDir { get; set; } = "";
+    public string DataDir => store.Dir;
 
     public ICollection<Events.SubscriptionType> Subscriptions => _subscriptions.Values;
 
-    public Dictionary<string, string[]> Workplaces { get; set; } = new() { ["ws1"] = ["CT-1"] };
+    public Dictionary<string, string[]> Workplaces { get; set; } = new();
 
     /// <summary>
     /// The connector's own certificate, listed with an empty card handle by the expiry check.
@@ -46,13 +46,13 @@ public partial class Connector
     /// <summary>
     /// A card with the settings of its card.txt; slots count from 1 in card-handle order.
     /// </summary>
-    public record CardSlot(Card Card, Dictionary<string, string> Settings, string CtId, string SlotId)
+    public record CardSlot(Card Card, string CtId, string SlotId)
     {
-        public string Get(string key) => Settings.GetValueOrDefault(key) ?? "";
+        public string Get(string key) => Card.Settings.GetValueOrDefault(key) ?? "";
     }
 
     public List<CardSlot> CardSlots() => store.Cards.Select((card, i) =>
-        new CardSlot(card, card.Settings, card.Settings.GetValueOrDefault("ct") ?? "CT-1", card.Settings.GetValueOrDefault("slot") ?? $"{i + 1}")).ToList();
+        new CardSlot(card, card.Settings.GetValueOrDefault("ct") ?? "CT-1", card.Settings.GetValueOrDefault("slot") ?? $"{i + 1}")).ToList();
 
     private CardSlot Slot(string handle) => CardSlots().FirstOrDefault(c => c.Card.Handle == handle) ?? throw new ConnectorFault("4101", $"Card handle {handle} is not valid");
 
@@ -63,13 +63,17 @@ public partial class Connector
     private void AddHandlers(Dictionary<Type, Func<object, object>> handlers)
     {
         handlers[typeof(Events.GetCards)] = r => GetCardsOfWorkplace((Events.GetCards)r);
-        handlers[typeof(Events.GetCardTerminals)] = r => new Events.GetCardTerminalsResponse
+        handlers[typeof(Events.GetCardTerminals)] = r =>
         {
-            Status = OkEvents,
-            CardTerminals = Terminals(((Events.GetCardTerminals)r).Context).Select(ct => new Events.CardTerminalInfoType
+            var slots = CardSlots();
+            return new Events.GetCardTerminalsResponse
             {
-                CtId = ct, Name = $"Kartenterminal {ct}", Connected = true, Slots = $"{Math.Max(2, CardSlots().Count(c => c.CtId == ct))}"
-            }).ToArray()
+                Status = OkEvents,
+                CardTerminals = Terminals(((Events.GetCardTerminals)r).Context).Select(ct => new Events.CardTerminalInfoType
+                {
+                    CtId = ct, Name = $"Kartenterminal {ct}", Connected = true, Slots = $"{Math.Max(2, slots.Count(c => c.CtId == ct))}"
+                }).ToArray()
+            };
         };
         handlers[typeof(Events.GetResourceInformation)] = _ =>
         {
@@ -110,7 +114,7 @@ public partial class Connector
             var slot = Slot(((Cards.GetPinStatus)r).CardHandle);
             return new Cards.GetPinStatusResponse
             {
-                Status = OkCards, PinStatus = Enum.Parse<Cards.PinStatusEnum>(slot.Card.PinStatus), PinStatusSpecified = true, LeftTries = slot.Settings.GetValueOrDefault("tries") ?? "3"
+                Status = OkCards, PinStatus = Enum.Parse<Cards.PinStatusEnum>(slot.Card.PinStatus), PinStatusSpecified = true, LeftTries = slot.Card.Settings.GetValueOrDefault("tries") ?? "3"
             };
         };
         handlers[typeof(Cards.VerifyPin)] = r => PinOperation(((Cards.VerifyPin)r).CardHandle, "VERIFIED", "VERIFIABLE", "VERIFIED");
@@ -138,7 +142,7 @@ public partial class Connector
             Cards = CardSlots().Where(c => terminals.Contains(c.CtId) && (!request.CardTypeSpecified || c.Card.Type == XmlName(request.CardType))).Select(c => new Events.CardInfoType
             {
                 CardHandle = c.Card.Handle, CardType = Enum.GetValues<Events.CardTypeType>().First(t => XmlName(t) == c.Card.Type), CtId = c.CtId, SlotId = c.SlotId,
-                Iccsn = c.Get("iccsn"), Kvnr = c.Settings.GetValueOrDefault("kvnr"), CardHolderName = c.Settings.GetValueOrDefault("holder") ?? c.Card.Keys.Values.FirstOrDefault()?.GetNameInfo(System.Security.Cryptography.X509Certificates.X509NameType.SimpleName, false),
+                Iccsn = c.Get("iccsn"), Kvnr = c.Card.Settings.GetValueOrDefault("kvnr"), CardHolderName = c.Card.Settings.GetValueOrDefault("holder") ?? c.Card.Keys.Values.FirstOrDefault()?.GetNameInfo(System.Security.Cryptography.X509Certificates.X509NameType.SimpleName, false),
                 CertificateExpirationDate = c.Card.Keys.Values.Select(k => k.NotAfter).DefaultIfEmpty().Min(), CertificateExpirationDateSpecified = c.Card.Keys.Count > 0
             }).ToArray()
         };
@@ -172,7 +176,7 @@ public partial class Connector
             File.WriteAllLines(file, File.ReadAllLines(file).Where(l => !l.StartsWith("pin=") && !l.StartsWith("tries=")).Append($"pin={newState}"));
         }
 
-        return new Cards.PinResponseType { Status = OkCards, PinResult = result, LeftTries = result == Cards.PinResultEnum.OK ? "3" : slot.Settings.GetValueOrDefault("tries") ?? "3" };
+        return new Cards.PinResponseType { Status = OkCards, PinResult = result, LeftTries = result == Cards.PinResultEnum.OK ? "3" : slot.Card.Settings.GetValueOrDefault("tries") ?? "3" };
     }
 
     private static Certs.CertificateExpirationType Expiration(string ctId, string cardHandle, string iccsn, System.Security.Cryptography.X509Certificates.X509Certificate2 certificate) => new()

@@ -160,7 +160,7 @@ public partial class Connector(CardStore store, string baseUrl, string productVe
     private static XmlSerializer Serializer(Type type, string name, string ns) =>
         Serializers.GetOrAdd((type, name, ns), key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2) { Namespace = key.Item3 }));
 
-    private Card Card(string handle) => store.Cards.FirstOrDefault(c => c.Handle == handle) ?? throw new ConnectorFault("4101", $"Card handle {handle} is not valid");
+    private Card Card(string handle) => Slot(handle).Card;
 
     private static X509Certificate2 Key(Card card, params string[] names) =>
         names.Select(n => card.Keys.GetValueOrDefault(n)).FirstOrDefault(k => k != null) ?? throw new ConnectorFault("4065", $"Card {card.Handle} has no key {names[0]}");

@@ -377,18 +377,8 @@ public class EPrescriptionService(CardStore store)
     /// <summary>
     /// The Telematik-ID ("idNummer") of an unexpired access token the identity provider signed, else null.
     /// </summary>
-    private string? TelematikId(string accessToken)
-    {
-        var parts = accessToken.Split('.');
-        if (parts.Length != 3 || !store.Load("idp/sig.pfx").GetECDsaPublicKey()!.VerifyData(
-                Encoding.ASCII.GetBytes($"{parts[0]}.{parts[1]}"), System.Buffers.Text.Base64Url.DecodeFromChars(parts[2]), HashAlgorithmName.SHA256))
-        {
-            return null;
-        }
-
-        var claims = JsonNode.Parse(System.Buffers.Text.Base64Url.DecodeFromChars(parts[1]))!;
-        return claims["exp"]!.GetValue<long>() > DateTimeOffset.UtcNow.ToUnixTimeSeconds() ? claims["idNummer"]?.GetValue<string>() : null;
-    }
+    private string? TelematikId(string accessToken) =>
+        accessToken.Split('.').Length == 3 ? IdentityProvider.Verify(store, accessToken)?["idNummer"]?.GetValue<string>() : null;
 
     private static string Code() => Convert.ToHexStringLower(RandomNumberGenerator.GetBytes(32));
 

@@ -18,7 +18,8 @@ public class IdentityProvider(CardStore store, string baseUrl, int tokenLifetime
 
     private readonly ConcurrentDictionary<string, Grant> _codes = new();
     private string Url => $"{baseUrl}/idp";
-    private X509Certificate2 SigningCertificate => store.Load("idp/sig.pfx");
+    private X509Certificate2? _signingCertificate;
+    private X509Certificate2 SigningCertificate => _signingCertificate ??= store.Load("idp/sig.pfx");
 
     public IResult Discovery() => Results.Text(Sign(new JsonObject
     {
@@ -63,7 +64,7 @@ public class IdentityProvider(CardStore store, string baseUrl, int tokenLifetime
         var signatureValid = header["alg"]!.GetValue<string>() == "BP256R1"
             ? certificate.GetECDsaPublicKey()!.VerifyData(data, Decode(parts[2]), HashAlgorithmName.SHA256)
             : certificate.GetRSAPublicKey()!.VerifyData(data, Decode(parts[2]), HashAlgorithmName.SHA256, RSASignaturePadding.Pss);
-        var challenge = Verify(JsonNode.Parse(Decode(parts[1]))!["njwt"]!.GetValue<string>());
+        var challenge = Verify(store, JsonNode.Parse(Decode(parts[1]))!["njwt"]!.GetValue<string>());
         if (!signatureValid || challenge == null || !store.IsValid(certificate, DateTime.UtcNow))
         {
             return Results.BadRequest(new { error = "invalid_request", error_description = "signed challenge not valid" });
@@ -118,14 +119,20 @@ public class IdentityProvider(CardStore store, string baseUrl, int tokenLifetime
     }
 
     /// <summary>
-    /// The payload of a token this provider signed, or null when its signature or expiry fails.
+    /// The payload of a token the provider signed with the key in the store, or null when its
+    /// signature or expiry fails.
     /// </summary>
-    private JsonNode? Verify(string token)
+    internal static JsonNode? Verify(CardStore store, string token)
     {
         var parts = token.Split('.');
+        using var certificate = store.Load("idp/sig.pfx");
+        if (!certificate.GetECDsaPublicKey()!.VerifyData(Encoding.ASCII.GetBytes($"{parts[0]}.{parts[1]}"), Decode(parts[2]), HashAlgorithmName.SHA256))
+        {
+            return null;
+        }
+
         var payload = JsonNode.Parse(Decode(parts[1]))!;
-        var valid = SigningCertificate.GetECDsaPublicKey()!.VerifyData(Encoding.ASCII.GetBytes($"{parts[0]}.{parts[1]}"), Decode(parts[2]), HashAlgorithmName.SHA256);
-        return valid && payload["exp"]!.GetValue<long>() > Now ? payload : null;
+        return payload["exp"]!.GetValue<long>() > Now ? payload : null;
     }
 
     private static JsonObject Jwk(X509Certificate2 certificate, string kid, string curve)

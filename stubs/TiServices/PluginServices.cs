@@ -22,7 +22,6 @@ public static class PluginServices
 {
     public static void Configure(WebApplicationBuilder builder, IConfigurationSection settings, CardStore store, Connector connector, string baseUrl)
     {
-        connector.DataDir = Path.GetFullPath(settings["DataDir"] ?? "tiservices-data");
         connector.Workplaces = (settings["Workplaces"] ?? "ws1=CT-1").Split(';').Select(w => w.Split('=', 2))
             .ToDictionary(w => w[0].Trim(), w => w[1].Split(',').Select(t => t.Trim()).ToArray());
         builder.Services.AddSingleton(connector);
@@ -31,7 +30,7 @@ public static class PluginServices
             return;
         }
 
-        var tls = Certificate(store, connector.DataDir, "tls.pfx", "CN=TiServices Connector");
+        var tls = Certificate(store, "tls.pfx", "CN=TiServices Connector");
         connector.TlsBaseUrl = $"https://127.0.0.1:{tlsPort}";
         connector.OwnCertificate = tls;
         builder.WebHost.UseKestrelHttpsConfiguration();
@@ -51,7 +50,7 @@ public static class PluginServices
         app.MapGet("/api/ti/config", () =>
         {
             var configuration = JsonNode.Parse(File.ReadAllText(configFile))!.AsObject();
-            configuration["Certificate"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(PemBundle(store, connector.DataDir, (string)configuration["Password"]!)));
+            configuration["Certificate"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(PemBundle(store, (string)configuration["Password"]!)));
             return Results.Text(configuration.ToJsonString(), "application/json");
         });
         app.MapGet("/api/ti/kim-config", () =>
@@ -126,9 +125,9 @@ public static class PluginServices
     /// The client certificate, its key encrypted under the password, and the CA the connector's
     /// server certificate chains to.
     /// </summary>
-    private static string PemBundle(CardStore store, string dataDir, string password)
+    private static string PemBundle(CardStore store, string password)
     {
-        var client = Certificate(store, dataDir, "client.pfx", "CN=CS_WA");
+        var client = Certificate(store, "client.pfx", "CN=CS_WA");
         var key = client.GetRSAPrivateKey()!.ExportEncryptedPkcs8PrivateKeyPem(password,
             new PbeParameters(PbeEncryptionAlgorithm.Aes256Cbc, HashAlgorithmName.SHA256, 10000));
         return client.ExportCertificatePem() + "\n" + key + "\n" + store.Ca.ExportCertificatePem() + "\n";
@@ -138,9 +137,9 @@ public static class PluginServices
     /// Loads the certificate from the data folder, issuing it there first (RSA, by the stand-in CA,
     /// for 127.0.0.1 and localhost).
     /// </summary>
-    private static X509Certificate2 Certificate(CardStore store, string dataDir, string file, string subject)
+    private static X509Certificate2 Certificate(CardStore store, string file, string subject)
     {
-        if (!File.Exists(Path.Combine(dataDir, file)))
+        if (!File.Exists(Path.Combine(store.Dir, file)))
         {
             using var key = RSA.Create(2048);
             var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -152,7 +151,7 @@ public static class PluginServices
             using var caKey = ca.GetECDsaPrivateKey()!;
             using var certificate = request.Create(ca.SubjectName, X509SignatureGenerator.CreateForECDsa(caKey), DateTimeOffset.UtcNow.AddDays(-1),
                 DateTimeOffset.UtcNow.AddYears(5), RandomNumberGenerator.GetBytes(8));
-            File.WriteAllBytes(Path.Combine(dataDir, file), certificate.CopyWithPrivateKey(key).Export(X509ContentType.Pfx));
+            File.WriteAllBytes(Path.Combine(store.Dir, file), certificate.CopyWithPrivateKey(key).Export(X509ContentType.Pfx));
         }
 
         return store.Load(file);

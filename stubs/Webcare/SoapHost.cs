@@ -39,6 +39,15 @@ public sealed class SoapHost : IDisposable
     public static string Arg(XElement call, string name) =>
         call.Elements().FirstOrDefault(e => e.Name.LocalName == name)?.Value;
 
+    /// <summary>The pharmacy whose username and password the call gives, null when none.</summary>
+    public static XElement Farmacia(XDocument data, XElement call) =>
+        data.Root.Elements("Farmacia").FirstOrDefault(f => (string)f.Attribute("username") == Arg(call, "username") && (string)f.Attribute("password") == Arg(call, "password"));
+
+    /// <summary>The contents of the pharmacy's work session with that GUID.</summary>
+    public static IEnumerable<XElement> WorkSession(XElement farmacia, string guid) =>
+        farmacia.Elements("WorkSession").FirstOrDefault(w => (string)w.Element("GUID") == guid)?.Elements()
+        ?? throw new Exception($"Sessione di lavoro {guid} non trovata");
+
     /// <summary>Whether the day of a date (null: none) lies between two days; an empty bound does not limit.</summary>
     public static bool InRange(string date, string from, string to) =>
         date != null && (string.IsNullOrEmpty(from) || DateTime.Parse(date).Date >= DateTime.Parse(from).Date)

@@ -23,15 +23,11 @@ public sealed class WebcareServer : IDisposable
 
     private object Handle(string method, XElement call)
     {
-        string user = SoapHost.Arg(call, "username"), password = SoapHost.Arg(call, "password");
-        XElement farmacia = _data.Root.Elements("Farmacia")
-            .FirstOrDefault(f => (string)f.Attribute("username") == user && (string)f.Attribute("password") == password);
+        XElement farmacia = SoapHost.Farmacia(_data, call);
         switch (method)
         {
             case "GetWorkSession":
-                string guid = SoapHost.Arg(call, "guid");
-                return Authenticated(farmacia).Elements("WorkSession").FirstOrDefault(w => (string)w.Element("GUID") == guid)?.Elements()
-                       ?? throw new Exception($"Sessione di lavoro {guid} non trovata");
+                return SoapHost.WorkSession(Authenticated(farmacia), SoapHost.Arg(call, "guid"));
             case "InvioScontrino":
                 return InvioScontrino(farmacia, int.Parse(SoapHost.Arg(call, "idMovimento")), SoapHost.Arg(call, "scontrino"));
             case "GetMovimentiSenzaScontrino":
