@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using SolralinAdapter.Authentication;
 using SolralinAdapter.EPrescription.Services;
 using SolralinAdapter.EPrescription.Workflows;
 using SolralinAdapter.EPrescription.Workflows.Abort;
@@ -25,13 +24,12 @@ public static class EPrescriptionServicesExtensions
 {
     /// <summary>
     /// Registers the e-prescription workflows, the workflow factory and the messages service with
-    /// the connector adapter and the identity-provider login they run on (in development the
-    /// login's mock).
+    /// the connector adapter they run on. The identity-provider login they need is registered by the
+    /// caller (AddAuthenticationServices), as the TI plug-in does; the environment is not used here.
     /// </summary>
     public static IServiceCollection AddEPrescriptionServices(this IServiceCollection services, IConfiguration configuration, IHostEnvironment environment)
     {
         services.AddTiCommunicationServices(configuration);
-        services.AddAuthenticationServices(configuration, environment);
         services.AddSingleton<IWorkflowFactory, WorkflowFactory>();
         services.AddTransient<IMessagesService, MessagesService>();
         return services

@@ -1,11 +1,12 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting.Internal;
+using SolralinAdapter.Authentication;
 using SolralinAdapter.EPrescription.Extensions;
 using SolralinAdapter.EPrescription.Workflows;
 
 /// <summary>
 /// The TI services stand-in (connector, identity provider, e-prescription service), and 004
-/// registered by AddEPrescriptionServices against it.
+/// registered by AddAuthenticationServices and AddEPrescriptionServices against it, as the TI plug-in does.
 /// </summary>
 public sealed class ErpStandIn : IDisposable
 {
@@ -19,7 +20,7 @@ public sealed class ErpStandIn : IDisposable
     public IWorkflowFactory Workflows => Services.GetRequiredService<IWorkflowFactory>();
 
     public IServiceProvider Provider(Action<IServiceCollection>? configure = null) => _standIn.Provider((services, configuration) =>
-        services.AddEPrescriptionServices(configuration, new HostingEnvironment { EnvironmentName = "Production" }), configure);
+        services.AddAuthenticationServices(configuration).AddEPrescriptionServices(configuration, new HostingEnvironment { EnvironmentName = "Production" }), configure);
 
     /// <summary>
     /// A new prescription for the insured person (in progress by the owner, if given): its id and access code.

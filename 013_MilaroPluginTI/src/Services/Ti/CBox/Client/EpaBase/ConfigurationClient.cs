@@ -23,7 +23,7 @@ public class ConfigurationClient(HttpClient httpClient, IEpaAuthHelper authHelpe
     public async Task SetConnectorConfigurationAsync(string connectorId, ConnectorConfiguration configuration)
     {
         using var response = await EpaV3.EpaRequest.SendAsync(httpClient, authHelper, cbox.Value, HttpMethod.Put,
-            $"configuration/connectors/{Uri.EscapeDataString(connectorId)}", configuration, new string[9], CancellationToken.None);
+            $"configuration/connectors/{Uri.EscapeDataString(connectorId)}", configuration, null, CancellationToken.None);
     }
 }
 

@@ -57,8 +57,9 @@ public class InsurantsClient(HttpClient httpClient, IEpaAuthHelper authHelper, I
 
 /// <summary>
 /// One call to the patient-record service (Application:CBox:ServiceUrl): the context goes in
-/// headers (those left null are left out), a body as JSON, the token from IEpaAuthHelper. An answer
-/// other than success throws HttpRequestException with the service's status and text.
+/// headers (none when it is null; those left null are left out), a body as JSON, the token from
+/// IEpaAuthHelper. An answer other than success throws HttpRequestException with the service's status
+/// and text.
 /// </summary>
 internal static class EpaRequest
 {
@@ -74,7 +75,7 @@ internal static class EpaRequest
         var request = new HttpRequestMessage(method, $"{cbox.ServiceUrl.TrimEnd('/')}/{path}");
         for (var i = 0; i < ContextHeaders.Length; i++)
         {
-            if (context[i] != null)
+            if (context?[i] != null)
             {
                 request.Headers.TryAddWithoutValidation(ContextHeaders[i], context[i]);
             }
