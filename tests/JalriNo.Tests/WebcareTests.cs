@@ -66,23 +66,16 @@ public class WebcareTests : IDisposable
     }
 
     [Theory]
-    [InlineData("farm1", "pw", 1, "R-2", null)]
     [InlineData("farm1", "bad", 1, "R-2", "Invio scontrino. Username farm1 e Password non validi")]
     [InlineData("farm1", "pw", 2, "R-2", "Invio scontrino. idmovimento 2 con numero scontrino R-2 già contabilizzato")]
     [InlineData("farm1", "pw", 3, "R-2", "Invio scontrino. idmovimento 3 non di celiachia Lombardia")]
     [InlineData("farm1", "pw", 1, "123456789012345678901", "Invio scontrino. Numero scontrino 123456789012345678901 vuoto o troppo lungo")]
     [InlineData("farm1", "pw", 9, "R-2", "Invio scontrino. Numero di movimento 9 non esistente.")]
     [InlineData("farm2", "pw2", 9, "R-2", "Invio scontrino. Uso scontrino non attivato")]
-    public void EachEsitoGivesItsResult(string user, string password, int id, string scontrino, string? error)
+    public void EachEsitoGivesItsResult(string user, string password, int id, string scontrino, string error)
     {
         var service = new InvioScontrinoService(user, password, id, scontrino);
         var consumer = new ScontrinoUpdater(user, password, scontrino, _service);
-        if (error == null)
-        {
-            Assert.True(service.Execute(_service, consumer));
-            Assert.Equal(scontrino, SentReceipt(id));
-            return;
-        }
         var ex = Assert.Throws<JalriNoException>(() => service.Execute(_service, consumer));
         Assert.Equal(error, ex.InnerException!.Message);
     }

@@ -32,8 +32,8 @@ public class EpaAndKimTests : IClassFixture<TiFixture>
         _ti.Card("EGK-9", Path.Combine(_ti.DataDir, "egk-sample"));
         try
         {
-            TiFixture.WaitFor(() => _ti.Sent(nameof(SetEntitlementResponse)).Count > 0);
-            var entitlement = (SetEntitlementResponse)_ti.Sent(nameof(SetEntitlementResponse))[0];
+            TiFixture.WaitFor(() => _ti.Sent(nameof(SetEntitlementResponse)).Any(r => ((SetEntitlementResponse)r).InsuranceId == Kvnr));
+            var entitlement = (SetEntitlementResponse)_ti.Sent(nameof(SetEntitlementResponse)).First(r => ((SetEntitlementResponse)r).InsuranceId == Kvnr);
             Assert.Equal((Workstation, Kvnr), (entitlement.WorkstationId, entitlement.InsuranceId));
             Assert.True(DateTimeOffset.Parse(entitlement.ValidTo) > DateTimeOffset.UtcNow.AddDays(2));
             var pdf = Pdf(Eml(Kvnr));

@@ -18,7 +18,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     public const string Workstation = "00000000-0000-0000-0000-000000000001";
     public readonly string DataDir = Directory.CreateTempSubdirectory("ti").FullName;
     public readonly int Port = FreePort(), TlsPort = FreePort();
-    private readonly List<object[]> _calls = [];
+    private readonly List<(string Key, object Payload)> _calls = [];
     private readonly List<IHostedService> _services = [];
     private readonly WebApplication _standIn;
     private readonly Dictionary<string, PluginRoute> _routes;
@@ -69,7 +69,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     {
         lock (_calls)
         {
-            return _calls.Where(a => a.Length == 3 && (a[2] as string == typeOrFunction || a[1] as string == typeOrFunction)).Select(a => a[a[2] is string ? 1 : 2]).ToList();
+            return _calls.Where(c => c.Key == typeOrFunction).Select(c => c.Payload).ToList();
         }
     }
 
@@ -110,7 +110,8 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     {
         lock (_calls)
         {
-            _calls.Add(args);
+            // PublishCommandService.Send(binding, payload, payload type); ForwardMessageService.Send(workstation, function, payload).
+            _calls.Add(serviceName.EndsWith("PublishCommandService") ? ((string)args[2], args[1]) : ((string)args[1], args[2]));
         }
 
         return Task.CompletedTask;

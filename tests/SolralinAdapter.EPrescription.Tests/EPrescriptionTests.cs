@@ -47,8 +47,7 @@ public class EPrescriptionTests(ErpStandIn erp) : IClassFixture<ErpStandIn>
     [Fact]
     public async Task AbortCancelsTheTask()
     {
-        var (id, accessCode) = await erp.Prescribe();
-        var secret = Secret(Parse<Bundle>(await _workflows.ExecuteAsync<string, AcceptRequest>(new(id, accessCode))));
+        var (id, secret) = await Accepted();
         await _workflows.ExecuteAsync<string, AbortRequest>(new(id, secret));
 
         var error = await Assert.ThrowsAsync<HttpBaseException>(() => _workflows.ExecuteAsync<string, RejectRequest>(new(id, secret)));
