@@ -1,6 +1,7 @@
 using PrivaZa.Utility.FirmwareUpdate.Common;
 using PrivaZa.Utility.FirmwareUpdate.Configuration;
 using System;
+using System.Globalization;
 using System.Net;
 using System.Threading;
 
@@ -120,14 +121,14 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
 
             decimal lfwv;
             // A version or build that fails to parse counts as 0 in the comparisons below.
-            decimal.TryParse(latestFirmware.Version, out lfwv);
+            decimal.TryParse(latestFirmware.Version, NumberStyles.Number, CultureInfo.InvariantCulture, out lfwv);
             decimal lfwb;
-            decimal.TryParse(latestFirmware.Build, out lfwb);
+            decimal.TryParse(latestFirmware.Build, NumberStyles.Number, CultureInfo.InvariantCulture, out lfwb);
 
             decimal cffwv;
-            decimal.TryParse(currentFirmwareVersion, out cffwv);
+            decimal.TryParse(currentFirmwareVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out cffwv);
             decimal cffwb;
-            decimal.TryParse(currentBuildNumber, out cffwb);
+            decimal.TryParse(currentBuildNumber, NumberStyles.Number, CultureInfo.InvariantCulture, out cffwb);
 
             // The update runs only if the configured version is higher, or equal with a higher
             // build; equal version and build counts as up to date.
@@ -137,7 +138,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             if (latestFirmware.HasRequiredVersion)
             {
                 decimal rv;
-                decimal.TryParse(latestFirmware.RequiredVersion, out rv);
+                decimal.TryParse(latestFirmware.RequiredVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out rv);
                 // Versions are compared as decimals, so "4.10" is treated as lower than "4.9".
                 if (cffwv < rv)
                     throw new PrivaZaFWUFirmwareUpdateException("L'attuale versione del firmware è inferiore alla versione minima richiesta per l'aggiornamento: " + latestFirmware.RequiredVersion + ".", ErrorCode.VersionRequirementNotMet);
@@ -241,14 +242,14 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             conn.Close();
 
             decimal lfwv;
-            decimal.TryParse(latestFirmware.Version, out lfwv);
+            decimal.TryParse(latestFirmware.Version, NumberStyles.Number, CultureInfo.InvariantCulture, out lfwv);
             decimal lfwb;
-            decimal.TryParse(latestFirmware.Build, out lfwb);
+            decimal.TryParse(latestFirmware.Build, NumberStyles.Number, CultureInfo.InvariantCulture, out lfwb);
 
             decimal cffwvdec;
-            decimal.TryParse(cffwv, out cffwvdec);
+            decimal.TryParse(cffwv, NumberStyles.Number, CultureInfo.InvariantCulture, out cffwvdec);
             decimal cffwbdec;
-            decimal.TryParse(cffwb, out cffwbdec);
+            decimal.TryParse(cffwb, NumberStyles.Number, CultureInfo.InvariantCulture, out cffwbdec);
 
             // Success requires the device to report at least the configured version and build.
             if (cffwvdec < lfwv || (cffwvdec == lfwv && cffwbdec < lfwb))
