@@ -182,7 +182,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             Log.Debug("InitPosPrinter(): start");
 
-            FiscalPrinter fp;
+            FiscalPrinter fp = null;
             try
             {
                 PosExplorer posExplorer = new PosExplorer();
@@ -220,6 +220,11 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             {
                 Log.Debug(string.Format("InitPosPrinter(): PosControlException: ErrorCode[{0}] ErrorCodeExtended[{1}] InnerException[{2}] {3}",
                     ex.ErrorCode, ex.ErrorCodeExtended, ex.InnerException, ex));
+                if (fp != null && fp.State != ControlState.Closed)
+                {
+                    try { fp.Close(); }
+                    catch (PosControlException) { }
+                }
                 throw new PrivaZaFWUDeviceException(string.Format("Errore inizializzazione UPOS: [{0}] {1}", ex.ErrorCode, ex.Message));
             }
 
