@@ -30,8 +30,8 @@ namespace Solralin.EncryptionService {
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://ws.solralin.de/conn/EncryptionService/WSDL/v6.1", ConfigurationName="Solralin.EncryptionService.EncryptionServicePortType")]
     public interface EncryptionServicePortType {
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://ws.solralin.de/conn/crypt/EncryptionService/v6.1#DecryptDocument", ReplyAction="*")]
-        [System.ServiceModel.FaultContractAttribute(typeof(Solralin.EncryptionService.Error), Action="http://ws.solralin.de/conn/crypt/EncryptionService/v6.1#DecryptDocument", Name="Error", Namespace="http://ws.solralin.de/tel/error/v2.0")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://ws.solralin.de/conn/EncryptionService/v6.1#DecryptDocument", ReplyAction="*")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Solralin.EncryptionService.Error), Action="http://ws.solralin.de/conn/EncryptionService/v6.1#DecryptDocument", Name="Error", Namespace="http://ws.solralin.de/tel/error/v2.0")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Solralin.EncryptionService.SignaturePropertiesType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Solralin.EncryptionService.ManifestType))]
