@@ -85,9 +85,9 @@ internal class AuthenticationService : IAuthenticationService, IResponseCache
 
     public async Task RefreshAsync(CancellationToken cancellationToken)
     {
-        // Called without refresh mode, so a token that is almost but not yet expired is returned
-        // unchanged.
-        await GetAccessToken();
+        // Called in refresh mode, so a token that is almost but not yet expired is renewed
+        // ahead of time.
+        await GetAccessToken(refreshMode: true);
     }
 
     private async Task<JwtToken> GetJwtToken()
