@@ -142,7 +142,7 @@ public class PrivaZaServer : IDisposable
             Arguments = args,
             Verb = "runas",
             UseShellExecute = true
-        });
+        })?.WaitForExit();
     }
 
     private void CopyConfigurationToProgramData()
@@ -228,13 +228,13 @@ public class PrivaZaServer : IDisposable
         return Path.Combine(SimregResourcesDir(), "log", "SimRegPath1.log");
     }
 
-    private async void Dispose(bool disposing)
+    private void Dispose(bool disposing)
     {
         if (!_disposed)
         {
             if (disposing)
             {
-                await StopServer();
+                Task.Run(StopServer).GetAwaiter().GetResult();
             }
 
             _disposed = true;
