@@ -34,7 +34,9 @@ public class FileImportClient : IFileImportClient
                 // Only a string anchored with both ^ and $ is taken as a regex; anything else goes
                 // to GetFiles as a wildcard pattern.
                 var regexDetected = fileInfo.StartsWith("^") && fileInfo.EndsWith("$");
-                var fileInfos = dirInfo.GetFiles(!regexDetected ? fileInfo : "*");
+                var fileInfos = dirInfo.GetFiles(!regexDetected ? fileInfo : "*")
+                    .Where(f => string.Equals(f.DirectoryName, Path.TrimEndingDirectorySeparator(dirInfo.FullName)))
+                    .ToArray();
                 // In regex mode this sees every file, so NOT_FOUND means an empty folder; a regex
                 // matching nothing gives OK with zero files.
                 if (fileInfos.Length == 0)
