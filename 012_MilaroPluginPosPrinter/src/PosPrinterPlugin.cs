@@ -79,7 +79,7 @@ namespace Milaro.Plugin.PosPrinter
             }
 
             var configurationRoot = configBuilder.Build();
-            _hostConfiguration = configurationRoot.Get<HostConfiguration>();
+            _hostConfiguration = configurationRoot.Get<HostConfiguration>() ?? new HostConfiguration();
             // A missing section yields default settings rather than null, so registration never
             // gets a null instance.
             _posPrinterConfiguration = configurationRoot.GetSection("PosPrinterConfiguration").Get<PosPrinterConfiguration>() ?? new PosPrinterConfiguration();
