@@ -158,10 +158,10 @@ int EndDocPrinter(PRINTER *p)
     return ok;
 }
 
-/* Command 2 (JOB_CONTROL_CANCEL) drops the job's file. */
+/* Command 3 (JOB_CONTROL_CANCEL) drops the job's file. */
 int SetJobW(PRINTER *p, uint32_t id, uint32_t level, void *job, uint32_t command)
 {
-    if (command != 2 || id != p->id) return 1;
+    if (command != 3 || id != p->id) return 1;
     if (p->job) fclose(p->job);
     p->job = NULL;
     return remove(p->path) == 0;

@@ -99,5 +99,7 @@ public class PosPrinterPluginTests : IDisposable
         var response = (PrintResponseDto)Route().Invoke(new PrintDto { Settings = settings, Commands = [new() { Command = CommandType.Cut }] });
         Assert.True(response.JobId > 0);
         Assert.EndsWith("1D564214", Convert.ToHexString(File.ReadAllBytes(output)));
+        // Out of test mode the output path is ignored and the job goes to the printer.
+        Assert.EndsWith("1D564214", Print(new PrinterSettings("EPSON TM-T88VII Receipt", testMode: false, output), new PrintCommand { Command = CommandType.Cut }));
     }
 }

@@ -40,7 +40,7 @@ public class WindowsPrintSpooler : IPrintSpooler
             var docInfo = new WinSpoolInterop.DOC_INFO_1
             {
                 pDocName = $"PosPrinter document {DateTime.Now:yyyyMMddHHmmssfff}",
-                pOutputFile = settings.TestOutputPath,
+                pOutputFile = settings.TestMode ? settings.TestOutputPath : null,
                 pDatatype = "RAW"
             };
 
@@ -94,7 +94,7 @@ public class WindowsPrintSpooler : IPrintSpooler
             // A started job is cancelled after a failure so no partial receipt stays queued.
             if (jobId > 0 && hPrinter != IntPtr.Zero)
             {
-                WinSpoolInterop.SetJob(hPrinter, jobId, 0, IntPtr.Zero, 2);
+                WinSpoolInterop.SetJob(hPrinter, jobId, 0, IntPtr.Zero, 3);
             }
             // The original exception is rethrown after logging and cancelling, so callers still
             // see the failure.
