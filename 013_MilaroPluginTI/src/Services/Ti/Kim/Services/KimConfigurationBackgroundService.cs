@@ -97,8 +97,8 @@ public class KimConfigurationBackgroundService : BackgroundService
         _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", _tokenContainer.CurrentToken);
 
         var configuration = await _httpClient.GetAsync(url);
-        // A non-success status only logs and returns normally, so Polly treats it as success and
-        // no retry follows.
+        // A non-success status logs and then throws, so Polly treats it as a failure and
+        // retries.
         if (configuration.IsSuccessStatusCode)
         {
             // The null-forgiving operator assumes the body is a JSON object. A "null" body reaches
@@ -112,6 +112,7 @@ public class KimConfigurationBackgroundService : BackgroundService
         else
         {
             _logger.LogError("Failed to retrieve KIM configuration");
+            configuration.EnsureSuccessStatusCode();
         }
     }
 
