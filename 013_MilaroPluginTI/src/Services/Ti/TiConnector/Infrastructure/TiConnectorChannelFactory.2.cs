@@ -133,7 +133,10 @@ internal class LoggingBehaviour : IEndpointBehavior
             // A new ChannelFactory is built per call, so no factory state is shared between
             // channels.
             var factory = await CreateFactoryAsync(binding, configuration);
-            return factory.CreateChannel();
+            var channel = factory.CreateChannel();
+            // The factory serves only this channel and is released once the channel is closed or aborted.
+            channel.Closed += (_, _) => factory.Abort();
+            return channel;
         }
 
         private async Task<ChannelFactory<TClientChannel>> CreateFactoryAsync(BasicHttpBinding binding, TiConnectorConfiguration config)
