@@ -142,8 +142,19 @@ public class EventListenerBackgroundService : BackgroundService
                 zeroCount++;
             else 
                 zeroCount = 0;
-        } while (offset < 4 && zeroCount < 4);
+        } while (offset < ExpectedLength(buffer, offset) && zeroCount < 4);
         await ReadCetpEvent(buffer, offset);
+    }
+
+    /// <summary>
+    /// Returns the number of bytes expected for a complete CETP event: the 8 byte header until it has been read,
+    /// then the header plus the announced payload length.
+    /// </summary>
+    private static long ExpectedLength(byte[] buffer, int offset)
+    {
+        if (offset < 8)
+            return 8;
+        return 8L + (uint)((buffer[4] << 24) | (buffer[5] << 16) | (buffer[6] << 8) | buffer[7]);
     }
 
     /// <summary>
