@@ -137,8 +137,9 @@ public class EventService : IEventService
                             $"SubscriptionID: {response.SubscribeResponse.SubscriptionID}";
         _logger.LogTrace(logMessage);
 
-        // The result is built from the subscription that was sent, not from the response. It holds
-        // the same EventTo and Topic that were requested.
+        // The result is built from the subscription that was sent, plus the ID from the response. It
+        // holds the same EventTo and Topic that were requested.
+        request.Subscribe.Subscription.SubscriptionID = response.SubscribeResponse.SubscriptionID;
         return SubscriptionMapper.ToDomain(request.Subscribe.Subscription);
     }
 
