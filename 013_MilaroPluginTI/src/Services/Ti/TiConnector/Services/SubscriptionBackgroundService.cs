@@ -91,10 +91,12 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
 
         /// <summary>
         /// Unsubscribe errors are logged and never thrown, so shutdown continues. Base StopAsync is
-        /// not called here.
+        /// called first so the check loop ends before unsubscribing.
         /// </summary>
         public override async Task StopAsync(CancellationToken cancellationToken)
         {
+            await base.StopAsync(cancellationToken);
+
             if (!_config.TiConnectorConfiguration.EnableTi)
             {
                 return;
