@@ -37,10 +37,9 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
         public async Task CheckAndSubscribeAsync()
         {
             var workstations = await GetConnectorWorkstationsAsync();
-            // The async lambda is not awaited by ForEach, so this method returns before the
-            // workstations are processed. Per-workstation errors are logged here and do not reach
-            // the caller's retry policy.
-            workstations.ForEach(async workstation =>
+            // All workstations are processed and awaited before this method returns. Per-workstation
+            // errors are logged here and passed on to the caller's retry policy.
+            await Task.WhenAll(workstations.Select(async workstation =>
             {
                 try
                 {
@@ -49,8 +48,9 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 catch (Exception ex)
                 {
                     _logger.LogError(ex, "Creating connector event subscriptions for workstation '" + workstation + "' failed: " + ex.Message);
+                    throw;
                 }
-            });
+            }));
         }
 
         private async Task CheckAndSubscribeOnWorkstationAsync(string workstationId)
@@ -85,9 +85,8 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
         public async Task UnsubscribeAllAsync()
         {
             var workstations = await GetConnectorWorkstationsAsync();
-            // Not awaited, for the same reason as above. During shutdown the host may stop before
-            // these calls finish.
-            workstations.ForEach(async workstation =>
+            // Awaited as above, so shutdown waits for these calls to finish.
+            await Task.WhenAll(workstations.Select(async workstation =>
             {
                 try
                 {
@@ -97,7 +96,7 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 {
                     _logger.LogError(ex, "Unsubscribing from connector events for workstation $" + workstation + " failed: " + ex.Message);
                 }
-            });
+            }));
         }
 
         private async Task UnsubscribeAllOnWorkstationAsync(string workstationId)
