@@ -23,7 +23,12 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     private readonly WebApplication _standIn;
     private readonly Dictionary<string, PluginRoute> _routes;
 
-    public TiFixture()
+    public TiFixture() : this(_ => { })
+    {
+    }
+
+    /// <param name="beforePlugin">Runs on the stand-in's data folder before the plug-in starts.</param>
+    internal TiFixture(Action<string> beforePlugin)
     {
         _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}",
             $"--TiServices:KimPop3Port={FreePort()}"]);
@@ -33,6 +38,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
             File.Delete(AdapterConfiguration);
         }
 
+        beforePlugin(DataDir);
         var plugin = new TiPlugin();
         var url = $"http://127.0.0.1:{Port}";
         plugin.Initialize(new PluginInitializationContext

@@ -153,6 +153,19 @@ public class TiPluginTests(TiFixture ti) : IClassFixture<TiFixture>
         Assert.Contains("pop.example", File.ReadAllText("Data/Configuration/KimConfiguration.json"));
     }
 
+    [Fact]
+    public void ConfigurationIsAskedForAgainAfterTheBackendFailed()
+    {
+        // The backend answers 500 while its configuration file is missing; the plug-in retries after 10 s.
+        using var late = new TiFixture(dataDir =>
+        {
+            var file = Path.Combine(dataDir, "backend-ti-config.json");
+            File.Move(file, file + ".bak");
+            Task.Delay(5000).ContinueWith(_ => File.Move(file + ".bak", file));
+        });
+        Assert.True(File.Exists(TiFixture.AdapterConfiguration));
+    }
+
     private TelematikConfigurationDto BackendConfiguration() =>
         JsonConvert.DeserializeObject<TelematikConfigurationDto>(new HttpClient().GetStringAsync($"http://127.0.0.1:{ti.Port}/api/ti/config").Result)!;
 

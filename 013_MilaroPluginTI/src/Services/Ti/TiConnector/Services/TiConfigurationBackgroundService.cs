@@ -103,6 +103,7 @@ public class TiConfigurationBackgroundService(
 		else
 		{
 			_logger.LogError("Failed to retrieve telematik configuration");
+			response.EnsureSuccessStatusCode();
 		}
 	}
 
