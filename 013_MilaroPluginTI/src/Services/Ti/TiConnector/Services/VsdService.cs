@@ -76,6 +76,14 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 // one read per key.
                 var semaphore = Locks.GetOrAdd(key, _ => new SemaphoreSlim(1, 1));
                 await semaphore.WaitAsync();
+                // A lock taken from the dictionary may have been removed meanwhile; only the
+                // current entry counts, so otherwise it is released and the current one is taken.
+                while (!Locks.TryGetValue(key, out var current) || current != semaphore)
+                {
+                    semaphore.Release();
+                    semaphore = Locks.GetOrAdd(key, _ => new SemaphoreSlim(1, 1));
+                    await semaphore.WaitAsync();
+                }
                 try 
                 {
                     _logger.LogDebug($"Trying to retrieve VSD data from cache for ehcHandle {ehcHandle}.");
@@ -91,11 +99,10 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 }
                 finally
                 {
+                    // The entry is removed while the lock is still held, so the dictionary does not
+                    // keep every handle pair; callers still waiting on it then take the current entry.
+                    Locks.TryRemove(key, out _);
                     semaphore.Release();
-                    // A count of 1 after release means no caller holds the lock; the entry is then
-                    // removed so the dictionary does not keep every handle pair.
-                    if (semaphore.CurrentCount == 1) // No threads waiting on this lock
-                        Locks.TryRemove(key, out _);
                 }
                 
             }
