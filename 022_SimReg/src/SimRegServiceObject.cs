@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.PointOfService;
 using Microsoft.PointOfService.BasicServiceObjects;
 using NLog;
@@ -106,8 +107,7 @@ namespace SimReg
 
         /// <summary>
         /// This renders a DirectIO argument for the log line. A null argument gives an empty
-        /// string. Any array is cast to string[], so an array of another element type throws
-        /// InvalidCastException here, before DirectIO returns.
+        /// string. Any array is rendered element by element, whatever its element type.
         /// </summary>
         private string ObjToString(object obj)
         {
@@ -116,7 +116,7 @@ namespace SimReg
             if (obj != null)
             {
                 strObj = obj.GetType().IsArray
-                    ? $"[{string.Join(", ", (string[]) obj)}]"
+                    ? $"[{string.Join(", ", ((Array) obj).Cast<object>())}]"
                     : $"{obj}";
             }
 
@@ -632,7 +632,7 @@ namespace SimReg
         public override int NumTrailerLines { get; }
         public override int NumVatRates { get; }
         public override string PostLine { get; set; }
-        public override string[] PredefinedPaymentLines { get; }
+        public override string[] PredefinedPaymentLines { get; } = new string[0];
         public override string PreLine { get; set; }
         public override sealed int QuantityDecimalPlaces { get; } = 3;
         public override int QuantityLength { get; }
@@ -645,7 +645,7 @@ namespace SimReg
         public override FiscalSlipSelection SlipSelection { get; set; }
         public override FiscalTotalizerType TotalizerType { get; set; }
         /// <summary>
-        /// This is the only capability reported as true, and PredefinedPaymentLines stays null.
+        /// This is the only capability reported as true, and PredefinedPaymentLines stays empty.
         /// </summary>
         public override bool CapPredefinedPaymentLines { get; } = true;
         public override bool CapAdditionalHeader => false;
