@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -17,6 +19,8 @@ namespace WGCommon
             Encoding = new UTF8Encoding(false), //questo evita il BOM
         };
         private static readonly XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces(new XmlQualifiedName[] { new XmlQualifiedName(), });
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> serializeCache = new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> deserializeCache = new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
 
         public static string Serialize<T>(T value, string xmlRootName = null, XmlAttributeOverrides xmlAttributeOverrides = null)
         {
@@ -24,6 +28,7 @@ namespace WGCommon
             {
                 using (XmlWriter writer = XmlWriter.Create(stream, writerSettings))
                 {
+                    bool cacheable = xmlAttributeOverrides == null;
                     if (xmlAttributeOverrides == null)
                     {
                         xmlAttributeOverrides = new XmlAttributeOverrides();
@@ -37,7 +42,9 @@ namespace WGCommon
                         });
                     }
 
-                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), xmlAttributeOverrides);
+                    XmlSerializer xmlSerializer = cacheable
+                        ? serializeCache.GetOrAdd(Tuple.Create(typeof(T), xmlRootName), k => new XmlSerializer(typeof(T), xmlAttributeOverrides))
+                        : new XmlSerializer(typeof(T), xmlAttributeOverrides);
                     xmlSerializer.Serialize(writer, value, namespaces);
 
                     return Encoding.UTF8.GetString(stream.ToArray());
@@ -60,7 +67,7 @@ namespace WGCommon
             {
                 using (XmlReader reader = XmlReader.Create(stream, settings))
                 {
-                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), new XmlRootAttribute(xmlRootName));
+                    XmlSerializer xmlSerializer = deserializeCache.GetOrAdd(Tuple.Create(typeof(T), xmlRootName), k => new XmlSerializer(typeof(T), new XmlRootAttribute(xmlRootName)));
                     return (T)xmlSerializer.Deserialize(reader);
                 }
             }
