@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -32,6 +33,8 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
 
     public class EpsonSingleCommand
     {
+        private static readonly ConcurrentDictionary<string, XmlSerializer> Serializers = new ConcurrentDictionary<string, XmlSerializer>();
+
         /// <summary>
         /// This field is readonly, so XmlSerializer leaves it out of the output; it only names the
         /// root element.
@@ -63,8 +66,8 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             var xDoc = new XDocument();
             // Overriding the root per instance lets one class emit directIO, printZReport or any
-            // other element name.
-            var serializer = new XmlSerializer(typeof(EpsonSingleCommand), new XmlRootAttribute(CommandName));
+            // other element name. One serializer per name is kept, as each one builds an assembly.
+            var serializer = Serializers.GetOrAdd(CommandName, name => new XmlSerializer(typeof(EpsonSingleCommand), new XmlRootAttribute(name)));
             using (var writer = xDoc.CreateWriter())
             {
                 // The empty namespace suppresses the xsi/xsd declarations. Null properties are not
