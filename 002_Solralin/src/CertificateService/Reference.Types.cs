@@ -135,7 +135,7 @@ namespace Solralin.CertificateService {
     }
 
     // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
-    // calls get theirs in Reference-2.cs).
+    // calls get theirs in Reference.CertificateExpiration.cs).
     [MessageContract(IsWrapped=false)] public partial class CheckCertificateExpirationRequest { }
     [MessageContract(IsWrapped=false)] public partial class CheckCertificateExpirationResponse1 { }
 

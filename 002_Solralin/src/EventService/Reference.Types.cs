@@ -77,7 +77,7 @@ namespace Solralin.EventService {
     }
 
     // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
-    // calls get theirs in Reference-2.cs).
+    // calls get theirs in Reference.Operations.cs).
     [MessageContract(IsWrapped=false)] public partial class SubscribeRequest { }
     [MessageContract(IsWrapped=false)] public partial class SubscribeResponse1 { }
     [MessageContract(IsWrapped=false)] public partial class UnsubscribeRequest { }

@@ -63,7 +63,7 @@ namespace Solralin.CardService {
     }
 
     // Operations the adapter does not call: their messages carry no parts here (those the TI plug-in
-    // calls get theirs in Reference-2.cs).
+    // calls get theirs in Reference.PinOperations.cs).
     [MessageContract(IsWrapped=false)] public partial class VerifyPinRequest { }
     [MessageContract(IsWrapped=false)] public partial class VerifyPinResponse { }
     [MessageContract(IsWrapped=false)] public partial class ChangePinRequest { }
