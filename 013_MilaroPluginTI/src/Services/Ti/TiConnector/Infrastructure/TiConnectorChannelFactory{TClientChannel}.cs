@@ -11,7 +11,7 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Infrastructure;
 /// <summary>
 /// Запись входящих/исходящих SOAP-сообщений в лог-файл.
 /// </summary>
-internal class LoggingCLientMessageInspector : IClientMessageInspector
+internal class LoggingClientMessageInspector : IClientMessageInspector
 {
     /// <inheritdoc />
     public void AfterReceiveReply(ref Message reply, object correlationState)
@@ -75,7 +75,7 @@ internal class LoggingBehaviour : IEndpointBehavior
     {
         // Every channel built from an endpoint carrying this behaviour gets its own inspector
         // instance.
-        clientRuntime.ClientMessageInspectors.Add(new LoggingCLientMessageInspector());
+        clientRuntime.ClientMessageInspectors.Add(new LoggingClientMessageInspector());
     }
 
     /// <inheritdoc />
