@@ -176,8 +176,8 @@ namespace SimReg
 
             // Subscribers get an event that carries only the command number, with event number and
             // data both zero. It is raised synchronously before DirectIO returns.
-            var ex = new DirectIOEventArgs(0, 0, command);
-            DirectIOEvent?.Invoke(this, ex);
+            var eventArgs = new DirectIOEventArgs(0, 0, command);
+            DirectIOEvent?.Invoke(this, eventArgs);
 
             return param;
         }

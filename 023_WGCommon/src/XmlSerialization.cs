@@ -62,8 +62,8 @@ namespace WGCommon
                 CheckCharacters = false
             };
 
-            byte[] pray = Encoding.UTF8.GetBytes(value);
-            using (MemoryStream stream = new MemoryStream(pray))
+            byte[] bytes = Encoding.UTF8.GetBytes(value);
+            using (MemoryStream stream = new MemoryStream(bytes))
             {
                 using (XmlReader reader = XmlReader.Create(stream, settings))
                 {

@@ -42,7 +42,7 @@ namespace JalriNo
         public IEsitoModificaNumeroScontrino InvioScontrino(string username,string password, int idMovimento, string scontrino)
         {
             var esito = _service.InvioScontrino(username, password, idMovimento, scontrino);
-            return new WebcareEsitoModicaNumeroScontrino(esito);
+            return new WebcareEsitoModificaNumeroScontrino(esito);
         }
 
         /// <summary>

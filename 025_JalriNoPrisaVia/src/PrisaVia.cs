@@ -25,7 +25,7 @@ namespace JalriNo.PrisaVia
         /// Shared worker for the GOpenCare downloads; it holds no state, so one instance serves
         /// every call.
         /// </summary>
-        private readonly Client _prisaVia;
+        private readonly Client _client;
         private readonly string _assemblyResolvePath;
         private readonly string _station;
         private readonly LibCNSCore _libCNS;
@@ -54,7 +54,7 @@ namespace JalriNo.PrisaVia
 
             _libCNS = new LibCNSCore();
 
-            _prisaVia = new Client();
+            _client = new Client();
             // The security protocols are set process-wide at construction, before any web call is
             // made.
             new WebConnectorHelper().SetSecurityProtocols();
@@ -125,7 +125,7 @@ namespace JalriNo.PrisaVia
         {
             try
             {
-                _prisaVia.GetContabilizzazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath);
+                _client.GetContabilizzazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath);
             }
             catch (Exception e)
             {
@@ -149,7 +149,7 @@ namespace JalriNo.PrisaVia
         {
             try
             {
-                _prisaVia.GetContabilizzazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath, true);
+                _client.GetContabilizzazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath, true);
             }
             catch (Exception e)
             {
@@ -173,7 +173,7 @@ namespace JalriNo.PrisaVia
         {
             try
             {
-                _prisaVia.GetErogazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath);
+                _client.GetErogazioniGOpenCare(username, password, dataDa, dataA, webUrl, outputFilePath);
             }
             catch (Exception e)
             {
@@ -236,9 +236,9 @@ namespace JalriNo.PrisaVia
             try
             {
                 var serviceGoClient = new GOpenCareClientV2(endpoint);
-                var token = new GetTokenService(username, password);
+                var tokenService = new GetTokenService(username, password);
 
-                return token.GetToken(serviceGoClient);
+                return tokenService.GetToken(serviceGoClient);
             }
             catch (Exception e)
             {
@@ -492,10 +492,10 @@ namespace JalriNo.PrisaVia
 
                 // Empty or blank dates become null and are passed on as such; other strings are
                 // parsed with the current culture, and a bad value gives a false return.
-                DateTime? p = String.IsNullOrEmpty((dataInizio??"").Trim()) ? null : (DateTime?)DateTime.Parse(dataInizio);
-                DateTime? s = String.IsNullOrEmpty((dataFine??"").Trim()) ? null : (DateTime?)DateTime.Parse(dataFine);
+                DateTime? inizio = String.IsNullOrEmpty((dataInizio??"").Trim()) ? null : (DateTime?)DateTime.Parse(dataInizio);
+                DateTime? fine = String.IsNullOrEmpty((dataFine??"").Trim()) ? null : (DateTime?)DateTime.Parse(dataFine);
 
-                var erogazioni = service.ListaErogazioni(mode, p, s);
+                var erogazioni = service.ListaErogazioni(mode, inizio, fine);
 
                 File.WriteAllText(outputFilePath, erogazioni);
 
@@ -540,10 +540,10 @@ namespace JalriNo.PrisaVia
                     .Create(serverType);
 
                 // Both dates are required here: empty text fails the parse and returns false.
-                DateTime p = DateTime.Parse(dataInizio);
-                DateTime s = DateTime.Parse(dataFine);
+                DateTime inizio = DateTime.Parse(dataInizio);
+                DateTime fine = DateTime.Parse(dataFine);
 
-                var eventierogazione = service.ListaEventiErogazione(p, s);
+                var eventierogazione = service.ListaEventiErogazione(inizio, fine);
 
                 File.WriteAllText(outputFilePath, eventierogazione);
 

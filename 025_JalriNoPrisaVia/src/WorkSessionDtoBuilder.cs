@@ -44,7 +44,7 @@ namespace JalriNo.PrisaVia
             throw new NotSupportedException();
         }
 
-        public void UseServiceMovimenti(IMovimentiSenzaScontrino esito)
+        public void UseServiceMovimenti(IMovimentiSenzaScontrino movimenti)
         {
             throw new NotSupportedException();
         }

@@ -12,10 +12,10 @@ namespace PrivaZa.Server.CustomerService.RT
 
         abstract public RTStatusCommandResponse Execute(RTStatusCommand rtStatusCommand);
         abstract public RTVoidCommandResponse Execute(RTVoidCommand rtVoidCommand);
-        abstract public RTRefundCommandResponse Execute(RTRefundCommand rtReturnCommand);
+        abstract public RTRefundCommandResponse Execute(RTRefundCommand rtRefundCommand);
         abstract public void Execute(RTLotteryCommand rtLotteryCommand);
         abstract public RTCommandResponse Execute(RTGiftCommand rtGiftCommand);
-        abstract public RTCommandResponse Execute(RTAdvancePaymentCommand rtGiftCommand);
+        abstract public RTCommandResponse Execute(RTAdvancePaymentCommand rtAdvancePaymentCommand);
 
         #endregion
 

@@ -29,11 +29,11 @@ namespace WGCommon.Care
             try
             {
                 webService.Url = _webUrl;
-                IMovimentiSenzaScontrino esito = webService.GetMovimentiSenzaScontrino(_username, _password, _dataDa, _dataA, _outputFilePath);
+                IMovimentiSenzaScontrino movimenti = webService.GetMovimentiSenzaScontrino(_username, _password, _dataDa, _dataA, _outputFilePath);
 
-                File.WriteAllText(_outputFilePath, XmlSerialization.Serialize(esito.Movimenti, null, null));
+                File.WriteAllText(_outputFilePath, XmlSerialization.Serialize(movimenti.Movimenti, null, null));
 
-                consumer.UseServiceMovimenti(esito);
+                consumer.UseServiceMovimenti(movimenti);
                 return true;
             }
             catch (Exception e)

@@ -8,11 +8,11 @@ namespace JalriNo
     /// Turns the service outcome for one receipt update into either a return or a readable
     /// exception.
     /// </summary>
-    internal class WebcareEsitoModicaNumeroScontrino : IEsitoModificaNumeroScontrino
+    internal class WebcareEsitoModificaNumeroScontrino : IEsitoModificaNumeroScontrino
     {
         private readonly i.EsitoModificaNumeroScontrino _esito;
 
-        public WebcareEsitoModicaNumeroScontrino(i.EsitoModificaNumeroScontrino esito)
+        public WebcareEsitoModificaNumeroScontrino(i.EsitoModificaNumeroScontrino esito)
         {
             _esito = esito;
         }
