@@ -44,8 +44,7 @@ namespace PrivaZa.Plugin.SsEpson {
                 // exactly 4 characters.
                 string msg = response.Substring(4, response.Length - 4);
                 this.logError(String.Format("SsEpson.Execute(CheckCredentialsSsCommand): [{0}] invalid scontrino sicuro contract - msg[{1}]", checkCredentialsSsCommand.SsCredentials.CellularNumber, msg));
-                FiscalPrinterInvalidSsContractException e = new FiscalPrinterInvalidSsContractException(checkCredentialsSsCommand.SsCredentials.CellularNumber, msg);
-                throw e;
+                throw new FiscalPrinterInvalidSsContractException(checkCredentialsSsCommand.SsCredentials.CellularNumber, msg);
             }
         }
 

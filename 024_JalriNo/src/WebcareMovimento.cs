@@ -15,8 +15,7 @@ namespace JalriNo
         {
             _movimento = movimento;
             // Righe is a fixed copy taken here; a null righe array makes the constructor throw.
-            var movimenti = movimento.righe.Select(rigaMovimento => new WebcareRigamovimento(rigaMovimento)).ToArray();
-            Righe = movimenti;
+            Righe = movimento.righe.Select(rigaMovimento => new WebcareRigamovimento(rigaMovimento)).ToArray();
         }
 
         public int IdMovimento

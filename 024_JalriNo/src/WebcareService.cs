@@ -27,8 +27,7 @@ namespace JalriNo
 
         public IWorkSession GetWorkSession(string username, string password, string guid)
         {
-            var workSession = _service.GetWorkSession(username, password, guid);
-            return new WebcareWorkSession(workSession);
+            return new WebcareWorkSession(_service.GetWorkSession(username, password, guid));
         }
 
         /// <summary>
@@ -41,8 +40,7 @@ namespace JalriNo
 
         public IEsitoModificaNumeroScontrino InvioScontrino(string username,string password, int idMovimento, string scontrino)
         {
-            var esito = _service.InvioScontrino(username, password, idMovimento, scontrino);
-            return new WebcareEsitoModificaNumeroScontrino(esito);
+            return new WebcareEsitoModificaNumeroScontrino(_service.InvioScontrino(username, password, idMovimento, scontrino));
         }
 
         /// <summary>
@@ -52,8 +50,8 @@ namespace JalriNo
         {
             // Dates must be exactly yyyyMMdd, e.g. "20240131"; any other text throws
             // FormatException before the service is called.
-            var dateFrom = Convert.ToDateTime(DateTime.ParseExact(dataDa, "yyyyMMdd", CultureInfo.InvariantCulture));
-            var dateTo = Convert.ToDateTime(DateTime.ParseExact(dataA, "yyyyMMdd", CultureInfo.InvariantCulture));
+            var dateFrom = DateTime.ParseExact(dataDa, "yyyyMMdd", CultureInfo.InvariantCulture);
+            var dateTo = DateTime.ParseExact(dataA, "yyyyMMdd", CultureInfo.InvariantCulture);
             var arrayMovimenti = _service.GetMovimentiSenzaScontrino(username, password, dateFrom, dateTo);
 
             return new WebcareMovimentiSenzaScontrino(arrayMovimenti);

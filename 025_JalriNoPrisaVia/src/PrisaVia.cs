@@ -397,7 +397,7 @@ namespace JalriNo.PrisaVia
                 var fileContent = File.ReadAllText(inputFilePath);
                 // The file must be XML with root "Listino" holding a list of ProdottoListino; any
                 // parse error ends in a false return.
-                var listinoDiCaricare = XmlSerialization.Deserialize<System.Collections.Generic.List<ProdottoListino>>(fileContent, "Listino");
+                var listinoDiCaricare = XmlSerialization.Deserialize<System.Collections.Generic.List<ProdottoListino>>(fileContent, Consts.ListinoXmlRoot);
 
                 var service = new JalriNo.PrisaVia.Factory.ListinoServiceFactory(username, password, tokenIdFarmacia, clientId, endpoint)
                     .Create(serverType);
@@ -660,8 +660,7 @@ namespace JalriNo.PrisaVia
                     return null;
                 }
 
-                Assembly assembly = Assembly.LoadFrom(dllPath);
-                return assembly;
+                return Assembly.LoadFrom(dllPath);
             };
         }
 

@@ -52,8 +52,7 @@ namespace JalriNo.PrisaVia.Dto {
                 foreach (var rigaMovimentoDto in movimento.Righe) {
                     line = new StringBuilder();
                     foreach (var propertyInfo in properties) {
-                        var stringValue = StringToAscii(ValueToStr(rigaMovimentoDto, propertyInfo));
-                        line.Append(stringValue);
+                        line.Append(StringToAscii(ValueToStr(rigaMovimentoDto, propertyInfo)));
                     }
 
                     righeRecord.Add(line.ToString());
@@ -68,9 +67,7 @@ namespace JalriNo.PrisaVia.Dto {
         private static String ValueToStr(RigaMovimentoDto rigaMovimentoDto, PropertyInfo propertyInfo) {
             var value = propertyInfo.GetValue(rigaMovimentoDto, null);
             var parsingData = (CobolParsingDataAttribute)propertyInfo.GetCustomAttributes(typeof(CobolParsingDataAttribute), false).FirstOrDefault();
-            var adaptedString = AdaptNumericValueWithDecimal(propertyInfo, value, parsingData);
-
-            return adaptedString;
+            return AdaptNumericValueWithDecimal(propertyInfo, value, parsingData);
         }
 
         /// <summary>
