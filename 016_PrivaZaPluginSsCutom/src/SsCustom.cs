@@ -8,7 +8,7 @@ using PrivaZa.Server.CustomerService;
 using PrivaZa.ErrorModel;
 
 
-namespace PrivaZa.Plugin.SsCutom
+namespace PrivaZa.Plugin.SsCustom
 {
     /// <summary>
     /// Scontrino sicuro custom service for fiscal printer
