@@ -25,18 +25,18 @@ namespace PrivaZa.Utility.FirmwareUpdate.Common
         /// </summary>
         public IEnumerable<string> ValidHosts()
         {
-            List<string> localAdresses = GetAddressList();
+            List<string> localAddresses = GetAddressList();
 
             Stopwatch sw = Stopwatch.StartNew();
-            foreach (string localAdress in localAdresses)
+            foreach (string localAddress in localAddresses)
             {
-                Log.Info($"Scansione rete {localAdress}...");
+                Log.Info($"Scansione rete {localAddress}...");
 
                 for (int i = 1; i < 255; i++)
                 {
-                    string host = $"{localAdress.Substring(0, localAdress.LastIndexOf('.'))}.{i}";
+                    string host = $"{localAddress.Substring(0, localAddress.LastIndexOf('.'))}.{i}";
                     // Skips this machine's own addresses so the scan never reports itself.
-                    if (localAdresses.Contains(host))
+                    if (localAddresses.Contains(host))
                     {
                         continue;
                     }
@@ -48,7 +48,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Common
                         sw = Stopwatch.StartNew();
                     }
 
-                    if (!PingHost($"{localAdress.Substring(0, localAdress.LastIndexOf('.'))}.{i}", _pingTimeout))
+                    if (!PingHost($"{localAddress.Substring(0, localAddress.LastIndexOf('.'))}.{i}", _pingTimeout))
                     {
                         continue;
                     }

@@ -75,9 +75,9 @@ namespace PrivaZa.Utility.FirmwareUpdate.Configuration
             return LatestFirmware(manufacturerName, modelId)?.Items;
         }
 
-        public static string ItemByName(PrivaZaFWUConfigFirmware firmare, string itemName)
+        public static string ItemByName(PrivaZaFWUConfigFirmware firmware, string itemName)
         {
-            return firmare?.Items
+            return firmware?.Items
                 .FirstOrDefault(i => i.Name.Equals(itemName, StringComparison.InvariantCultureIgnoreCase))
                 ?.Value;
         }

@@ -12,10 +12,10 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters
         /// </summary>
         public IFirmwareUpdater GetFirmwareUpdater(string identifier)
         {
-            if (identifier == "EPSON")
+            if (identifier == ManufacturerName.Epson)
                 return new EpsonFirmwareUpdater();
 
-            if (IsMatricolaRT(identifier) && identifier.Substring(0, 2) == "99")
+            if (IsMatricolaRT(identifier) && identifier.Substring(0, 2) == ManufacturerId.Epson)
                 return new EpsonFirmwareUpdater();
 
             throw new PrivaZaFWUArgumentException("Valore non valido: " + identifier);

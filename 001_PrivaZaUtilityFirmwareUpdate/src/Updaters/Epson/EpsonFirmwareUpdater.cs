@@ -52,7 +52,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             Log.Debug("GetConnection(): identifier[" + identifier + "] device[" + device + "]");
             // "!" as device means search the local network for a device whose RT serial equals the
             // identifier.
-            if (device == "!")
+            if (device == Consts.DiscoveryArgumentValue)
             {
                 var discovery = new EpsonNetworkDiscovery(500);
                 device = discovery.Search(identifier);
@@ -65,7 +65,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             if (IPAddress.TryParse(device, out ip))
             {
                 // A missing Epson manufacturer entry gives a timeout of 0 ms.
-                int timeout = (int)TimeSpan.FromSeconds(Config.ManufacturerByName("EPSON")?.Timeout ?? 0).TotalMilliseconds;
+                int timeout = (int)TimeSpan.FromSeconds(Config.ManufacturerByName(ManufacturerName.Epson)?.Timeout ?? 0).TotalMilliseconds;
                 return new EpsonWebServiceConnection(device, timeout);
             }
             else
@@ -84,7 +84,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             modelId = matricolaRT.Substring(2, 3);
 
             // Nome del Modello
-            string modelName = Config.ModelNameById("EPSON", modelId);
+            string modelName = Config.ModelNameById(ManufacturerName.Epson, modelId);
             Log.Info("Matricola RT: " + matricolaRT + " (" + (modelName ?? "modello non trovato") + ")");
 
             Log.Debug("GetDeviceInfo(): end: modelId[" + modelId + "]");
@@ -104,7 +104,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             Log.Debug("GetLatestFirmware()");
 
-            latestFirmware = Config.LatestFirmware("EPSON", modelId);
+            latestFirmware = Config.LatestFirmware(ManufacturerName.Epson, modelId);
             if (latestFirmware == null)
                 throw new PrivaZaFWUConfigurationException("Nessun aggiornamento firmware disponibile per il modello \"" + modelId + "\"");
         }
@@ -178,8 +178,8 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
             if (!conn.SetUpdateURL("1", sigURL))
                 throw new PrivaZaFWUFirmwareUpdateException("Errore comando 9010. Impossibile procedere con l'aggiornamento.");
 
-            string tecCF = Config.ManufacturerByName("EPSON").TecCF ?? string.Empty;
-            string tecVAT = Config.ManufacturerByName("EPSON").TecVAT ?? string.Empty;
+            string tecCF = Config.ManufacturerByName(ManufacturerName.Epson).TecCF ?? string.Empty;
+            string tecVAT = Config.ManufacturerByName(ManufacturerName.Epson).TecVAT ?? string.Empty;
             string dummy = new string(' ', 3);
             // Fixed-width record of 16+13+10+10+1+3 = 53 characters; longer values are not
             // truncated and would shift the later fields.

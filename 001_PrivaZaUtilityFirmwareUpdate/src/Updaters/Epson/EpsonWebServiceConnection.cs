@@ -126,8 +126,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             Log.Debug("PrintZReport(): start");
 
-            var printZReportCommand = new PrintZReportCommand();
-            var commandResponse = SendCommand(printZReportCommand);
+            var commandResponse = SendCommand(new PrintZReportCommand());
 
             Log.Debug($"PrintZReport(): end: Success[{commandResponse.Success}] Status[{commandResponse.Status}] Code[{commandResponse.Code}] ResponseData[{commandResponse.AddInfo.ResponseData}]");
         }
@@ -217,8 +216,8 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             Log.Debug($"DirectIO(): start: command[{command}] data[{data}]");
 
-            var directIOommand = new DirectIOCommand(command, data);
-            var commandResponse =  SendCommand(directIOommand);
+            var directIOCommand = new DirectIOCommand(command, data);
+            var commandResponse =  SendCommand(directIOCommand);
 
             Log.Debug($"DirectIO(): end: Success[{commandResponse.Success}] Status[{commandResponse.Status}] Code[{commandResponse.Code}] ResponseData[{commandResponse.AddInfo.ResponseData}]");
 
@@ -229,8 +228,7 @@ namespace PrivaZa.Utility.FirmwareUpdate.Updaters.Epson
         {
             var xDoc = AddSoapEnvelope((XElement)commandContainer);
             var requestData = SerializeXDoc(xDoc);
-            var soapResponse = SendXMLSoap(requestData);
-            return soapResponse;
+            return SendXMLSoap(requestData);
         }
 
         private XDocument AddSoapEnvelope(XNode commandNode)
