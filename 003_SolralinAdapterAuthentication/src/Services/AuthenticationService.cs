@@ -135,10 +135,10 @@ internal class AuthenticationService : IAuthenticationService, IResponseCache
         
         // The original verifier is sent with the code so the provider can match it to the
         // challenge.
-        var accessToken = await _tokenService.GetTokenResponse(codeVerifier.CodeVerifier, authorizationCode, codeChallenge.ValidTo);
+        var tokenResponse = await _tokenService.GetTokenResponse(codeVerifier.CodeVerifier, authorizationCode, codeChallenge.ValidTo);
         _logger.LogInformation("New access token received");
         
-        return accessToken;
+        return tokenResponse;
     }
     
     private static void Validate(JwtToken token)

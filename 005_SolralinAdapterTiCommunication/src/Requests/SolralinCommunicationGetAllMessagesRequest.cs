@@ -5,6 +5,6 @@ namespace SolralinAdapter.TiCommunication.Requests;
 /// <summary>
 /// Carries no data of its own, so all instances compare equal by value.
 /// </summary>
-public record SolralinCommunicationGetAllMessagesRequest() : SolralinCommunicationRequest("/Communication")
+public record SolralinCommunicationGetAllMessagesRequest() : SolralinCommunicationRequest(SolralinPaths.Communication)
 {
 }

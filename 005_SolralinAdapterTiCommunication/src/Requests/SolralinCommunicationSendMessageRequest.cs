@@ -6,6 +6,6 @@ namespace SolralinAdapter.TiCommunication.Requests;
 /// FhirXmlContent is passed to the base as the POST body for "/Communication", the same path the
 /// get-all request reads.
 /// </summary>
-public record SolralinCommunicationSendMessageRequest(string FhirXmlContent) : SolralinCommunicationPostRequest("/Communication", FhirXmlContent)
+public record SolralinCommunicationSendMessageRequest(string FhirXmlContent) : SolralinCommunicationPostRequest(SolralinPaths.Communication, FhirXmlContent)
 {
 }

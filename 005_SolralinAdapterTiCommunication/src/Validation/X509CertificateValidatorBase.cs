@@ -23,8 +23,7 @@ public abstract class X509CertificateValidatorBase : IValidator<X509Certificate2
 
     public virtual async Task Validate(X509Certificate2 certificate)
     {
-        byte[] rawCertificate = certificate.RawData;
-        var request = new VerifyCertificateRequest(DateTime.UtcNow, rawCertificate);
+        var request = new VerifyCertificateRequest(DateTime.UtcNow, certificate.RawData);
         // Uses the current UTC time, so the outcome depends on when validation runs.
         var verifyCertificateResponse = await _certificateService.VerifyCertificate(request);
 
@@ -34,9 +33,9 @@ public abstract class X509CertificateValidatorBase : IValidator<X509Certificate2
         }
 
         // Exact, case-sensitive match against the role list returned by the connector.
-        var role = verifyCertificateResponse.RoleList.Contains(_allowedRole);
+        var hasAllowedRole = verifyCertificateResponse.RoleList.Contains(_allowedRole);
 
-        if (!role)
+        if (!hasAllowedRole)
         {
             throw new ValidationException($"No valid role for certificate issuer {certificate.IssuerName}. Roles: {string.Join(", ", verifyCertificateResponse.RoleList)}, valid role is: {_allowedRole}.");
         }

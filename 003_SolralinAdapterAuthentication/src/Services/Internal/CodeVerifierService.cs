@@ -24,8 +24,7 @@ internal class CodeVerifierService : ICodeVerifierService
         ILogger<CodeVerifierService> logger)
     {
         // Fails at construction when options are missing, not later during login.
-        var config = options?.Value ?? throw new ArgumentNullException(nameof(options));
-        _configuration = config;
+        _configuration = options?.Value ?? throw new ArgumentNullException(nameof(options));
         _discoveryDocumentService = discoveryDocumentService;
         _crypto = new Crypto.Crypto();
         _logger = logger;
@@ -33,9 +32,8 @@ internal class CodeVerifierService : ICodeVerifierService
     public async Task<CodeVerifierState> CreateCodeVerifier()
     {
         var discoveryDocument = await _discoveryDocumentService.GetDiscoveryDocument();
-        var startUri = discoveryDocument.AuthorizationEndpoint;
         
-        return CreateCodeVerifierState(startUri);
+        return CreateCodeVerifierState(discoveryDocument.AuthorizationEndpoint);
     }
 
     private CodeVerifierState CreateCodeVerifierState(string authorizeEndpoint)

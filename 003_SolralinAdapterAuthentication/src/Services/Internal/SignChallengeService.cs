@@ -109,12 +109,12 @@ internal class SignChallengeService : ISignChallengeService
     {
         // The decision rests on the key algorithm's friendly name; a null name counts as not
         // elliptic curve.
-        var publicKey = certificate.PublicKey.Oid.FriendlyName;
+        var algorithmName = certificate.PublicKey.Oid.FriendlyName;
 
         // Check if the algorithm name contains "ECC", "ECDSA", or "Elliptic"
-        return publicKey?.Contains("ECC", StringComparison.OrdinalIgnoreCase) == true ||
-               publicKey?.Contains("ECDSA", StringComparison.OrdinalIgnoreCase) == true ||
-               publicKey?.Contains("Elliptic", StringComparison.OrdinalIgnoreCase) == true;
+        return algorithmName?.Contains("ECC", StringComparison.OrdinalIgnoreCase) == true ||
+               algorithmName?.Contains("ECDSA", StringComparison.OrdinalIgnoreCase) == true ||
+               algorithmName?.Contains("Elliptic", StringComparison.OrdinalIgnoreCase) == true;
 
     }
 
