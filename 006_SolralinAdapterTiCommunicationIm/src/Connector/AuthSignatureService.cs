@@ -36,14 +36,13 @@ namespace SolralinAdapter.TiCommunication.Implementation.Connector
 		    // Validation runs before configuration is loaded, so an invalid request fails without
 		    // calling the connector.
 		    request.Validate();
-		    var textConfig = await _configurationProvider.GetConfiguration();
-		    var solralinExternalAuthenticateRequest = _mapper.Map<ExternalAuthenticateRequest, SolralinExternalAuthenticateRequest>(request, textConfig);
+		    var configuration = await _configurationProvider.GetConfiguration();
+		    var solralinExternalAuthenticateRequest = _mapper.Map<ExternalAuthenticateRequest, SolralinExternalAuthenticateRequest>(request, configuration);
 		    ExternalAuthenticateResponse response = await _tiConnectorCommunicationService.ExternalAuthenticate(solralinExternalAuthenticateRequest);
 		    // Returns null when the signature object is not a Base64Signature, rather than
 		    // throwing.
 		    var responseBase64Signature = response.SignatureObject.Item as Base64Signature;
-		    var signature = responseBase64Signature?.Value;
-		    return signature;
+		    return responseBase64Signature?.Value;
 	    }
 		
     }

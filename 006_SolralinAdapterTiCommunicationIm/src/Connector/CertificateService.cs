@@ -49,8 +49,7 @@ internal class CertificateService : ICertificateService
         var configuration = await _configurationProvider.GetConfiguration();
         var soapRequest = _mapper.Map<VerifyCertificateRequest, Solralin.CertificateService.VerifyCertificateRequest>(request, configuration);
         var soapResponse = await _tiConnectorCommunicationService.VerifyCertificate(soapRequest);
-        var decoded = _mapper.Map<Solralin.CertificateService.VerifyCertificateResponse, VerifyCertificateResponse>(soapResponse, configuration);
-        return decoded;
+        return _mapper.Map<Solralin.CertificateService.VerifyCertificateResponse, VerifyCertificateResponse>(soapResponse, configuration);
     }
 
     /// <inheritdoc />
@@ -94,8 +93,7 @@ internal class CertificateService : ICertificateService
         var configuration = await _configurationProvider.GetConfiguration();
         var soapRequest = _mapper.Map<ReadCardCertificateRequest, Solralin.CertificateService.ReadCardCertificateRequest>(request, configuration);
         var soapResponse = await _tiConnectorCommunicationService.GetSmcBCardCertificate(soapRequest);
-        var decoded = _mapper.Map<Solralin.CertificateService.ReadCardCertificateResponse, ReadCardCertificateResponse>(soapResponse, configuration);
-        return decoded;
+        return _mapper.Map<Solralin.CertificateService.ReadCardCertificateResponse, ReadCardCertificateResponse>(soapResponse, configuration);
     }
     
     private async Task<ReadCardCertificateResponse> RetrieveEccCertificate(ReadCardCertificateRequest request)
@@ -106,7 +104,6 @@ internal class CertificateService : ICertificateService
         // kept separately.
         var soapRequest = _mapper.Map<ReadCardCertificateRequest, Solralin.CertificateService_v6_0_1.ReadCardCertificateRequest>(request, configuration);
         var soapResponse = await _tiConnectorCommunicationService.GetSmcBCardEccCertificate(soapRequest);
-        var decoded = _mapper.Map<Solralin.CertificateService_v6_0_1.ReadCardCertificateResponse, ReadCardCertificateResponse>(soapResponse, configuration);
-        return decoded;
+        return _mapper.Map<Solralin.CertificateService_v6_0_1.ReadCardCertificateResponse, ReadCardCertificateResponse>(soapResponse, configuration);
     }
 }

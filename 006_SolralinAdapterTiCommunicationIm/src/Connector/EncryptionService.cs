@@ -42,8 +42,7 @@ internal class EncryptionService : IEncryptionService
         var configuration = await _configurationProvider.GetConfiguration();
         var soapRequest = _mapper.Map<EncryptDocumentRequest, Solralin.EncryptionService.EncryptDocumentRequest>(request, configuration);
         var soapResponse = await _tiConnectorCommunicationService.EncryptDocument(soapRequest);
-        var decoded = _mapper.Map<Solralin.EncryptionService.EncryptDocumentResponse, EncryptDocumentResponse>(soapResponse, configuration);
-        return decoded;
+        return _mapper.Map<Solralin.EncryptionService.EncryptDocumentResponse, EncryptDocumentResponse>(soapResponse, configuration);
     }
 
     /// <inheritdoc />
@@ -55,7 +54,6 @@ internal class EncryptionService : IEncryptionService
         var configuration = await _configurationProvider.GetConfiguration();
         var soapRequest = _mapper.Map<DecryptDocumentRequest, Solralin.EncryptionService.DecryptDocumentRequest>(request, configuration);
         var soapResponse = await _tiConnectorCommunicationService.DecryptDocument(soapRequest);
-        var decoded = _mapper.Map<Solralin.EncryptionService.DecryptDocumentResponse, DecryptDocumentResponse>(soapResponse, configuration);
-        return decoded;
+        return _mapper.Map<Solralin.EncryptionService.DecryptDocumentResponse, DecryptDocumentResponse>(soapResponse, configuration);
     }
 }

@@ -36,10 +36,10 @@ internal class EventService : IEventService
     public async Task<CardInfo?> GetHbaCardInfo(string workplaceId)
     {
         var configuration = await _configurationProvider.GetConfiguration();
-        var soapResponse = await GetCardInfosAsync(Solralin.EventService.CardTypeType.HBA, configuration, workplaceId);
+        var cards = await GetCardInfosAsync(Solralin.EventService.CardTypeType.HBA, configuration, workplaceId);
         // Returns null when the connector reports no professional card for the workplace. When
         // there are several, the first one in the connector's order wins.
-        return soapResponse.FirstOrDefault();
+        return cards.FirstOrDefault();
     }
 
     /// <inheritdoc />
@@ -47,14 +47,12 @@ internal class EventService : IEventService
     {
         var configuration = await _configurationProvider.GetConfiguration();
         // if no SMC-B handle is set, take the first card from the connector
-        var config = configuration;
-
-        var soapResponse = await GetSmcBCardInfos();
+        var cards = await GetSmcBCardInfos();
         // A blank identifier matches every card, so the first SMC-B card is taken. Otherwise the
         // identifier only has to occur somewhere within the card handle, as a case-sensitive
         // substring, and the first such card wins. The result is null when nothing matches.
-        return soapResponse.FirstOrDefault(card =>  string.IsNullOrWhiteSpace(config.SmcBCardHandleIdentifier) || 
-                                                   card.CardHandle.Contains(config.SmcBCardHandleIdentifier));
+        return cards.FirstOrDefault(card =>  string.IsNullOrWhiteSpace(configuration.SmcBCardHandleIdentifier) || 
+                                            card.CardHandle.Contains(configuration.SmcBCardHandleIdentifier));
     }
     
     /// <inheritdoc />

@@ -202,14 +202,14 @@ public class PemCertificateService : IPemCertificateService
         if (!data.Contains("-----BEGIN TRUSTED CERTIFICATE-----") || !data.Contains("-----END TRUSTED CERTIFICATE-----"))
             return;
 
-        var foundAt = data.IndexOf("-----BEGIN TRUSTED CERTIFICATE-----", StringComparison.InvariantCulture); 
-        var foundAt2 = data.IndexOf("-----END TRUSTED CERTIFICATE-----", StringComparison.InvariantCulture);
-        while (foundAt > -1)
+        var beginIndex = data.IndexOf("-----BEGIN TRUSTED CERTIFICATE-----", StringComparison.InvariantCulture); 
+        var endIndex = data.IndexOf("-----END TRUSTED CERTIFICATE-----", StringComparison.InvariantCulture);
+        while (beginIndex > -1)
         {
-            var certificate = new X509Certificate2(Convert.FromBase64String(data.Substring(foundAt+"-----BEGIN TRUSTED CERTIFICATE-----".Length, foundAt2 - (foundAt+"-----BEGIN TRUSTED CERTIFICATE-----".Length))), password, X509KeyStorageFlags.Exportable);
+            var certificate = new X509Certificate2(Convert.FromBase64String(data.Substring(beginIndex+"-----BEGIN TRUSTED CERTIFICATE-----".Length, endIndex - (beginIndex+"-----BEGIN TRUSTED CERTIFICATE-----".Length))), password, X509KeyStorageFlags.Exportable);
             certificates.Add(certificate);
-            foundAt = data.IndexOf("-----BEGIN TRUSTED CERTIFICATE-----", foundAt2+"-----END TRUSTED CERTIFICATE-----".Length, StringComparison.InvariantCulture);
-            foundAt2 = data.IndexOf("-----END TRUSTED CERTIFICATE-----", foundAt2+ "-----END TRUSTED CERTIFICATE-----".Length, StringComparison.InvariantCulture);
+            beginIndex = data.IndexOf("-----BEGIN TRUSTED CERTIFICATE-----", endIndex+"-----END TRUSTED CERTIFICATE-----".Length, StringComparison.InvariantCulture);
+            endIndex = data.IndexOf("-----END TRUSTED CERTIFICATE-----", endIndex+ "-----END TRUSTED CERTIFICATE-----".Length, StringComparison.InvariantCulture);
                     
         }
     }

@@ -37,9 +37,9 @@ internal class TelematikIdService : ITelematikIdService
         }
 
         // The token is only decoded, not validated; its signature is not checked here.
-        var tokenResponse = await _authenticationService.GetAccessToken(false);
+        var accessToken = await _authenticationService.GetAccessToken(false);
 
-        var jwt = new JsonWebToken(tokenResponse.TokenData);
+        var jwt = new JsonWebToken(accessToken.TokenData);
 
         if (jwt.TryGetClaim("idNummer", out Claim claim))
         {

@@ -38,7 +38,7 @@ internal class ConnectorCertificateValidator : System.IdentityModel.Selectors.X5
         // Both conditions are needed: a chain that builds but contains none of the configured
         // certificates is rejected too.
         if (!x509Chain.Build(certificate)
-            || !x509Chain.ChainElements.Cast<X509ChainElement>().Any(element => _serverCertificates.Contains(element.Certificate)))
+            || !x509Chain.ChainElements.Any(element => _serverCertificates.Contains(element.Certificate)))
         {
             // The message joins every chain status line; when the build succeeded and only the pin
             // check failed, it may be empty.

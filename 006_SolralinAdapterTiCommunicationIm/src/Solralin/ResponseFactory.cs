@@ -24,8 +24,8 @@ namespace SolralinAdapter.TiCommunication.Implementation.SolralinService
 				return new SolralinCommunicationCloseResponse(typedRequest.RequestId, result.Content) as TOutput;
 			}
 			
-			if (result is TOutput outputType)
-				return outputType;
+			if (result is TOutput output)
+				return output;
 			
 			throw new ArgumentException("no conversion for output defined. Type: " + typeof(TOutput).FullName);
 		}

@@ -34,8 +34,7 @@ internal class RandomKeyGenerator
                     ecParameters.H, ecParameters.GetSeed());
                 var generator = new ECKeyPairGenerator();
                 generator.Init(new ECKeyGenerationParameters(domainParams, _random));
-                var ephemeralKeyPair = generator.GenerateKeyPair();
-                return ephemeralKeyPair;
+                return generator.GenerateKeyPair();
             }
         );
     }

@@ -41,9 +41,9 @@ internal class TrustedExecutionEnvironment : ITrustedExecutionEnvironment
     public async Task<EncryptedPayload> Encrypt(string message)
     {
         // A new ephemeral key pair for every message, so no two messages share a derived key.
-        var emphKeyPair = _randomKeyGenerator.GenerateNewECDHKey();
-        var privateKey = (ECPrivateKeyParameters) emphKeyPair.Private;
-        var publicKey = (ECPublicKeyParameters) emphKeyPair.Public;
+        var ephemeralKeyPair = _randomKeyGenerator.GenerateNewECDHKey();
+        var privateKey = (ECPrivateKeyParameters) ephemeralKeyPair.Private;
+        var publicKey = (ECPublicKeyParameters) ephemeralKeyPair.Public;
         var vauPublicKey = await GetVauPublicKeyAsync();
         var sharedSecret = CreateSharedSecret(vauPublicKey, privateKey);
         var encrypted = AesGcm.Encrypt(message, sharedSecret);

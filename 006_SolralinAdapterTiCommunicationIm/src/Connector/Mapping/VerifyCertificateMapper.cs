@@ -44,7 +44,7 @@ internal class VerifyCertificateMapper : IMapper<global::SolralinAdapter.TiCommu
 	{
 		// Any verification result not handled by the status mapper makes this throw
 		// InvalidOperationException.
-		VerifyCertificateStatus verify_certificate_status = _mapper.Map<VerificationResultType, VerifyCertificateStatus>(source.VerificationStatus.VerificationResult, context);
+		VerifyCertificateStatus verificationStatus = _mapper.Map<VerificationResultType, VerifyCertificateStatus>(source.VerificationStatus.VerificationResult, context);
 		Error error = source.VerificationStatus.Error;
 		// With no connector error, errors stays null rather than empty; otherwise it lists one
 		// code per trace entry, in trace order.
@@ -52,7 +52,7 @@ internal class VerifyCertificateMapper : IMapper<global::SolralinAdapter.TiCommu
 													 select t.Code).ToArray());
 		return new global::SolralinAdapter.TiCommunication.Responses.VerifyCertificateResponse
 		(
-			verify_certificate_status,
+			verificationStatus,
 			source.RoleList,
 			errors
 		);

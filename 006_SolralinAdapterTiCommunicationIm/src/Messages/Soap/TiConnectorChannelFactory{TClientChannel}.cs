@@ -75,12 +75,10 @@ internal class TiConnectorChannelFactory<TClientChannel> : AbstractCommunication
 
     private static X509ServiceCertificateAuthentication CreateServerCertificateValidator(System.Security.Cryptography.X509Certificates.X509Certificate2Collection serverCertificates)
     {
-        var x509ServiceCertificateAuthentication = new X509ServiceCertificateAuthentication
+        return new X509ServiceCertificateAuthentication
         {
             CertificateValidationMode = X509CertificateValidationMode.Custom,
             CustomCertificateValidator = new ConnectorCertificateValidator(serverCertificates)
         };
-
-        return x509ServiceCertificateAuthentication;
     }
 }

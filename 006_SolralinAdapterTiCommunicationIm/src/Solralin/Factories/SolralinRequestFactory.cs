@@ -34,9 +34,9 @@ namespace SolralinAdapter.TiCommunication.Implementation.SolralinService.Factori
 				return CreateVauRequestPostWithPayloadContent(postRequest, bearer);
 			}
 
-			if (request is SolralinCommunicationPutRequest postPutRequest)
+			if (request is SolralinCommunicationPutRequest putRequest)
 			{
-				return CreateVauRequestPutWithPayloadContent(postPutRequest, bearer);
+				return CreateVauRequestPutWithPayloadContent(putRequest, bearer);
 			}
 			
 			return CreateVauRequestStringContent(method, request, bearer);

@@ -3,7 +3,7 @@ using SolralinAdapter.TiCommunication.Implementation.Connector.Mapping.Generic;
 
 namespace SolralinAdapter.TiCommunication.Implementation.Connector.Extensions
 {
-	internal static class IMapperExtenions
+	internal static class IMapperExtensions
 	{
 		/// <summary>
 		/// Builds the call context from the connector configuration so a caller only passes the
