@@ -24,7 +24,7 @@ namespace LibCNS.Core
 
         public string Serialize(List<CNSCardData> cardData)
         {
-            string xmlString = string.Empty;
+            string serialized = string.Empty;
 
             if (cardData == null)
             {
@@ -43,17 +43,17 @@ namespace LibCNS.Core
 
                 // The card separator goes in only before the second and later cards, so there is
                 // none at either end.
-                xmlString += string.IsNullOrEmpty(xmlString) ? string.Empty : _cardSeparator;
-                xmlString += $"{SanitizeString(card.ReaderName)}{_valueSeparator}";
-                xmlString += $"{SanitizeString(card.SerialNumber)}{_valueSeparator}";
-                xmlString += $"{SanitizeString(card.DatiPersonali?.CodiceFiscale)}{_valueSeparator}";
-                xmlString += $"{SanitizeString(card.DatiPersonali?.DataScadenza)}{_valueSeparator}";
-                xmlString += $"{SanitizeString(card.NumeroIdentificativo)}";
+                serialized += string.IsNullOrEmpty(serialized) ? string.Empty : _cardSeparator;
+                serialized += $"{SanitizeString(card.ReaderName)}{_valueSeparator}";
+                serialized += $"{SanitizeString(card.SerialNumber)}{_valueSeparator}";
+                serialized += $"{SanitizeString(card.DatiPersonali?.CodiceFiscale)}{_valueSeparator}";
+                serialized += $"{SanitizeString(card.DatiPersonali?.DataScadenza)}{_valueSeparator}";
+                serialized += $"{SanitizeString(card.NumeroIdentificativo)}";
             }
 
-            _log.DebugFormat($"result [" + xmlString + "]");
+            _log.DebugFormat($"result [" + serialized + "]");
 
-            return xmlString;
+            return serialized;
         }
 
         private string SanitizeString(string input)

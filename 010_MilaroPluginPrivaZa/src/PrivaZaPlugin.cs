@@ -52,7 +52,7 @@ public class PrivaZaPlugin : IDhPlugin
     public void Initialize(PluginInitializationContext context)
     {
         // Must run first. RegisterServices registers the objects bound here as singleton
-        // instances, and line 111 reads _privaZaConfiguration.
+        // instances, and the StartPrivaZaServerLocal check below reads _privaZaConfiguration.
         SetupConfiguration();
         IServiceProvider serviceProvider = RegisterServices(context.LoggerFactory);
 
@@ -121,7 +121,7 @@ public class PrivaZaPlugin : IDhPlugin
         // The files are read from a "config" folder next to the plugin assembly. All three are
         // required, so a missing file throws at Build. Where keys repeat, later files override
         // earlier ones.
-        IConfigurationRoot builder = new ConfigurationBuilder()
+        IConfigurationRoot configuration = new ConfigurationBuilder()
             .SetBasePath(Path.Combine(pluginFolderPath, "config"))
             .AddJsonFile("privaza-configuration.json", false, true)
             .AddJsonFile("printer-model-config.json", false, true)
@@ -129,18 +129,15 @@ public class PrivaZaPlugin : IDhPlugin
             .Build();
         // Get binds a snapshot once. It returns null when the section is absent, and
         // reload-on-change does not update these objects.
-        _privaZaConfiguration = builder.GetSection("PrivaZaConfiguration").Get<PrivaZaConfiguration>();
-        _printerModelConfigs = builder.GetSection("PrinterModelConfigs").Get<PrinterModelConfigs>();
-        _vatDepartments = builder.GetSection("VatDepartments").Get<VatDepartments>();
+        _privaZaConfiguration = configuration.GetSection("PrivaZaConfiguration").Get<PrivaZaConfiguration>();
+        _printerModelConfigs = configuration.GetSection("PrinterModelConfigs").Get<PrinterModelConfigs>();
+        _vatDepartments = configuration.GetSection("VatDepartments").Get<VatDepartments>();
     }
 
     private IServiceProvider RegisterServices(ILoggerFactory loggerFactory)
     {
-        var collection = new ServiceCollection();
-
-        // The cast holds because each Add* call returns the same collection it was called on. The
-        // open generic Logger<> supplies ILogger<T> for any T from the given factory.
-        ServiceCollection services = (ServiceCollection)collection
+        // The open generic Logger<> supplies ILogger<T> for any T from the given factory.
+        return new ServiceCollection()
             .AddSingleton(loggerFactory)
             .AddSingleton(typeof(ILogger<>), typeof(Logger<>))
             .AddSingleton(_privaZaConfiguration)
@@ -148,9 +145,9 @@ public class PrivaZaPlugin : IDhPlugin
             .AddSingleton(_vatDepartments)
             .AddSingleton<PrivaZaServerService>()
             .AddSingleton<IFiscalReceiptPrinter, FiscalReceiptPrinter>()
-            .AddSingleton<IReceiptPrinterFactory, PrivaZaReceiptPrinterFactory>();
-        // Used only inside Initialize to resolve two services. Those instances keep the singletons
-        // they were built with.
-        return services.BuildServiceProvider();
+            .AddSingleton<IReceiptPrinterFactory, PrivaZaReceiptPrinterFactory>()
+            // Used only inside Initialize to resolve two services. Those instances keep the
+            // singletons they were built with.
+            .BuildServiceProvider();
     }
 }

@@ -15,7 +15,6 @@ public static class AssemblyExtensions
     {
         // The executing assembly is this plugin, not the host, so the config is looked up beside
         // the plugin.
-        Assembly assembly = Assembly.GetExecutingAssembly();
-        return assembly.GetDirectory();
+        return Assembly.GetExecutingAssembly().GetDirectory();
     }
 }

@@ -32,13 +32,13 @@ public class PrivaZaServerService
         
         // IsUp is true whenever the status call succeeds. So an answering server that is not ready
         // yet is still treated as running, and no new process is started.
-        var client = new PrivazaClientStatus(_configuration, _printerModelConfigs, _vatDepartments);
+        var clientStatus = new PrivazaClientStatus(_configuration, _printerModelConfigs, _vatDepartments);
         PrivaZaServer privaZaServer = PrivaZaServer.WithPrivazaClientWaitStrategy(AssemblyExtensions.GetAssemblyPath(),
             _configuration, _printerModelConfigs, _vatDepartments, _logger);
 
-        WaitStatus privazaLogFileStatus = client.WaitStatus();
-        _logger.LogInformation($"PrivaZa server status is: {privazaLogFileStatus}");
-        if (privazaLogFileStatus.IsUp)
+        WaitStatus serverStatus = clientStatus.WaitStatus();
+        _logger.LogInformation($"PrivaZa server status is: {serverStatus}");
+        if (serverStatus.IsUp)
         {
             _logger.LogInformation("PrivaZa server is already running on port 832");
             return privaZaServer;
