@@ -67,12 +67,10 @@ public class TiPlugin : IDhPlugin
     {
         var pluginRoutesListBuilder = new PluginRoutesListBuilder();
 
-        var routesList = pluginRoutesListBuilder
+        return pluginRoutesListBuilder
             .RegisterTiRoutes(_tiService, _configuration, _publishCommandInvoker, _tiPluginConfiguration, _rabbitMqBindingProvider)
             .RegisterKimRoutes(_tiService)
             .Build();
-
-        return routesList;
     }
 
     /// <summary>

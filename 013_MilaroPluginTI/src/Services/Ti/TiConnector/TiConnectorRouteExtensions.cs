@@ -85,7 +85,7 @@ public static class TiConnectorRouteExtensions
     /// </summary>
     public static PluginRoutesListBuilder RegisterTiRoutes(this PluginRoutesListBuilder builder,
         ITiService tiService, IConfiguration configuration,
-        IPublishCommandInvoker coreServiceInvoker, TiPluginConfiguration dhcConfig,
+        IPublishCommandInvoker publishCommandInvoker, TiPluginConfiguration dhcConfig,
         IRabbitMqBindingProvider rabbitMqBindingProvider)
     {
         if (builder is null)
@@ -103,9 +103,9 @@ public static class TiConnectorRouteExtensions
             throw new ArgumentNullException(nameof(configuration));
         }
 
-        if (coreServiceInvoker is null)
+        if (publishCommandInvoker is null)
         {
-            throw new ArgumentNullException(nameof(coreServiceInvoker));
+            throw new ArgumentNullException(nameof(publishCommandInvoker));
         }
 
         if (dhcConfig is null)
@@ -130,13 +130,13 @@ public static class TiConnectorRouteExtensions
         // to the caller.
         return builder
             .RegisterTiConnectorRoutes(tiService.TiConnectorService)
-            .RegisterErxRoutes(tiService.EPrescriptionService, coreServiceInvoker, rabbitMqBindingProvider)
+            .RegisterErxRoutes(tiService.EPrescriptionService, publishCommandInvoker, rabbitMqBindingProvider)
             .RegisterBillingRoutes(tiService.BillingService)
             .RegisterCommunicationRoutes(tiService.CommunicationService)
             .RegisterCryptoRoutes(tiService.CryptoService)
             .RegisterTelematikRoutes(tiService.TelematikService)
-            .RegisterSignRoutes(tiService.SignService, coreServiceInvoker, rabbitMqBindingProvider)
-            .RegisterEpaRoutes(tiService.EpaService, coreServiceInvoker, rabbitMqBindingProvider);
+            .RegisterSignRoutes(tiService.SignService, publishCommandInvoker, rabbitMqBindingProvider)
+            .RegisterEpaRoutes(tiService.EpaService, publishCommandInvoker, rabbitMqBindingProvider);
     }
 
     /// <summary>

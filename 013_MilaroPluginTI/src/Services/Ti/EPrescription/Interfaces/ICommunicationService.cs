@@ -13,13 +13,13 @@ public interface ICommunicationService
 {
 	IPluginRouteDescription Describe(PluginSimpleRouteDescription description);
 
-	Task<IEnumerable<TiMessageResponse>> GetMessagesAsync(GetTiMessagesRequest requestRequest);
+	Task<IEnumerable<TiMessageResponse>> GetMessagesAsync(GetTiMessagesRequest request);
 
 	Task<IEnumerable<TiMessageResponse>> GetUnreadMessagesAsync();
 
-	Task<IEnumerable<TiMessageResponse>> GetMessagesForDateAsync(GetTiMessagesForDateRequest requestRequest);
+	Task<IEnumerable<TiMessageResponse>> GetMessagesForDateAsync(GetTiMessagesForDateRequest request);
 
-	Task<TiMessageResponse> SendMessageAsync(SendTiMessageRequest requestRequest);
+	Task<TiMessageResponse> SendMessageAsync(SendTiMessageRequest request);
 
-	Task<DeleteTiMessageResponse> DeleteMessageAsync(DeleteTiMessageRequest requestRequest);
+	Task<DeleteTiMessageResponse> DeleteMessageAsync(DeleteTiMessageRequest request);
 }

@@ -44,9 +44,8 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Services
             _logger.LogInformation("Received a request to describe route " + description.Key);
             // The route is always described for exactly one device, the one configured for
             // authentication, so every billing route is bound to that device id.
-            var planDevicesIds = new List<PluginDeviceName> { new PluginDeviceName(_dhcConfig.AuthenticationConfiguration.DeviceId) };
-            var pluginRouteDescription = new PluginDeviceNamesRouteDescription(description, planDevicesIds);
-            return pluginRouteDescription;
+            var deviceNames = new List<PluginDeviceName> { new PluginDeviceName(_dhcConfig.AuthenticationConfiguration.DeviceId) };
+            return new PluginDeviceNamesRouteDescription(description, deviceNames);
         }
 
         /// <inheritdoc cref="IBillingService.ReceiptAsync"/>
@@ -58,8 +57,7 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Services
             // The workflow returns the signed receipts as one string, which is passed through to
             // the response without parsing.
             var qesReceipts = await _workflowFactory.ExecuteAsync<string, ReceiptRequest>(request);
-            var response = new ReceiptResponseDto(qesReceipts);
-            return response;
+            return new ReceiptResponseDto(qesReceipts);
         }
 
         /// <inheritdoc cref="IBillingService.SignQesAsync"/>
@@ -89,8 +87,7 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Services
             // Failures from the workflow propagate to the caller here and in the other charge item
             // methods, with no error payload as in signing.
             var chargeItem = await _workflowFactory.ExecuteAsync<string, ChargeItemAddRequest>(request);
-            var response = new ChargeItemAddResponseDto(chargeItem);
-            return response;
+            return new ChargeItemAddResponseDto(chargeItem);
         }
 
         /// <inheritdoc cref="IBillingService.EditChargeItemAsync"/>
@@ -100,8 +97,7 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Services
             // is sent.
             var request = new ChargeItemEditRequest(requestDto.PrescriptionId, requestDto.AccessCode, requestDto.ChargeItem);
             var chargeItem = await _workflowFactory.ExecuteAsync<string, ChargeItemEditRequest>(request);
-            var response = new ChargeItemEditResponseDto(chargeItem);
-            return response;
+            return new ChargeItemEditResponseDto(chargeItem);
         }
 
         /// <inheritdoc cref="IBillingService.GetChargeItemAsync"/>
@@ -109,8 +105,7 @@ namespace Milaro.Plugin.TI.Services.Ti.EPrescription.Services
         {
             var request = new ChargeItemGetRequest(requestDto.PrescriptionId, requestDto.AccessCode);
             var chargeItem = await _workflowFactory.ExecuteAsync<string, ChargeItemGetRequest>(request);
-            var response = new ChargeItemGetResponseDto(chargeItem);
-            return response;
+            return new ChargeItemGetResponseDto(chargeItem);
         }
     }
 }

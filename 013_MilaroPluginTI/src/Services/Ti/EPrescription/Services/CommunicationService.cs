@@ -104,7 +104,7 @@ public class CommunicationService : ICommunicationService
                     tiRequest.RequestId,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData("ERX-999", e.Message))
+                    new ErrorData(ErxErrorCodes.GenericErrorCode, e.Message))
             };
         }
     }
@@ -146,7 +146,7 @@ public class CommunicationService : ICommunicationService
                     string.Empty,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData("ERX-999", e.Message))
+                    new ErrorData(ErxErrorCodes.GenericErrorCode, e.Message))
             };
         }
     }
@@ -186,7 +186,7 @@ public class CommunicationService : ICommunicationService
                     tiRequest.RequestId,
                     _dhcConfig.AuthenticationConfiguration.DeviceId,
                     string.Empty,
-                    new ErrorData("ERX-999", e.Message))
+                    new ErrorData(ErxErrorCodes.GenericErrorCode, e.Message))
             };
         }
     }
@@ -221,7 +221,7 @@ public class CommunicationService : ICommunicationService
                 tiRequest.RequestId,
                 _dhcConfig.AuthenticationConfiguration.DeviceId,
                 string.Empty,
-                new ErrorData("ERX-999", e.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, e.Message));
         }
     }
         
@@ -268,7 +268,7 @@ public class CommunicationService : ICommunicationService
         {
             _logger.LogError("Error deleting message with id {MessageId}: {ErrorMessage}", tiRequest.Id, e.Message);
             return new DeleteTiMessageResponse(tiRequest.WorkstationId, tiRequest.RequestId, false,
-                new ErrorData("ERX-999", e.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, e.Message));
         }
     }
 }

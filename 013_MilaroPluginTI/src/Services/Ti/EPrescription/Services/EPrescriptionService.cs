@@ -87,7 +87,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 null,
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
         catch (HttpBaseException ex)
         {
@@ -107,7 +107,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 ErxTokenHelper.ExtractPrescriptionIdFromToken(requestDto.Token),
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
     
@@ -146,7 +146,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 false,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
         
@@ -181,7 +181,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 false,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
         
@@ -220,7 +220,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.WorkstationId,
                 requestDto.PrescriptionId,
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
         
@@ -260,7 +260,7 @@ public class EPrescriptionService : IEPrescriptionService
             return new FetchErxTokensResponse(
                 requestDto.WorkstationId, 
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
 
@@ -291,7 +291,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.DeviceId,
                 null,
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
         catch (HttpBaseException ex)
         {
@@ -309,7 +309,7 @@ public class EPrescriptionService : IEPrescriptionService
                 requestDto.DeviceId,
                 ErxTokenHelper.ExtractPrescriptionIdFromToken(requestDto.Token),
                 null,
-                new ErrorData("ERX-999", ex.Message));
+                new ErrorData(ErxErrorCodes.GenericErrorCode, ex.Message));
         }
     }
 }

@@ -96,14 +96,14 @@ public class KimConfigurationBackgroundService : BackgroundService
         // This changes the shared HttpClient's default headers.
         _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", _tokenContainer.CurrentToken);
 
-        var configuration = await _httpClient.GetAsync(url);
+        var response = await _httpClient.GetAsync(url);
         // A non-success status logs and then throws, so Polly treats it as a failure and
         // retries.
-        if (configuration.IsSuccessStatusCode)
+        if (response.IsSuccessStatusCode)
         {
             // The null-forgiving operator assumes the body is a JSON object. A "null" body reaches
             // the mapper as null.
-            var configurationDto = JsonConvert.DeserializeObject<KimConfigurationDto>(await configuration.Content.ReadAsStringAsync())!;
+            var configurationDto = JsonConvert.DeserializeObject<KimConfigurationDto>(await response.Content.ReadAsStringAsync())!;
 
             _logger.LogTrace("KIM configuration successfully retrieved");
 
@@ -112,7 +112,7 @@ public class KimConfigurationBackgroundService : BackgroundService
         else
         {
             _logger.LogError("Failed to retrieve KIM configuration");
-            configuration.EnsureSuccessStatusCode();
+            response.EnsureSuccessStatusCode();
         }
     }
 

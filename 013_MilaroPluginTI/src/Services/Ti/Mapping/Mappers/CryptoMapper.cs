@@ -25,10 +25,10 @@ public class CryptoMapper : ICryptoMapper
     public IEnumerable<SignNonQesResponseDto> ToSignNonQesResponseDtos(IEnumerable<SignDocumentResponse> input)
     {
         // Each connector response becomes one DTO that keeps its job number and all its payloads.
-        return input.Map(ToSignQesResponseDto);
+        return input.Map(ToSignNonQesResponseDto);
     }
 
-    private SignNonQesResponseDto ToSignQesResponseDto(SignDocumentResponse input)
+    private SignNonQesResponseDto ToSignNonQesResponseDto(SignDocumentResponse input)
     {
         return new SignNonQesResponseDto(
             input.Jobnumber,

@@ -16,7 +16,7 @@ public interface ITiConnectorService
     /// <summary>
     /// Unlike the parameterless overload, this one sends a status for one given local workstation.
     /// </summary>
-    Task GetAndSendTiStatusInternalAsync(string statusRequestDto, string workstationIdStella);
+    Task GetAndSendTiStatusInternalAsync(string workstationIdConnector, string workstationIdStella);
 
     Task<TiStatusDto> GetTiStatusAsync(TiGetStatusDto getStatusDto);
 

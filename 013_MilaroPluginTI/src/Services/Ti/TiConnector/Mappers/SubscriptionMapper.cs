@@ -7,7 +7,7 @@ public static class SubscriptionMapper
 {
     public static TiDomain ToDomain(this TiApi subscription)
     {
-        var domain = new TiDomain()
+        return new TiDomain()
         {
             SubscriptionId = subscription.SubscriptionID,
             TerminationTime = subscription.TerminationTimeSpecified ? subscription.TerminationTime : null,
@@ -15,7 +15,5 @@ public static class SubscriptionMapper
             Topic = subscription.Topic,
             Filter = subscription.Filter
         };
-
-        return domain;
     }
 }

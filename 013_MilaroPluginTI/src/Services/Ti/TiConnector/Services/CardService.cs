@@ -70,13 +70,11 @@ public class CardService : ICardService
         if (!int.TryParse(result.GetPinStatusResponse.LeftTries, out int leftTries))
             _logger.LogDebug("Unable to parse '{getPinStatusResponseLeftries}' to int", result.GetPinStatusResponse.LeftTries);
 
-        var pinStatus = new PinStatus
+        return new PinStatus
         {
             Status = result.GetPinStatusResponse.PinStatus.ToPinStatus(),
             LeftTries = leftTries
         };
-
-        return pinStatus;
     }
 
     /// <summary>
@@ -121,7 +119,7 @@ public class CardService : ICardService
     {
         return pinType switch
         {
-            "PIN.QES" => "0",
+            CardPinTypeHelper.PIN_TYPE_QES => TiConstants.DefaultUserId,
             _ => null
         };
     }

@@ -22,7 +22,7 @@ public class EventHandlerService : IEventHandlerService
     private readonly IEpaService                          _epaService;
     private readonly IVsdService                          _vsdService;
     private readonly IRabbitMqBindingProvider             _rabbitMqBindingProvider;
-    private readonly IPublishCommandInvoker               _coreServiceInvoker;
+    private readonly IPublishCommandInvoker               _publishCommandInvoker;
     private readonly ITelematikIdPublisherService         _telematikIdPublisherService;
 
     public EventHandlerService(
@@ -35,7 +35,7 @@ public class EventHandlerService : IEventHandlerService
         IEpaService epaService,
         IVsdService vsdService,
         IRabbitMqBindingProvider rabbitMqBindingProvider,
-        IPublishCommandInvoker coreServiceInvoker,
+        IPublishCommandInvoker publishCommandInvoker,
         ITelematikIdPublisherService telematikIdPublisherService)
     {
         _connectorService                  = connectorService;
@@ -47,7 +47,7 @@ public class EventHandlerService : IEventHandlerService
         _epaService                        = epaService;
         _vsdService                        = vsdService;
         _rabbitMqBindingProvider           = rabbitMqBindingProvider;
-        _coreServiceInvoker                = coreServiceInvoker;
+        _publishCommandInvoker             = publishCommandInvoker;
         _telematikIdPublisherService       = telematikIdPublisherService;
     }
 
@@ -165,7 +165,7 @@ public class EventHandlerService : IEventHandlerService
             
             _logger.LogDebug($"Got entitlement: {entitlementResult.InsuranceId} {entitlementResult.ValidTo} {entitlementResult.WorkstationId}");
             var rabbitMqBindings     = _rabbitMqBindingProvider.BindingEpa;
-            await _coreServiceInvoker.InvokeAsync(rabbitMqBindings, entitlementResult, "SetEntitlementResponse");
+            await _publishCommandInvoker.InvokeAsync(rabbitMqBindings, entitlementResult, "SetEntitlementResponse");
         }
         catch (Exception ex)
         {
@@ -193,7 +193,7 @@ public class EventHandlerService : IEventHandlerService
         var wsIdStellas = await FilterWorkstationsAsync(cardTerminalId);
         foreach (var wsIdStella in wsIdStellas)
         {
-            await _forwardMessageInvoker.InvokeAsync(wsIdStella, "tiConnector.onSuccess.cardInserted", cardEvent);
+            await _forwardMessageInvoker.InvokeAsync(wsIdStella, TiHelper.CardInsertedFunctionName, cardEvent);
         }
     }
 
@@ -217,7 +217,7 @@ public class EventHandlerService : IEventHandlerService
         var wsIdStellas = await FilterWorkstationsAsync(cardTerminalId);
         foreach (var wsIdStella in wsIdStellas)
         {
-            await _forwardMessageInvoker.InvokeAsync(wsIdStella, "tiConnector.onSuccess.cardRemoved", cardEvent);
+            await _forwardMessageInvoker.InvokeAsync(wsIdStella, TiHelper.CardRemovedFunctionName, cardEvent);
         }
     }
 

@@ -194,8 +194,7 @@ public class EventService : IEventService
             },
         };
 
-        var response = await channel.GetSubscriptionAsync(request);
-        return response;
+        return await channel.GetSubscriptionAsync(request);
     }
 
     public async Task UnsubscribeAsync(string workstationIdConnector, Subscription subscription)
@@ -222,11 +221,11 @@ public class EventService : IEventService
     {
         // The subscription list is fetched first. An empty list means no unsubscribe calls and an
         // empty trace entry.
-        var subscriptions = await GetSubscriptionsInternalAsync(workstationIdConnector);
+        var subscriptionsResponse = await GetSubscriptionsInternalAsync(workstationIdConnector);
         var channel = await GetChannel();
         // All unsubscribe calls start at once over the one shared channel. Task.WhenAll waits for
         // every call. If any call faults, that exception is rethrown and nothing is logged.
-        var unsubscribes = await Task.WhenAll(subscriptions.GetSubscriptionResponse.Subscriptions.Select(async sub =>
+        var unsubscribes = await Task.WhenAll(subscriptionsResponse.GetSubscriptionResponse.Subscriptions.Select(async sub =>
         {
             var request = new UnsubscribeRequest
             {

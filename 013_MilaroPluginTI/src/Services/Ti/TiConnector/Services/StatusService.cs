@@ -9,8 +9,6 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
     /// </summary>
     public class StatusService : IStatusService
     {
-        private const string SmcbPinName = "PIN.SMC";
-
         private readonly IEventService _eventService;
         private readonly ICardService _cardService;
 
@@ -33,21 +31,19 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             // the status is still returned.
             if (firstCard != null)
             {
-                pinStatus = await _cardService.GetPinStatusAsync(firstCard.CardHandle, SmcbPinName, workstationIdConnector);
+                pinStatus = await _cardService.GetPinStatusAsync(firstCard.CardHandle, CardPinTypeHelper.PIN_TYPE_SMC, workstationIdConnector);
             }
 
             // Resource info
             ConnectorStatus connectorStatus = await _eventService.GetResourceInfoAsync(workstationIdConnector);
 
             // Build TiStatus
-            TiStatus tiStatus = new()
+            return new TiStatus
             {
                 SmcbCardInformation = firstCard,
                 SmcbPinStatus = pinStatus,
                 ConnectorStatus = connectorStatus
             };
-
-            return tiStatus;
         }
     }
 }

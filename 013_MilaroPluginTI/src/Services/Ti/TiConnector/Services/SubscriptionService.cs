@@ -72,13 +72,13 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             // Renewal covers subscriptions that end within the next hour, compared in local time.
             // Subscriptions created in this pass are not included, because the list was read
             // earlier.
-            var expiredSubscriptions = currentSubscriptions.Where(s => s.TerminationTime is not null &&
-                                                                       s.TerminationTime < DateTime.Now.AddHours(1)).ToList();
+            var expiringSubscriptions = currentSubscriptions.Where(s => s.TerminationTime is not null &&
+                                                                        s.TerminationTime < DateTime.Now.AddHours(1)).ToList();
 
-            if (expiredSubscriptions.Any())
+            if (expiringSubscriptions.Any())
             {
-                _logger.LogTrace($"Found subscriptions about to expire: {string.Join(", ", expiredSubscriptions.Select(s => $"[SubscriptionId: {s.SubscriptionId}, Topic: {s.Topic}, TerminationTime: {s.TerminationTime}]"))}");
-                await _eventService.RenewSubscriptionsAsync(workstationId, expiredSubscriptions);
+                _logger.LogTrace($"Found subscriptions about to expire: {string.Join(", ", expiringSubscriptions.Select(s => $"[SubscriptionId: {s.SubscriptionId}, Topic: {s.Topic}, TerminationTime: {s.TerminationTime}]"))}");
+                await _eventService.RenewSubscriptionsAsync(workstationId, expiringSubscriptions);
             }
         }
 

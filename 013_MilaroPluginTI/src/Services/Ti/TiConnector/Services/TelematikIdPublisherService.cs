@@ -12,7 +12,7 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
         private readonly ITelematikIdService _telematikIdService;
         private readonly IPublishCommandInvoker _publishCommandInvoker;
         private readonly ILogger<TelematikIdPublisherService> _logger;
-        private readonly IRabbitMqBindingProvider _rabbitMqBinding;
+        private readonly IRabbitMqBindingProvider _rabbitMqBindingProvider;
         private readonly ITelematikIdPublisherRetryConfig _retryConfig;
 
         // Prevents concurrent execution
@@ -23,14 +23,14 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             ITelematikIdService telematikIdService,
             IPublishCommandInvoker publishCommandInvoker,
             ILogger<TelematikIdPublisherService> logger,
-            IRabbitMqBindingProvider rabbitMqBinding,
+            IRabbitMqBindingProvider rabbitMqBindingProvider,
             ITelematikIdPublisherRetryConfig retryConfig
             )
         {
             _telematikIdService = telematikIdService;
             _publishCommandInvoker = publishCommandInvoker;
             _logger = logger;
-            _rabbitMqBinding = rabbitMqBinding;
+            _rabbitMqBindingProvider = rabbitMqBindingProvider;
             _retryConfig = retryConfig;
         }
 
@@ -74,7 +74,7 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 }
 
                 await _publishCommandInvoker.InvokeAsync(
-                    _rabbitMqBinding.BindingTi,
+                    _rabbitMqBindingProvider.BindingTi,
                     new AnnounceTelematikId(telematikId.ToString()),
                     "AnnounceTelematikId");
 

@@ -35,22 +35,22 @@ public class TelematikIdService(
 			return cachedTelematikId;
 		}
 
-		// Retrieve the mapping
-		string? mapping = await RetrieveTelematikIdAsync(smcbCardHandle);
+		// Retrieve the Telematik ID
+		string? telematikId = await RetrieveTelematikIdAsync(smcbCardHandle);
 
 		// Cache the result
-		if (mapping == null)
+		if (telematikId == null)
 		{
 			_logger.LogWarning("No Telematik ID found for SMC-B card handle '{SmcbCardHandle}'. Caching null for short period.", smcbCardHandle);
 			_telematikIdCache.Set(smcbCardHandle, null);
 		}
 		else
 		{
-			_logger.LogTrace("Storing new cache entry for SMC-B card handle '{SmcbCardHandle}' and Telematik ID '{TelematikId}'", smcbCardHandle, mapping);
-			_telematikIdCache.Set(smcbCardHandle, mapping);
+			_logger.LogTrace("Storing new cache entry for SMC-B card handle '{SmcbCardHandle}' and Telematik ID '{TelematikId}'", smcbCardHandle, telematikId);
+			_telematikIdCache.Set(smcbCardHandle, telematikId);
 		}
 		
-		return mapping;
+		return telematikId;
 	}
 
 	private async Task<string> GetConnectorFirstWorkstationNameAsync()
@@ -109,8 +109,7 @@ public class TelematikIdService(
 				throw exception;
 			}
 
-			var organization = ExtractOrganization(cautCertificateData.Certificate);
-			return organization;
+			return ExtractOrganization(cautCertificateData.Certificate);
 		}
         catch (Exception ex)
 		{

@@ -43,10 +43,10 @@ public class TiConfigurationService(
 				[]);
 
 			// Create an HTTP client for the TI Connector service directory
-			var clientFactory = new TiConnectorServiceDirectoryHttpClient(
+			var serviceDirectoryClient = new TiConnectorServiceDirectoryHttpClient(
 				BuildHttpClient(),
 				tiConnectorConfigurationProvider);
-			await clientFactory.GetConnectorServices();
+			await serviceDirectoryClient.GetConnectorServices();
 		}
 		catch (System.Security.Cryptography.CryptographicException ex)
 		{
@@ -85,8 +85,6 @@ public class TiConfigurationService(
 		httpClientHandler.ClientCertificates.Add(_pemCertificateService.ClientCertificate);
 
 		// Create the TI connector HTTP client
-		var tiConnectorHttpClient = _httpClientFactoryWithHandler.CreateHttpClient(httpClientHandler);
-
-		return tiConnectorHttpClient;
+		return _httpClientFactoryWithHandler.CreateHttpClient(httpClientHandler);
 	}
 }

@@ -90,13 +90,12 @@ public class TiConnectorService : ITiConnectorService
             // and properties are built.
             var tiStatus = DetermineTiStatus(status);
             var tiStatusDescription = DetermineTiStatusDescription(status);
-            var result = new TiStatusDto
+            return new TiStatusDto
             {
                 Description = tiStatusDescription,
                 Status = tiStatus,
                 Properties = await ProvidePropertiesAsync(status, workstationIdConnector)
             };
-            return result;
         }
         catch (HttpRequestException e)
         {
@@ -182,7 +181,7 @@ public class TiConnectorService : ITiConnectorService
                     {
                         result.Add(new KeyValuePair<string, string>("action", "/card/verifyPin"));
                         result.Add(new KeyValuePair<string, string>("cardHandle", tiStatus.SmcbCardInformation?.CardHandle));
-                        result.Add(new KeyValuePair<string, string>("pinType", "PIN.SMC"));
+                        result.Add(new KeyValuePair<string, string>("pinType", CardPinTypeHelper.PIN_TYPE_SMC));
                     }
                 }
             }
@@ -415,6 +414,6 @@ public class TiConnectorService : ITiConnectorService
         }
 
         await _forwardMessageInvoker.InvokeAsync(workstationIdStella,
-            "tiConnector.onSuccess.refreshStatus", status);
+            TiHelper.RefreshStatusFunctionName, status);
     }
 }

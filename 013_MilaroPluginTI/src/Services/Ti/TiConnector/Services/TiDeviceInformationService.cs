@@ -69,11 +69,11 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
                 {
                     // HBA cards are queried with user id "0"; other card types pass no user id.
                     card.PinStatus = pinType != null
-                        ? await GetPinStatusAsync(card.CardHandle, pinType, workstationIdConnector, card.CardType == CardTypeEnum.HBA ? "0" : null)
+                        ? await GetPinStatusAsync(card.CardHandle, pinType, workstationIdConnector, card.CardType == CardTypeEnum.HBA ? TiConstants.DefaultUserId : null)
                         : null;
 
                     // On an SMC-B, a verifiable PIN.CH is reported as verified.
-                    if (card.CardType == CardTypeEnum.SMCB && pinType == "PIN.CH")
+                    if (card.CardType == CardTypeEnum.SMCB && pinType == CardPinTypeHelper.PIN_TYPE_CH)
                     {
                         if (card.PinStatus == PinStatusEnum.Verifiable)
                         {

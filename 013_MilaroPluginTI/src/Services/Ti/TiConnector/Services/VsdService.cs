@@ -165,10 +165,10 @@ namespace Milaro.Plugin.TI.Services.Ti.TiConnector.Services
             // The proof document is decoded as UTF-8, while the insured-person data uses
             // ISO-8859-15.
             var pruefungsnachweisStr = TiHelper.DecompressGzip(pruefungsnachweisBytes, Encoding.UTF8);
-            var reader = new XmlSerializer(typeof(Pruefungsnachweis));
+            var serializer = new XmlSerializer(typeof(Pruefungsnachweis));
 
             using var stringReader = new StringReader(pruefungsnachweisStr);
-            return (Pruefungsnachweis)reader.Deserialize(stringReader);
+            return (Pruefungsnachweis)serializer.Deserialize(stringReader);
         }
 
         /// <summary>
