@@ -12,23 +12,35 @@ namespace Stubs;
 public sealed class SoapHost : IDisposable
 {
     private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
-    private readonly HttpListener _listener = new();
+    private readonly HttpListener _listener;
     private readonly Func<string, XElement, object> _handle;
 
     /// <summary>Port 0 takes a free port.</summary>
     public SoapHost(int port, Func<string, XElement, object> handle)
     {
-        if (port == 0)
+        // Another process can take the probed port before the listener binds it; then it probes again.
+        for (var attempt = 1; ; attempt++)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = port;
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            _listener = new HttpListener();
+            _listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
+            try
+            {
+                _listener.Start();
+                break;
+            }
+            catch (HttpListenerException) when (port == 0 && attempt < 3)
+            {
+            }
         }
-        Port = port;
         _handle = handle;
-        _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        _listener.Start();
         Task.Run(Serve);
     }
 

@@ -17,7 +17,7 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
 {
     public const string Workstation = "00000000-0000-0000-0000-000000000001";
     public readonly string DataDir = Directory.CreateTempSubdirectory("ti").FullName;
-    public readonly int Port = FreePort(), TlsPort = FreePort();
+    public readonly int Port, TlsPort;
     private readonly List<(string Key, object Payload)> _calls = [];
     private readonly List<IHostedService> _services = [];
     private readonly WebApplication _standIn;
@@ -30,9 +30,24 @@ public sealed class TiFixture : ICoreServiceInvoker, IHostedServiceManager, IDis
     /// <param name="beforePlugin">Runs on the stand-in's data folder before the plug-in starts.</param>
     internal TiFixture(Action<string> beforePlugin)
     {
-        _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}",
-            $"--TiServices:KimPop3Port={FreePort()}"]);
-        _standIn.StartAsync().GetAwaiter().GetResult();
+        // Another process can take a free port before the stand-in binds it; then it starts on others,
+        // and writes its backend configuration again with them.
+        for (var attempt = 1; ; attempt++)
+        {
+            (Port, TlsPort) = (FreePort(), FreePort());
+            _standIn = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={Port}", $"--TiServices:TlsPort={TlsPort}",
+                $"--TiServices:KimPop3Port={FreePort()}"]);
+            try
+            {
+                _standIn.StartAsync().GetAwaiter().GetResult();
+                break;
+            }
+            catch (Exception e) when (e is IOException or SocketException && attempt < 3)
+            {
+                File.Delete(Path.Combine(DataDir, "backend-ti-config.json"));
+            }
+        }
+
         if (File.Exists(AdapterConfiguration))
         {
             File.Delete(AdapterConfiguration);

@@ -21,13 +21,24 @@ public sealed class StandIn : IDisposable
 
     private StandIn(string[] settings)
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        Url = $"http://127.0.0.1:{port}";
-        _app = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={port}", .. settings]);
-        _app.StartAsync().GetAwaiter().GetResult();
+        // Another process can take the free port before the stand-in binds it; then it starts on another.
+        for (var attempt = 1; ; attempt++)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Url = $"http://127.0.0.1:{port}";
+            _app = TiServices.TiServicesServer.Create([$"--TiServices:DataDir={DataDir}", $"--TiServices:Port={port}", .. settings]);
+            try
+            {
+                _app.StartAsync().GetAwaiter().GetResult();
+                break;
+            }
+            catch (IOException) when (attempt < 3)
+            {
+            }
+        }
     }
 
     public T Get<T>(params (string Key, string Value)[] settings) where T : notnull => Get<T>(null, settings);
