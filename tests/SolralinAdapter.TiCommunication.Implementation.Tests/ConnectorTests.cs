@@ -1,9 +1,13 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
+using CommunicationState = System.ServiceModel.CommunicationState;
+using IClientChannel = System.ServiceModel.IClientChannel;
+using Microsoft.Extensions.DependencyInjection;
 using SolralinAdapter.Core.Exceptions;
 using SolralinAdapter.TiCommunication;
 using SolralinAdapter.TiCommunication.Interfaces;
+using SolralinAdapter.TiCommunication.Messages.Soap;
 using SolralinAdapter.TiCommunication.Requests;
 using SolralinAdapter.TiCommunication.Responses;
 
@@ -92,5 +96,31 @@ public class ConnectorTests(StandIn standIn) : IClassFixture<StandIn>
         var error = await Assert.ThrowsAsync<CommunicationException>(() =>
             standIn.Get<IEncryptionService>().Decrypt(new DecryptDocumentRequest("NO-CARD", [1])));
         Assert.Contains("NO-CARD", error.Message);
+    }
+
+    [Fact]
+    public async Task ClosesEachChannelAfterItsCallAlsoOnError()
+    {
+        var channels = new List<IClientChannel>();
+        var encryption = standIn.Get<IEncryptionService>(services =>
+        {
+            var factoryType = services.Last(d => d.ServiceType == typeof(ITiConnectorChannelFactory)).ImplementationType!;
+            services.AddTransient<ITiConnectorChannelFactory>(provider =>
+                new RecordingChannelFactory((ITiConnectorChannelFactory)ActivatorUtilities.CreateInstance(provider, factoryType), channels));
+        });
+        await encryption.Encrypt(new EncryptDocumentRequest("SMC-B-1", [1]));
+        await Assert.ThrowsAsync<CommunicationException>(() => encryption.Decrypt(new DecryptDocumentRequest("NO-CARD", [1])));
+        Assert.Equal(2, channels.Count);
+        Assert.All(channels, channel => Assert.Equal(CommunicationState.Closed, channel.State));
+    }
+
+    private sealed class RecordingChannelFactory(ITiConnectorChannelFactory inner, List<IClientChannel> channels) : ITiConnectorChannelFactory
+    {
+        public async Task<TClientChannel> CreateCommunication<TClientChannel>() where TClientChannel : IClientChannel
+        {
+            var channel = await inner.CreateCommunication<TClientChannel>();
+            channels.Add(channel);
+            return channel;
+        }
     }
 }

@@ -139,12 +139,23 @@ internal class TiConnectorCommunicationService : ITiConnectorCommunicationServic
 
     /// <summary>
     /// Every call gets a fresh channel from the factory, and the result passes through
-    /// EnsureSoapResponse before it is returned.
+    /// EnsureSoapResponse before it is returned. The channel is closed after the call, or aborted
+    /// when it has faulted.
     /// </summary>
     private async Task<TResponse> ExecuteAsync<TChannel, TResponse>(Func<TChannel, Task<TResponse>> func)
         where TChannel : IClientChannel
     {
         var channel = await _channelFactory.CreateCommunication<TChannel>();
-        return await func(channel).EnsureSoapResponse();
+        try
+        {
+            return await func(channel).EnsureSoapResponse();
+        }
+        finally
+        {
+            if (channel.State == CommunicationState.Faulted)
+                channel.Abort();
+            else
+                channel.Close();
+        }
     }
 }

@@ -45,13 +45,18 @@ internal class TiConnectorChannelFactory<TClientChannel> : AbstractCommunication
             // Custom validation replaces the default chain trust, so connectors with private
             // certificates are accepted when they chain to the configured ones.
             factory.Credentials.ServiceCertificate.SslCertificateAuthentication = CreateServerCertificateValidator(config.GetServerCertificates());
-            return factory.CreateChannel();
+            var channel = factory.CreateChannel();
+            // The factory serves only this channel and is released once the channel is closed or aborted.
+            channel.Closed += (_, _) => factory.Abort();
+            return channel;
         }
         else
         {
             var binding = new BasicHttpBinding(BasicHttpSecurityMode.None);
             var factory = await CreateFactoryAsync(binding, config);
-            return factory.CreateChannel();
+            var channel = factory.CreateChannel();
+            channel.Closed += (_, _) => factory.Abort();
+            return channel;
         }
 
 
