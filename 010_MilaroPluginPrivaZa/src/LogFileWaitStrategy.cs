@@ -5,10 +5,13 @@ namespace Milaro.Plugin.PrivaZa;
 /// </summary>
 public class LogFileWaitStrategy : IPrivazaServerWaitStrategy
 {
-    private readonly string _logFilename;
+    /// <summary>
+    /// Read on every check, so a log path that setup writes after construction is still found.
+    /// </summary>
+    private readonly Func<string> _logFilename;
     private readonly string _waitValue;
 
-    public LogFileWaitStrategy(string logFilename, string waitValue)
+    public LogFileWaitStrategy(Func<string> logFilename, string waitValue)
     {
         _logFilename = logFilename;
         _waitValue = waitValue;
@@ -18,16 +21,16 @@ public class LogFileWaitStrategy : IPrivazaServerWaitStrategy
     {
         // The existence check comes first, so File.Copy is never tried on a log the server has not
         // created yet.
-        return !File.Exists(_logFilename) || !LogContains(_logFilename, _waitValue);
+        return !File.Exists(_logFilename()) || !LogContains(_logFilename(), _waitValue);
     }
 
     public WaitStatus WaitStatus()
     {
         if (Wait())
-            return new WaitStatus(_logFilename + " does not exist or does not yet contain \"" + _waitValue + "\"",
+            return new WaitStatus(_logFilename() + " does not exist or does not yet contain \"" + _waitValue + "\"",
                 false, false);
 
-        return new WaitStatus(_logFilename + " exists and contains \"" + _waitValue + "\"", true, true);
+        return new WaitStatus(_logFilename() + " exists and contains \"" + _waitValue + "\"", true, true);
     }
 
     /**

@@ -41,7 +41,7 @@ public class PrivaZaServer : IDisposable
     /// <summary>
     /// The server counts as ready once the SimReg log contains the PrinterId marker.
     /// </summary>
-    public PrivaZaServer() : this(new LogFileWaitStrategy(SimregLogFilename(), "PrinterId --> [SimReg"))
+    public PrivaZaServer() : this(new LogFileWaitStrategy(SimregLogFilename, "PrinterId --> [SimReg"))
     {
     }
 
@@ -54,7 +54,7 @@ public class PrivaZaServer : IDisposable
     }
 
     public PrivaZaServer(string currentDirectory) : this(currentDirectory,
-        new LogFileWaitStrategy(SimregLogFilename(), "PrinterId --> [SimReg"))
+        new LogFileWaitStrategy(SimregLogFilename, "PrinterId --> [SimReg"))
     {
     }
 
