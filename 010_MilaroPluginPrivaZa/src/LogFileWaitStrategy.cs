@@ -21,7 +21,8 @@ public class LogFileWaitStrategy : IPrivazaServerWaitStrategy
     {
         // The existence check comes first, so File.Copy is never tried on a log the server has not
         // created yet.
-        return !File.Exists(_logFilename()) || !LogContains(_logFilename(), _waitValue);
+        var logFilename = _logFilename();
+        return !File.Exists(logFilename) || !LogContains(logFilename, _waitValue);
     }
 
     public WaitStatus WaitStatus()
